@@ -1,0 +1,27 @@
+public abstract class Data_Reward
+{
+    public string id
+    {
+        get;
+        private set;
+    }
+
+    public int num
+    {
+        get;
+        private set;
+    }
+
+    public abstract void GaveReward();
+
+    public abstract string GetIcon();
+
+    public abstract void GetReward();
+
+    public Data_Reward(string[] p)
+    {
+        int num = 0;
+        this.id = p[num++];
+        this.num = int.Parse(p[num++]);
+    }
+}

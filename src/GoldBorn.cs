@@ -1,0 +1,36 @@
+using UnityEngine;
+using System.Collections;
+
+public class GoldBorn : MonoBehaviour
+{
+    public int num;
+    public GameObject oneGold;
+
+    float Dx;
+    float Dy;
+
+	// Use this for initialization
+	IEnumerator Start () {
+
+        if (oneGold == null)
+        {
+            oneGold = Resources.Load("3_Borner/glod") as GameObject;
+        }
+
+        yield return new WaitForSeconds(0.5f);
+        float yscale = transform.localScale.y*0.5f;
+        float xscale = transform.localScale.x * 0.5f;
+        GetComponent <MeshRenderer>().enabled = false;
+        for (int i = 0; i < num; i++)
+        {
+           float ry= Random.Range(-xscale, xscale);
+            float rx = Random.Range(-yscale, yscale);
+
+            Instantiate(oneGold, transform.position+transform.up*rx+transform.right*ry, Quaternion.identity);
+
+            
+        }
+    }
+	
+	
+}

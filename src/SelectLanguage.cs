@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SelectLanguage : MonoBehaviour
+{
+	private void Update()
+	{
+	}
+}

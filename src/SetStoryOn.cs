@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SetStoryOn : MonoBehaviour
+{
+	private void Start()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SpriderNear : MonoBehaviour
+{
+	private void Start()
+	{
+	}
+}

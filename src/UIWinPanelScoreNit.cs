@@ -1,0 +1,48 @@
+using UnityEngine;
+
+public class UIWinPanelScoreNit : UIWinPanel_Update
+{
+    public UILabel label_rate;
+    public  UISprite sprite_circle;
+
+    void SetChildTrue()
+    {
+        var trans = transform.GetChild(0);
+        if(trans)
+            trans.gameObject.SetActive(true);
+    }
+    void PlaySound()
+    {
+        Debug.Log(gameObject.name + " play sound");
+    }
+
+    public override void UpdateUI(UIWInPanel p)
+    {
+        if (LevelManager.Instance != null)
+        {
+            var cursum = Data_RecordLevel.Instance.curGetNitNum;
+            var sum = Data_RecordLevel.Instance.curBornNitNum;
+            var rate = (float)cursum / (float)sum;
+
+            if (label_rate != null)
+            {
+                label_rate.text = (rate * 100).ToString("F0");
+            }
+            else
+            {
+                Debug.LogError(gameObject.name + ".label_rate is null");
+            }
+
+            if (sprite_circle != null)
+            {
+                var tween = sprite_circle.gameObject.AddComponent<UITweenSpriteFillAmount>();
+                tween.target = rate;
+                tween.StartPlay();
+            }
+            else
+            {
+                Debug.LogError(gameObject.name + ".sprite_circle is null");
+            }
+        }
+    }
+}

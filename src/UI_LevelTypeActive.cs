@@ -1,0 +1,24 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class UI_LevelTypeActive : MonoBehaviour
+{
+    public GameObject target;
+    public bool isNormalLevel;
+    IEnumerator Start()
+    {
+        yield return null;
+        yield return null;
+        yield return null;
+        yield return null;
+        var lm = LevelManager.Instance;
+
+        if (lm != null && target != null)
+        {
+            bool b = lm.levelType == 0;
+            target.SetActive(isNormalLevel ? b : !b);
+        }
+    }
+
+}

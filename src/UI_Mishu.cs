@@ -1,0 +1,74 @@
+using UnityEngine;
+using System;
+
+public class UI_Mishu : MonoBehaviour
+{
+    Vector3 chushiPos;
+    UILabel label_nushu;
+    Vector3 startPoint;
+    bool isFirst;
+
+    //目标长度 N 时候
+    // 世界坐标下 的长度
+    float dist500InUnity = 500;
+    public Transform line;
+
+
+
+
+    void Start()
+    {
+        var link = GetComponent<UI_Link>();
+        link.TryGet("mishu", ref label_nushu);
+        chushiPos = transform.position;
+        dist500InUnity = 980.39215f;
+
+        transform.localPosition = new Vector3(chushiPos.x, -2000, chushiPos.z);
+    }
+
+    void Update()
+    {
+        if (LevelManager.Instance != null && LevelManager.Instance.gameState == 1)
+        {
+            if (!isFirst)
+            {
+                isFirst = true;
+                startPoint = GameUlti.GetStartPointInLevel().transform.position;
+            }
+            GameObject meGO = GameUlti.GetMeInLevel();
+            if (meGO)
+            {
+                float x = Data_RecordLevel.Instance.runMeter;
+                float f = x  / dist500InUnity;
+                int y = (int)Math.Round(f, MidpointRounding.AwayFromZero);
+                float z = y * dist500InUnity;
+
+                var records = LU2.CreateLU2.GetJiangLiLuRecord();
+                for (int i = 0; i < records.Count; i++)
+                {
+                    float[] data = records[i];
+                    if (data[0] <= z)
+                    {
+                        z += data[2];
+                    }
+                }
+
+
+                Vector3 tp;
+                tp = startPoint + new Vector3(0, z, 0);
+
+                var gameCam = GameUlti.GetGameCam();
+                var uiCam = GameUlti.GetUICam();
+
+                Vector3 pos =  gameCam.WorldToViewportPoint(tp);
+                var p = uiCam.ViewportToWorldPoint(pos);
+
+                Vector3 dst = new Vector3(chushiPos.x, p.y, 0);
+
+                transform.position = dst;
+
+                label_nushu.text = (y * 500).ToString();
+            }
+        }
+    }
+}

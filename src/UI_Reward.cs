@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class UI_Reward : MonoBehaviour {
+    public UISprite sprite_icon;
+    public UILabel label_num;
+
+    public void UpdateUI(Data_Reward reward)
+    {
+        if (reward == null)
+        {
+            Debug.LogError("reward is null");
+            sprite_icon.enabled = false;
+            label_num.enabled = false;
+            return;
+        }
+        sprite_icon.spriteName = reward.GetIcon();
+        label_num.text = reward.num.ToString();
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public abstract class UpcheckBase : MonoBehaviour
+{
+
+    public abstract void Refresh(UIupgrade1 p);
+
+
+
+
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class WinTrigger : MonoBehaviour {
+	public GameObject winEff;
+
+	// Use this for initialization
+	void Start () {
+		if (winEff != null) {
+			winEff.SetActive(false);
+		} else {
+			Debug.LogError("go name:" + gameObject.name + ". wineff is null");
+		}
+	}
+
+	void OnTriggerEnter2D(Collider2D Coll) {
+		if(Coll.gameObject.tag == "Me") {
+			LevelManager.Instance.Gameover();
+			winEff.SetActive(true);
+		}
+	}
+}
