@@ -31,7 +31,7 @@ public class Data_QuestMission_BreakStone : Data_QuestMission
         int num = 0;
         if (LevelManager.Instance != null && Data_RecordLevel.Instance != null && !this.isNewMission)
         {
-            num = Data_RecordLevel.Instance.curGetBugNum;
+            num = Data_RecordLevel.Instance.curGetRockNum;
         }
         if (this.cumulativeStr == "1")
         {

@@ -31,7 +31,7 @@ public class Data_QuestMission_RideBeeNum : Data_QuestMission
         int num = 0;
         if (LevelManager.Instance != null && Data_RecordLevel.Instance != null && !this.isNewMission)
         {
-            num = Data_RecordLevel.Instance.curGetZhiliaoNum;
+            num = Data_RecordLevel.Instance.curGetBeeNum;
         }
         if (this.cumulativeStr == "1")
         {

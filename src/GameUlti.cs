@@ -90,7 +90,7 @@ public static class GameUlti
         return null;
     }
 
-    public static void TrySetActive(GameObject go, bool isActive) {
+    public static void TrySetActive(this GameObject go, bool isActive) {
         if (go == null) {
             Debug.LogError("target go is null");
             return;

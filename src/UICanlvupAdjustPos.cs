@@ -38,7 +38,7 @@ public class UICanlvupAdjustPos : UpcheckBase
         {
             int v1 = 1;
             int v2 = 0;
-            GameUlti.GetPayTypeInt(str, out v1, out v2);
+            GameUlti.GetPayTypeInt(str, ref v1, ref v2);
             if (PlayerSystem.Instance.moneySys.GetMoney((MoneySystem.MoneyType)v1) < v2)
             {
                 unlock = false;

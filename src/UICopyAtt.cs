@@ -73,7 +73,7 @@ public class UICopyAtt : UpcheckBase
         //设置价格
         int type1 = 0;
         int cost1 = 0;
-        GameUlti.GetPayTypeInt(attData.unlockCostStr, out type1, out cost1);
+        GameUlti.GetPayTypeInt(attData.unlockCostStr, ref type1, ref cost1);
         if (label_num != null)
         {
             label_num.text = cost1.ToString();

@@ -26,7 +26,7 @@ public class UIDaoJuItemHeart : UIDaoJuItemBase {
 			if (GameCenter.instance.IsFullBlood()){
 				return false;
 			}else{
-				me.AddHP(1);
+				me.AddHP(1, 0);
 				return true;
 			}
 			

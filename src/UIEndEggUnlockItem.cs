@@ -38,7 +38,7 @@ public class UIEndEggUnlockItem : MonoBehaviour
 		effList.Add (bugEff);
 		effList.Add (chanEff);
 		effList.Add (beeEff);
-		effList.Add (bugEff);
+		effList.Add (hitSpiderEff);
 		if (goldEff != null)
 			goldEff.TrySetActive (false);
 		if (dimEff != null)
@@ -128,7 +128,7 @@ public class UIEndEggUnlockItem : MonoBehaviour
 			label_num.text = tmp;
 		
 		yield return new WaitForSeconds (3f);
-		PlayerSystem.Instance.itemSys.SlowTimeNum += int.Parse (tmp);
+		PlayerSystem.Instance.itemSys.ShellNum += int.Parse (tmp);
 	}
 
 	//治疗

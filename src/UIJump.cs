@@ -115,7 +115,6 @@ public class UIJump : MonoBehaviour
             jumpmeter = 3000;
             Debug.LogFormat("<color=green>JumpFull:{0}</color>", jumpmeter);
             Hide();
-            PlayerSystem.Instance.moneySys.AddMoney(MoneySystem.MoneyType.Gold, -200);
             Jump(jumpmeter);
         };
 
@@ -141,7 +140,6 @@ public class UIJump : MonoBehaviour
             jumpmeter = 1000f;
             Debug.LogFormat("<color=green>JumpHalf:{0}</color>", jumpmeter);
             Hide();
-            PlayerSystem.Instance.moneySys.AddMoney(MoneySystem.MoneyType.Gold, -50);
             Jump(jumpmeter);
         };
 

@@ -47,7 +47,7 @@ public class UIRiderSkillBar : UpcheckBase_rider
 
                 bar[i].SetActive(lv > i);
 
-                if (UIUpgradbtn.PressTime > 0 && UIUpgradbtn.PressTime + 0.5f > Time.time)
+                if (UIUpgradbtn_rider.PressTime > 0 && UIUpgradbtn_rider.PressTime + 0.5f > Time.time)
                 {
                     if (lv > lastPointNum && lv > i)
                     {
@@ -70,7 +70,7 @@ public class UIRiderSkillBar : UpcheckBase_rider
             {
                 barbg[i].SetActive(maxlv > i);
 
-                if (UIUpgradbtn.PressTime > 0 && UIUpgradbtn.PressTime + 0.5f > Time.time)
+                if (UIUpgradbtn_rider.PressTime > 0 && UIUpgradbtn_rider.PressTime + 0.5f > Time.time)
                 {
                     if (lv > lastPointNum && lv > i)
                     {

@@ -41,7 +41,7 @@ public class UIWinGetGold : MonoBehaviour {
 
 	private void OnEnable() {
 		GetRef();
-		if (LevelManager.Instance != null&&LevelManager.Instance.gameState == LevelManager.GS_Step.Win) {
+		if (LevelManager.Instance != null&&LevelManager.Instance.gameState == GameState.Gameover) {
 			if (PlayerSystem.Instance.isDoubleGold) {
 				DoubleDO();
 				if (go_GetDouble!=null) {
@@ -61,7 +61,7 @@ public class UIWinGetGold : MonoBehaviour {
 	}
 	
 	private void Update() {
-		if (LevelManager.Instance != null && LevelManager.Instance.gameState == LevelManager.GS_Step.Win) {
+		if (LevelManager.Instance != null && LevelManager.Instance.gameState == GameState.Gameover) {
 			if (!isHideGameOver) {
 				isHideGameOver = true;
 				if (GameCenter.instance.nowBlood > 0) {
