@@ -1,0 +1,64 @@
+// Stand-in for Unity's Component, Behaviour and MonoBehaviour: owner object access, enabled (OnEnable/OnDisable), coroutines and Invoke.
+using System.Collections;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject engGo;
+        internal bool engAwoken, engStarted;
+        internal virtual bool engOn => true;
+
+        public GameObject gameObject => engGo;
+        public Transform transform => engGo.engTransform;
+        public string tag { get => engGo.tag; set => engGo.tag = value; }
+        public override string name
+        {
+            get => engGo is null ? base.name : engGo.name;
+            set { if (engGo is null) base.name = value; else engGo.name = value; }
+        }
+
+        public T GetComponent<T>() => engGo.GetComponent<T>();
+        public Component GetComponent(System.Type type) => engGo.GetComponent(type);
+        public T[] GetComponents<T>() => engGo.GetComponents<T>();
+        public T GetComponentInChildren<T>() => engGo.GetComponentInChildren<T>(false);
+        public T GetComponentInChildren<T>(bool includeInactive) => engGo.GetComponentInChildren<T>(includeInactive);
+        public T[] GetComponentsInChildren<T>() => engGo.GetComponentsInChildren<T>(false);
+        public T[] GetComponentsInChildren<T>(bool includeInactive) => engGo.GetComponentsInChildren<T>(includeInactive);
+        public T GetComponentInParent<T>() => engGo.GetComponentInParent<T>();
+
+        public void SendMessage(string methodName) => engGo.SendMessage(methodName);
+        public void SendMessage(string methodName, object value) => engGo.SendMessage(methodName, value);
+        public void SendMessage(string methodName, SendMessageOptions options) => engGo.SendMessage(methodName, options);
+        public void SendMessage(string methodName, object value, SendMessageOptions options) => engGo.SendMessage(methodName, value, options);
+        public void BroadcastMessage(string methodName) => engGo.BroadcastMessage(methodName);
+        public void BroadcastMessage(string methodName, object parameter) => engGo.BroadcastMessage(methodName, parameter);
+    }
+
+    public class Behaviour : Component
+    {
+        internal bool engEnabled = true;
+        internal override bool engOn => engEnabled;
+
+        public bool enabled
+        {
+            get => engEnabled;
+            set
+            {
+                if (engEnabled == value) return;
+                engEnabled = value;
+                if (engAwoken && !engDestroyed && engGo.engScene && engGo.activeInHierarchy)
+                    EngineLoop.Call(this, value ? "OnEnable" : "OnDisable");
+            }
+        }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        public Coroutine StartCoroutine(IEnumerator routine) => EngineLoop.StartCoroutine(this, routine);
+        public void StopAllCoroutines() => EngineLoop.StopCoroutines(this);
+        public void Invoke(string methodName, float time) => EngineLoop.AddInvoke(this, methodName, time, -1f);
+        public void InvokeRepeating(string methodName, float time, float repeatRate) => EngineLoop.AddInvoke(this, methodName, time, repeatRate);
+        public void CancelInvoke(string methodName) => EngineLoop.CancelInvoke(this, methodName);
+    }
+}

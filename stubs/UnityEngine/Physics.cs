@@ -1,0 +1,63 @@
+// Stand-in for Unity's physics: colliders hold their shape, Rigidbody2D moves by its velocity; nothing detects collisions.
+namespace UnityEngine
+{
+    public class Collider : Component
+    {
+        public bool isTrigger;
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center;
+        public Vector3 size = Vector3.one;
+    }
+
+    public class Collider2D : Behaviour
+    {
+        public bool isTrigger;
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 offset;
+        public Vector2 size = Vector2.one;
+    }
+
+    public class CircleCollider2D : Collider2D { }
+
+    public struct ContactPoint2D
+    {
+        public Vector2 point;
+    }
+
+    // Built by whoever plays the physics engine's part and handed to OnCollisionEnter2D.
+    public class Collision2D
+    {
+        public GameObject gameObject;
+        public ContactPoint2D[] contacts = new ContactPoint2D[0];
+    }
+
+    public class Rigidbody : Component
+    {
+        public bool isKinematic;
+        public bool useGravity = true;
+    }
+
+    // The frame loop calls its FixedUpdate. Mass is 1; no gravity is applied; kinematic bodies ignore forces.
+    public class Rigidbody2D : Component
+    {
+        public Vector2 velocity;
+        public bool isKinematic;
+        public float gravityScale = 1f;
+
+        public void AddForce(Vector2 force)
+        {
+            if (!isKinematic) velocity = velocity + force * Time.fixedDeltaTime;
+        }
+
+        void FixedUpdate()
+        {
+            transform.position = transform.position + (Vector3)(velocity * Time.fixedDeltaTime);
+        }
+    }
+}
