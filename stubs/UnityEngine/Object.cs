@@ -113,9 +113,9 @@ namespace UnityEngine
             for (Type t = src.GetType(); t != null && !coreTypes.Contains(t); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 {
-                    if (f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0 || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                    if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     // Stand-ins (this assembly) keep all their state, like Unity's native components; scripts copy public fields.
-                    if (!f.IsPublic && t.Assembly != typeof(Object).Assembly) continue;
+                    if ((!f.IsPublic || f.IsInitOnly) && t.Assembly != typeof(Object).Assembly) continue;
                     if (TryCopy(f.GetValue(src), map, depth, out object v)) f.SetValue(dst, v);
                 }
         }

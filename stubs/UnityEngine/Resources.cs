@@ -50,7 +50,7 @@ namespace UnityEngine
             else if (type == typeof(GameObject)) r = new GameObject(last, false);
             else if (!type.IsAbstract && !typeof(Component).IsAssignableFrom(type))
             {
-                r = (Object)Activator.CreateInstance(type);
+                r = (Object)Activator.CreateInstance(type, true);
                 r.name = last;
             }
             if (!(r is null)) cache[key] = r;

@@ -1,0 +1,5 @@
+public enum UIRootType
+{
+    Main,
+    Level,
+}
