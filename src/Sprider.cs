@@ -12,10 +12,10 @@ public class Sprider : MonoBehaviour
     public float pullScale = 0.1f;
 
     [Tooltip("击退力换算成后退速度的系数")]
-    public float hitScale = 0.01f;
+    public float hitScale = 0.05f;
 
     [Tooltip("后退速度每秒恢复量")]
-    public float backRecover = 20f;
+    public float backRecover = 100f;
 
     float backSpeed;
 
