@@ -132,6 +132,7 @@ namespace UnityEngine
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
     }
 
+    [Serializable]
     public struct Keyframe
     {
         public float time, value;
@@ -139,6 +140,7 @@ namespace UnityEngine
     }
 
     // Piecewise-linear curve over its keys; no keys gives 0.
+    [Serializable]
     public class AnimationCurve
     {
         Keyframe[] keys;

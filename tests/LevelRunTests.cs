@@ -1,0 +1,410 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>
+/// A level run through the game's own classes: the test builds the few objects a level scene holds (under the
+/// names the scripts look up), taps to start, and plays the physics engine's part by calling the collision methods.
+/// </summary>
+public class LevelRunTests : GameTest
+{
+    GameCenter gc;
+    Sprider spider;
+    GameObject template;
+
+    static GameObject Child(GameObject parent, string path)
+    {
+        GameObject go = parent;
+        foreach (string seg in path.Split('/'))
+        {
+            Transform t = go.transform.Find(seg);
+            if (t == null)
+            {
+                GameObject ch = new GameObject(seg);
+                ch.transform.parent = go.transform;
+                t = ch.transform;
+            }
+            go = t.gameObject;
+        }
+        return go;
+    }
+
+    static T Add<T>(GameObject parent, string path) where T : Component
+    {
+        return Child(parent, path).AddComponent<T>();
+    }
+
+    /// <summary>The objects a level scene holds, under the names the scripts look up; one frame stepped.</summary>
+    void BuildLevel(string scene, bool withLanes = false)
+    {
+        SceneManager.LoadScene(scene);
+        GameObject ui = new GameObject("UI Root");
+        ui.AddComponent<UIRoot>();
+        Add<Animation>(ui, "UIBlood");
+        Add<Animation>(ui, "Sprit/anm");
+        Add<UILabel>(ui, "Sprit/anm/Num");
+        Add<ComboUI>(ui, "combo").label = Add<UILabel>(ui, "combo/Label");
+        Add<ComboUI>(ui, "hit");
+        Add<ShowDis>(ui, "Spridericon");
+        Add<TweenPosition>(ui, "Spridericon/Waring");
+        Add<TweenColor>(ui, "Spridericon/Waring/waring");
+        Add<UILabel>(ui, "DelatDisNum");
+        Child(ui, "rul");
+        Add<TweenAlpha>(ui, "TranBlack/tranBlack");
+        Add<UIEnegry>(ui, "enegry");
+        Child(ui, "WinGetGold");
+        Child(ui, "WinPanel");
+        Add<UISlowTime>(ui, "slowTime").slowTimeGO = Child(ui, "slowTime/go");
+        Add<BattleUI>(ui, "battle");
+        Add<StartPauseColl>(ui, "startPause");
+        Child(new GameObject("GameBegin"), "Begin/StartGame");
+        BGColorChange bg = Add<BGColorChange>(new GameObject("BG"), "bg");
+        bg.gameObject.AddComponent<MeshRenderer>();
+        bg.colors = new[] { Color.white, Color.red };
+
+        GameObject gcGo = new GameObject("GameCenter");
+        gcGo.SetActive(false);
+        gcGo.AddComponent<AudioSource>();
+        Add<AudioSource>(gcGo, "Music").gameObject.AddComponent<SetMusic>();
+        spider = Add<Sprider>(gcGo, "Sprider");
+        Child(gcGo, "Sprider/spEff");
+        spider.transform.position = new Vector3(0, -10, 0);
+        template = Child(gcGo, "Me");
+        template.tag = "Me";
+        template.AddComponent<Me_Gold>().rends = new Renderer[0];
+        template.AddComponent<Me_Audio>().clips = new AudioClip[3];
+        template.AddComponent<Me_CreateEffect>();
+        template.AddComponent<Me_MC>().MCEff = Add<ParticleSystem>(template, "mc").transform;
+        template.AddComponent<Rigidbody2D>().isKinematic = true;
+        template.AddComponent<CircleCollider2D>();
+        template.AddComponent<AudioSource>();
+        Add<TrailRenderer>(template, "LeadEff");
+        Add<ParticleSystem>(template, "SpeedFire");
+        Me me = template.AddComponent<Me>();
+        me.anmObj = Add<Animator>(template, "anm").gameObject;
+        me.enegryEff = Child(template, "enegryEff");
+        me.energyFullEff = Child(template, "fullEff");
+        me.MeSpeedX = me.MeSpeedY = me.bugTimeUpXSpeed = me.bugTimeUpYSpeed = new AnimationCurve();
+        me.tails = new GameObject[0];
+        gc = gcGo.AddComponent<GameCenter>();
+        gc.hurtBlood = Add<Animation>(gcGo, "hurt").gameObject;
+        gc.dingerEff = Child(gcGo, "dinger").transform;
+        gc.CombEffect = Child(gcGo, "combEff").transform;
+        gcGo.SetActive(true);
+
+        GameObject camGo = new GameObject("MainCamGroup");
+        camGo.SetActive(false);
+        GameCam cam = camGo.AddComponent<GameCam>();
+        cam.parentCam = Add<Animator>(camGo, "Cam").transform;
+        cam.thisCam = Add<Camera>(camGo, "Cam/CamShake/MainCamera");
+        cam.speedLine = Add<ParticleSystem>(camGo, "speedLine");
+        cam.startCameraChangeAnimCurve = new AnimationCurve();
+        camGo.SetActive(true);
+
+        GameObject lm = new GameObject("LevelManager");
+        lm.AddComponent<LevelManager>();
+        lm.AddComponent<FristMoveMe>();
+        if (withLanes) new GameObject("lu2").AddComponent<LU2.CreateLU2>();
+        Step();
+    }
+
+    /// <summary>Taps the screen, holds the finger at the centre (the game runs at full speed) and returns Me.</summary>
+    GameObject TapAndHold()
+    {
+        Object.FindObjectOfType<StartPauseColl>().SendMessage("OnPress", true);
+        Input.SetTouches(new Touch { position = new Vector2(Screen.width / 2, 300), phase = TouchPhase.Stationary });
+        Step();
+        return GameUlti.GetMeInLevel();
+    }
+
+    static void Touch(Component target, string method, GameObject me)
+    {
+        if (method == "OnCollisionEnter2D")
+            target.SendMessage(method, new Collision2D { gameObject = me });
+        else
+            target.SendMessage(method, me.GetComponent<Collider2D>());
+    }
+
+    [Fact]
+    public void FirstTapStartsTheLevel_CostsOneStaminaOnce()
+    {
+        BuildLevel("L1");
+        Assert.Equal(GameState.Prepare, LevelManager.Instance.gameState);
+        Assert.Empty(Object.FindObjectsOfType<Me>());
+
+        GameObject me = TapAndHold();
+        Object.FindObjectOfType<FristMoveMe>().ClickScreen();
+
+        Assert.Equal(GameState.Playing, LevelManager.Instance.gameState);
+        Assert.Equal(4, TiliManager.Instance.CurTili);
+        Assert.True(me != null && me != template && me.activeSelf);
+        Assert.Equal(2, GameCam.Instance.gameState);
+        Assert.True(gc.MusicAudio.isPlaying);
+        Assert.Null(Object.FindObjectOfType<StartPauseColl>());
+    }
+
+    [Fact]
+    public void SpiderChasesMe_AndIsKnockedBackWhenItTouches()
+    {
+        BuildLevel("L1");
+        gc.spriderMinG = gc.spriderMaxG = 50;
+        GameObject me = TapAndHold();
+        me.GetComponent<Rigidbody2D>().isKinematic = false;
+        Input.SetTouches(new Touch { position = new Vector2(Screen.width, 300), phase = TouchPhase.Moved });
+        Step(25);
+        float near = GameCam.spriderDis;
+        Assert.InRange(near, 0.5f, 9f);
+        Assert.True(me.transform.position.x > 1f);
+        Assert.True(spider.transform.position.x > 0.5f);
+        Assert.Equal(((int)(near / 3f - 0.5f)).ToString(), GameObject.Find("/UI Root/DelatDisNum").GetComponent<UILabel>().text);
+
+        GameObject near_ = new GameObject("near");
+        near_.tag = "SpriderNear";
+        me.SendMessage("OnTriggerEnter2D", near_.AddComponent<CircleCollider2D>());
+        Step(50);
+        Assert.Equal(2, gc.nowBlood);
+        Assert.True(GameCam.spriderDis > near + 2f);
+    }
+
+    [Fact]
+    public void Pickups_AreCollected_AndAComboPushesTheSpiderBack()
+    {
+        BuildLevel("L1");
+        GameObject me = TapAndHold();
+        int sprit = PlayerSystem.Instance.moneySys.GetMoney(MoneySystem.MoneyType.Sprit);
+        GameObject sp = Object.Instantiate(Resources.Load<GameObject>("3_Prop/DaoJu/Sprit"));
+        GameObject gold = Object.Instantiate(Resources.Load<GameObject>("3_Borner/glod"));
+        Step();
+        Touch(sp.GetComponent<Enemy>(), "OnTriggerEnter2D", me);
+        Touch(gold.GetComponent<Enemy>(), "OnTriggerEnter2D", me);
+        Step();
+        Assert.True(sp == null && gold == null);
+        Assert.Equal(sprit + 1, PlayerSystem.Instance.moneySys.GetMoney(MoneySystem.MoneyType.Sprit));
+        Assert.Equal(1, Data_RecordLevel.Instance.curGetGoldNum);
+
+        GameObject corns = Object.Instantiate(Resources.Load<GameObject>("3_Prop/LotCorns"));
+        Touch(corns.GetComponent<Enemy>(), "OnTriggerEnter2D", me);
+        Step(40);
+        Assert.Equal(11, Data_RecordLevel.Instance.curGetGoldNum);
+
+        float y0 = spider.transform.position.y;
+        for (int i = 0; i < 8; i++)
+        {
+            Enemy nit = new GameObject("nit").AddComponent<Enemy>();
+            nit.enemyClass = 0;
+            Touch(nit, "OnTriggerEnter2D", me);
+        }
+        Assert.Equal("8", GameObject.Find("/UI Root/combo/Label").GetComponent<UILabel>().text);
+        Step(20);
+        Assert.True(spider.transform.position.y < y0 - 2f);
+    }
+
+    [Fact]
+    public void HeartAtFullHp_LeavesHpAtItsMaximum()
+    {
+        BuildLevel("L1");
+        GameObject me = TapAndHold();
+        GameObject heart = Object.Instantiate(Resources.Load<GameObject>("3_Prop/DaoJu/AddBlood"));
+        Touch(heart.GetComponent<Enemy>(), "OnTriggerEnter2D", me);
+        Step();
+        Assert.Equal(PlayerSystem.Instance.curCharacter.hp, gc.nowBlood);
+        Assert.True(heart == null);
+    }
+
+    [Fact]
+    public void Damage_IsFollowedByTwoSecondsOfInvulnerability()
+    {
+        BuildLevel("L1");
+        GameObject me = TapAndHold();
+        Enemy thorn = new GameObject("thorn").AddComponent<Enemy>();
+        thorn.enemyClass = 2;
+        Touch(thorn, "OnCollisionEnter2D", me);
+        Step(1, 1f);
+        Touch(thorn, "OnCollisionEnter2D", me);
+        Assert.Equal(2, gc.nowBlood);
+        Step(1, 1.1f);
+        Touch(thorn, "OnCollisionEnter2D", me);
+        Assert.Equal(1, gc.nowBlood);
+    }
+
+    [Fact]
+    public void FullEnergy_BreaksThroughOnlyAfterTheEnergyTutorial()
+    {
+        BuildLevel("L1");
+        GameObject me = TapAndHold();
+        UIEnegry bar = Object.FindObjectOfType<UIEnegry>();
+        gc.AddEnegry(150);
+        bar.SendMessage("OnClick");
+        Assert.False(gc.canChongpo);
+        Assert.Equal(100f, gc.nowEnegry);
+
+        PlayerPrefs.SetInt("EnergyUITeach", 1);
+        gc.AddEnegry(1);
+        Assert.True(gc.canChongpo);
+        bar.SendMessage("OnClick");
+        Assert.Equal(0f, gc.nowEnegry);
+        Assert.False(gc.canChongpo);
+        Assert.Equal(3000f, me.GetComponent<Me>().enegryFast);
+    }
+
+    [Fact]
+    public void MountAndShell_EachAbsorbOneHit()
+    {
+        BuildLevel("L1");
+        GameObject me = TapAndHold();
+        Me m = me.GetComponent<Me>();
+        GameObject bug = Object.Instantiate(Resources.Load<GameObject>("3_Prop/DaoJu/buger1"));
+        bug.transform.position = me.transform.position + new Vector3(0, 10, 0);
+        Step();
+        Assert.True(bug.GetComponent<BugMove>().enabled);
+        Guard01 rider = bug.GetComponentInChildren<Guard01>();
+        Touch(rider, "OnTriggerEnter2D", me);
+        Step(5);
+        Assert.True(m.isBug);
+        Assert.Same(me.transform, rider.transform.parent);
+
+        m.AddHP(-1, 2);
+        Assert.False(m.isBug);
+        Assert.Equal(3, gc.nowBlood);
+        Assert.Equal(1f, rider.GetComponentInParent<BugMove>().moveSpeed);
+
+        GameObject shell = Object.Instantiate(Resources.Load<GameObject>("3_Prop/DaoJu/My_guarder"));
+        Touch(shell.GetComponent<Guard01>(), "OnTriggerEnter2D", me);
+        Assert.True(m.inShell);
+        m.AddHP(-1, 2);
+        Assert.False(m.inShell);
+        Assert.Equal(3, gc.nowBlood);
+    }
+
+    [Fact]
+    public void CarriedMountItem_IsSpentAndAppearsAtMe()
+    {
+        BuildLevel("L1");
+        GameObject me = TapAndHold();
+        PlayerSystem.Instance.itemSys.BugNum = 2;
+        GameObject item = new GameObject("bugItem");
+        item.SetActive(false);
+        item.AddComponent<TweenScale>();
+        GameObject btn = Child(item, "btn");
+        UI_Link link = item.AddComponent<UI_Link>();
+        link.Links = new[] { "lock", "unlock", "num", "btn", "uselock" }
+            .Select(n => new UI_Link.Data { name = n, linkObj = Child(item, n) }).ToArray();
+        item.AddComponent<UIDaoJuItemBug>();
+        item.SetActive(true);
+        Step();
+
+        UIEventListener.Get(btn).onClick(btn);
+        Assert.Equal(1, PlayerSystem.Instance.itemSys.BugNum);
+        Guard01 mount = Object.FindObjectOfType<Guard01>();
+        Assert.Equal(me.transform.position.y, mount.transform.parent.position.y);
+        Assert.False(item.activeSelf);
+    }
+
+    [Fact]
+    public void Pause_FreezesGameSpeedAndSlowTime()
+    {
+        BuildLevel("L1");
+        TapAndHold();
+        UISlowTime.Instance.Slow();
+        BattleUI.Instance.Pause();
+        Step(60, 0.1f);
+        Assert.Equal(1E-05f, GameSpeed.otherTimeScale);
+        Assert.True(UISlowTime.Instance.IsSlow);
+
+        BattleUI.Instance.Resume();
+        Step(150, 0.1f);
+        Assert.False(UISlowTime.Instance.IsSlow);
+        Assert.True(GameSpeed.otherTimeScale > 0.9f);
+    }
+
+    [Fact]
+    public void DyingInANormalLevel_EndsTheRunWithoutARebornOffer()
+    {
+        BuildLevel("L1");
+        GameObject me = TapAndHold();
+        adm.CompleteNextAd = true;
+        me.GetComponent<Me>().AddHP(-3, 2);
+        Assert.Equal(GameState.Gameover, LevelManager.Instance.gameState);
+        Step(60, 0.05f);
+        Assert.True(me == null);
+        Assert.True(GameObject.Find("/UI Root").transform.Find("WinGetGold").gameObject.activeSelf);
+        Assert.True(adm.CompleteNextAd);
+    }
+
+    [Fact]
+    public void DyingInEndless_WithoutAnAdEndsTheRun()
+    {
+        BuildLevel("endless");
+        GameObject me = TapAndHold();
+        me.GetComponent<Me>().AddHP(-3, 2);
+        Assert.Equal(GameState.Playing, LevelManager.Instance.gameState);
+        Step(60, 0.05f);
+        Assert.Equal(GameState.Gameover, LevelManager.Instance.gameState);
+        Assert.True(GameUlti.GetMeInLevel() == null);
+    }
+
+    [Fact]
+    public void DyingInEndless_AWatchedAdRebornsOnce()
+    {
+        BuildLevel("endless");
+        GameObject me = TapAndHold();
+        adm.CompleteNextAd = true;
+        me.GetComponent<Me>().AddHP(-3, 2);
+        Step(60, 0.05f);
+        GameObject again = GameUlti.GetMeInLevel();
+        Assert.True(me == null && again != null);
+        Assert.Equal(3, gc.nowBlood);
+        Assert.Equal(GameState.Playing, LevelManager.Instance.gameState);
+        Assert.Single(Object.FindObjectsOfType<Me>());
+
+        Step(1, 2.1f);
+        adm.CompleteNextAd = true;
+        again.GetComponent<Me>().AddHP(-3, 2);
+        Assert.Equal(GameState.Gameover, LevelManager.Instance.gameState);
+        Assert.True(adm.CompleteNextAd);
+    }
+
+    [Fact]
+    public void EndlessRun_BuildsLanes_WithARewardLaneEvery1000m()
+    {
+        BuildLevel("endless", true);
+        Step(40);
+        Assert.Contains(Object.FindObjectsOfType<Enemy>(), e => e.enemyClass == 12);
+        GameObject me = TapAndHold();
+        float start = GameUlti.GetStartPointInLevel().transform.position.y;
+        for (int i = 0; i < 480; i++)
+        {
+            me.transform.position = new Vector3(0, start + 5 * i, 0);
+            Step();
+        }
+        var reward = LU2.CreateLU2.GetJiangLiLuRecord();
+        Assert.Single(reward);
+        Assert.InRange(reward[0][0], 1000 / 0.51f - 5, 1000 / 0.51f + 150);
+        Assert.Equal(200f, reward[0][2]);
+        float run = Data_RecordLevel.Instance.runMeter;
+        Assert.InRange(run, (5 * 479 - 200 - 5) * 0.51f, (5 * 479 - 200) * 0.51f + 1);
+    }
+
+    [Fact]
+    public void FlyingEgg_CracksAfterItsTouches()
+    {
+        BuildLevel("endless");
+        new GameObject("eggs").AddComponent<FlyEggCreater>();
+        GameObject me = TapAndHold();
+        me.transform.position = new Vector3(0, 420, 0);
+        Step(3);
+        FlyEgg rocket = Object.FindObjectOfType<FlyEgg>();
+        GetEgg egg = rocket.GetComponentInChildren<GetEgg>();
+        Assert.Equal("1", egg.eggID);
+        Step(1, 1.1f);
+        for (int i = 0; i < 3; i++)
+        {
+            egg.OnCollisionEnter2D(new Collision2D { gameObject = me });
+            Step(1, 1.1f);
+        }
+        Assert.Equal(new[] { "1" }, LevelManager.Instance.eggGetList);
+        Assert.True(rocket == null);
+        Assert.Equal(Color.red, BGColorChange.Instance.GetComponent<Renderer>().material.GetColor("_Color"));
+    }
+}
