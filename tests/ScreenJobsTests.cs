@@ -101,6 +101,25 @@ public class ScreenJobsTests : GameTest
     }
 
     [Fact]
+    public void EggWithAShield_AddsShells_NotSlowTime()
+    {
+        MenuScene();
+        RunInLevel();
+        LevelManager.Instance.eggGetList.Add("3");
+        UIEndUnlockEggs.CheckInstance();
+        UIEndUnlockEggs.Instance.Init(null);
+        var item = UIEndUnlockEggs.Instance.GetComponentInChildren<UIEndEggUnlockItem>();
+        int shells = PlayerSystem.Instance.itemSys.ShellNum, slow = PlayerSystem.Instance.itemSys.SlowTimeNum;
+
+        item.rewardInfo = "hudun:2";
+        item.DoOpen();
+        Step(100, 0.05f);
+
+        Assert.Equal(shells + 2, PlayerSystem.Instance.itemSys.ShellNum);
+        Assert.Equal(slow, PlayerSystem.Instance.itemSys.SlowTimeNum);
+    }
+
+    [Fact]
     public void EggsJustOpened_TapBeforeTheRewardArrives_DoesNotCloseTheScreen()
     {
         MenuScene();
@@ -256,6 +275,23 @@ public class ScreenJobsTests : GameTest
         Assert.Equal("130/500", Bar(panel, 1).text);
         Assert.Equal("12/30", Bar(panel, 2).text);
         Assert.Equal("m1:;m2:130;m5:", PlayerPrefs.GetString("RandomMissionManager"));
+    }
+
+    [Fact]
+    public void Missions_OfStonesBeesAndCicadas_EachCountTheirOwnThing()
+    {
+        var root = MenuScene();
+        RunInLevel();
+        GameEvent.OnGetRock(2);
+        GameEvent.OnGetBee(1);
+        GameEvent.OnGetBug(3);
+
+        QuestPanel(root, "m10:;m11:;m12:");
+        var missions = RandomMissionManager.Instance.endlessMissionDatas;
+
+        Assert.Equal(2, ((Data_QuestMission_BreakStone)missions[0]).GetCur());
+        Assert.Equal(1, ((Data_QuestMission_RideBeeNum)missions[1]).GetCur());
+        Assert.Equal(0, ((Data_QuestMission_RideZhiliaoNum)missions[2]).GetCur());
     }
 
     [Fact]
