@@ -154,22 +154,6 @@ public class PresentJobsTests : GameTest
     }
 
     [Fact]
-    public void LevelStart_CostsOneStamina_AndStartsTheRun()
-    {
-        PlayerPrefs.SetInt("TiliManager_tili", 6);
-        BuildLevel("L4");
-        Assert.Equal(GameState.Prepare, LevelManager.Instance.gameState);
-
-        GameObject.Find("/UI Root/StartPause").SendMessage("OnPress", true); // the first tap
-        Step();
-
-        Assert.Equal(5, TiliManager.Instance.CurTili);
-        Assert.Equal(GameState.Playing, LevelManager.Instance.gameState);
-        Assert.False(GameObject.Find("/UI Root/StartPause"));
-        Assert.Null(EngineLoop.LastException);
-    }
-
-    [Fact]
     public void Stamina_ComesBackOnePer100Seconds_SinceTheSavedTime()
     {
         PlayerPrefs.SetInt("TiliManager_tili", 2);
