@@ -1,74 +1,20 @@
-using UnityEngine;
-
-public class Data_QuestMission_RunMeter : Data_QuestMission
+/// <summary>
+/// 跑的米数
+/// </summary>
+public class Data_QuestMission_RunMeter : Data_QuestMission_Count
 {
-    private int num;
-
-    private int cur;
-
     public Data_QuestMission_RunMeter(string[] p)
         : base(p)
     {
-        this.num = int.Parse(this.paramStr);
     }
 
-    public int GetNum()
+    protected override int GetCurInRun(Data_RecordLevel record)
     {
-        return this.num;
+        return (int)record.runMeter;
     }
 
     public int lastCur()
     {
-        return this.cur;
-    }
-
-    public int GetCur()
-    {
-        if (this.isNewMission)
-        {
-            return 0;
-        }
-        int num = 0;
-        if (LevelManager.Instance != null && Data_RecordLevel.Instance != null)
-        {
-            num = (int)Data_RecordLevel.Instance.runMeter;
-        }
-        if (this.cumulativeStr == "1")
-        {
-            return num + this.cur;
-        }
-        return num;
-    }
-
-    public override bool CanRandom()
-    {
-        return true;
-    }
-
-    public override bool CanFinish()
-    {
-        return this.GetCur() >= this.GetNum();
-    }
-
-    public override object GetSaveData()
-    {
-        if (this.cumulativeStr == "1")
-        {
-            return this.GetCur();
-        }
-        return null;
-    }
-
-    public override void SetSaveData(object p)
-    {
-        if (this.cumulativeStr == "1")
-        {
-            this.cur = (int)p;
-        }
-    }
-
-    public override int GetSaveType()
-    {
-        return 0;
+        return this.LastCur();
     }
 }
