@@ -24,9 +24,11 @@ namespace LitJson
         {
         }
 
-        public static implicit operator JsonData(int data) { JsonData d = new JsonData(); d.type = JsonType.Int; d.num = data; return d; }
-        public static implicit operator JsonData(double data) { JsonData d = new JsonData(); d.type = JsonType.Double; d.dbl = data; return d; }
-        public static implicit operator JsonData(string data) { JsonData d = new JsonData(); d.type = JsonType.String; d.str = data; return d; }
+        JsonData(JsonType t) { type = t; }
+
+        public static implicit operator JsonData(int data) { return new JsonData(JsonType.Int) { num = data }; }
+        public static implicit operator JsonData(double data) { return new JsonData(JsonType.Double) { dbl = data }; }
+        public static implicit operator JsonData(string data) { return new JsonData(JsonType.String) { str = data }; }
 
         // A missing key (or a JSON null) gives null.
         public JsonData this[string prop]
@@ -61,9 +63,9 @@ namespace LitJson
         {
             if (value == null || value is JsonData) return (JsonData)value;
             if (value is int) return (int)value;
-            if (value is long) { JsonData d = new JsonData(); d.type = JsonType.Long; d.num = (long)value; return d; }
+            if (value is long) return new JsonData(JsonType.Long) { num = (long)value };
             if (value is float || value is double) return Convert.ToDouble(value);
-            if (value is bool) { JsonData d = new JsonData(); d.type = JsonType.Boolean; d.flag = (bool)value; return d; }
+            if (value is bool) return new JsonData(JsonType.Boolean) { flag = (bool)value };
             return value.ToString();
         }
 
@@ -144,10 +146,10 @@ namespace LitJson
                     int i;
                     long l;
                     if (e.TryGetInt32(out i)) return i;
-                    if (e.TryGetInt64(out l)) { d.type = JsonType.Long; d.num = l; return d; }
+                    if (e.TryGetInt64(out l)) return new JsonData(JsonType.Long) { num = l };
                     return e.GetDouble();
                 case JsonValueKind.True:
-                case JsonValueKind.False: d.type = JsonType.Boolean; d.flag = e.GetBoolean(); return d;
+                case JsonValueKind.False: return new JsonData(JsonType.Boolean) { flag = e.GetBoolean() };
                 default: return null;
             }
         }

@@ -5,12 +5,12 @@ using AnimationOrTween;
 namespace AnimationOrTween
 {
     public enum Direction { Reverse = -1, Toggle = 0, Forward = 1 }
-    public enum EnableCondition { DoNothing = 0, EnableThenPlay, IgnoreDisabledState }
+    public enum EnableCondition { DoNothing = 0, EnableThenPlay }
 }
 
 public class UICamera : MonoBehaviour
 {
-    public enum EventType { World_3D, UI_3D, World_2D, UI_2D, None }
+    public enum EventType { UI_3D, World_2D, UI_2D, None }
 
     public EventType eventType = EventType.UI_3D;
 

@@ -41,7 +41,7 @@ public static class NGUITools
 
     public static void DestroyImmediate(Object obj)
     {
-        if (obj != null) Object.DestroyImmediate(obj);
+        if (obj != null) EngineLoop.DestroyNow(obj);
     }
 
     public static void SetDirty(Object obj)

@@ -24,18 +24,14 @@ public class UILabel : UIWidget
     public string text { get { return mText; } set { mText = value ?? ""; } }
 }
 
-public abstract class UIBasicSprite : UIWidget
+public class UISprite : UIWidget
 {
     float mFill = 1f;
     public float fillAmount { get { return mFill; } set { mFill = Mathf.Clamp01(value); } }
-}
-
-public class UISprite : UIBasicSprite
-{
     public string spriteName { get; set; }
 }
 
-public class UI2DSprite : UIBasicSprite
+public class UI2DSprite : UIWidget
 {
     public Sprite sprite2D { get; set; }
 }
@@ -50,12 +46,8 @@ public class UIRoot : MonoBehaviour
 {
 }
 
-public class UIWidgetContainer : MonoBehaviour
-{
-}
-
 // Lays its active children out in a row (NGUI's default cell width) on the next Update after repositionNow is set.
-public class UIGrid : UIWidgetContainer
+public class UIGrid : MonoBehaviour
 {
     const float CellWidth = 200f;
     public bool repositionNow { get; set; }
@@ -73,14 +65,10 @@ public class UIGrid : UIWidgetContainer
     }
 }
 
-public class UIProgressBar : UIWidgetContainer
+public class UISlider : MonoBehaviour
 {
     float mValue = 1f;
     public float value { get { return mValue; } set { mValue = Mathf.Clamp01(value); } }
-}
-
-public class UISlider : UIProgressBar
-{
 }
 
 // The centred child: the one the host/test set, else the active child nearest the centre of the panel (or parent).

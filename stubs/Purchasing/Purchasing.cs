@@ -1,15 +1,6 @@
 // Stand-in for Unity IAP 1.x: a store holding the builder's products that answers every purchase unpaid and every restore false; only UnityPurchasing.ApprovePurchase (a test's call) completes a purchase.
 using System;
 using System.Collections.Generic;
-using UnityEngine.Purchasing.Extension;
-
-namespace UnityEngine.Purchasing.Extension
-{
-    public interface IPurchasingModule { }
-
-    public abstract class AbstractPurchasingModule : IPurchasingModule { }
-}
-
 namespace UnityEngine.Purchasing.Security
 {
     public class CrossPlatformValidator { }
@@ -17,21 +8,19 @@ namespace UnityEngine.Purchasing.Security
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
-    public enum PurchaseProcessingResult { Complete, Pending }
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
-    public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
+    public enum ProductType { Consumable, NonConsumable }
+    public enum PurchaseProcessingResult { Complete }
+    public enum InitializationFailureReason { }
+    public enum PurchaseFailureReason { PaymentDeclined }
 
-    public interface IStoreExtension { }
-
-    public interface IAppleExtensions : IStoreExtension
+    public interface IAppleExtensions
     {
         void RestoreTransactions(Action<bool> callback);
     }
 
     public interface IExtensionProvider
     {
-        T GetExtension<T>() where T : IStoreExtension;
+        T GetExtension<T>();
     }
 
     public interface IStoreController
@@ -114,7 +103,7 @@ namespace UnityEngine.Purchasing
         public Product purchasedProduct { get; private set; }
     }
 
-    public class StandardPurchasingModule : AbstractPurchasingModule
+    public class StandardPurchasingModule
     {
         static readonly StandardPurchasingModule instance = new StandardPurchasingModule();
 
@@ -125,7 +114,7 @@ namespace UnityEngine.Purchasing
     {
         internal readonly List<ProductDefinition> products = new List<ProductDefinition>();
 
-        public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest)
+        public static ConfigurationBuilder Instance(StandardPurchasingModule module)
         {
             return new ConfigurationBuilder();
         }
@@ -183,7 +172,7 @@ namespace UnityEngine.Purchasing
                 listener.OnPurchaseFailed(p, PurchaseFailureReason.PaymentDeclined);
             }
 
-            public T GetExtension<T>() where T : IStoreExtension
+            public T GetExtension<T>()
             {
                 return this is T ? (T)(object)this : default(T);
             }

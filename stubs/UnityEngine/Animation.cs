@@ -5,10 +5,8 @@ namespace UnityEngine
 {
     public class AnimationClip : Object { }
 
-    public class TrackedReference { }
-
     // A clip's playback state; a blank clip has no frames, so length is 0.
-    public class AnimationState : TrackedReference
+    public class AnimationState
     {
         public AnimationClip clip;
         public float length;
@@ -39,11 +37,9 @@ namespace UnityEngine
             }
         }
 
-        public bool isPlaying { get { return playing != null && IsPlaying(playing); } }
-
-        public bool IsPlaying(string name)
+        public bool isPlaying
         {
-            return playing == name && (Time.frameCount == playFrame || Time.time - playTime < this[name].length);
+            get { return playing != null && (Time.frameCount == playFrame || Time.time - playTime < this[playing].length); }
         }
 
         public bool Play()

@@ -12,7 +12,6 @@ namespace UnityEngine
         public static bool isEditor => false;
         public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
 
-        public static void LoadLevel(string name) => EngineLoop.LoadScene(name, null);
         public static void LoadLevel(int index)
         {
             if (index < 0 || index >= EngineLoop.Scenes.Length) { Debug.LogError("Scene with build index " + index + " couldn't be loaded."); return; }
@@ -26,15 +25,13 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float engSeconds;
         public WaitForSeconds(float seconds) { engSeconds = seconds; }
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -47,10 +44,9 @@ namespace UnityEngine
     }
 
     // A scene load asked for asynchronously happens at the end of the frame; isDone is true from then on.
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1f : 0f;
     }
 }
 

@@ -19,20 +19,14 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => engGo.GetComponent<T>();
-        public Component GetComponent(System.Type type) => engGo.GetComponent(type);
-        public T[] GetComponents<T>() => engGo.GetComponents<T>();
         public T GetComponentInChildren<T>() => engGo.GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => engGo.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => engGo.GetComponentsInChildren<T>(false);
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => engGo.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => engGo.GetComponentInParent<T>();
 
         public void SendMessage(string methodName) => engGo.SendMessage(methodName);
         public void SendMessage(string methodName, object value) => engGo.SendMessage(methodName, value);
-        public void SendMessage(string methodName, SendMessageOptions options) => engGo.SendMessage(methodName, options);
-        public void SendMessage(string methodName, object value, SendMessageOptions options) => engGo.SendMessage(methodName, value, options);
-        public void BroadcastMessage(string methodName) => engGo.BroadcastMessage(methodName);
-        public void BroadcastMessage(string methodName, object parameter) => engGo.BroadcastMessage(methodName, parameter);
+        public void BroadcastMessage(string methodName) => engGo.Send(methodName, null, false, SendMessageOptions.RequireReceiver, true);
     }
 
     public class Behaviour : Component

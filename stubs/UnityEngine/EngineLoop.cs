@@ -1,9 +1,6 @@
 // Host entry of the engine stand-in (not Unity API): the frame loop, lifecycle dispatch, coroutines, Invoke, destroys and scene loads.
-// Lifecycle methods (Awake, OnEnable, Start, Update, FixedUpdate, LateUpdate, OnGUI, OnDisable, OnDestroy, OnApplicationQuit)
-// are found by reflection (public or private, most derived first) on ANY Component, not only MonoBehaviour: a stand-in such
-// as Rigidbody2D may simply declare a private FixedUpdate(). A Component that is not a Behaviour counts as always enabled.
-// FixedUpdate runs once per Time.fixedDeltaTime of scaled time accumulated (Time.deltaTime = fixedDeltaTime inside it).
-// Exceptions thrown by game methods are logged to stderr and the frame goes on, as in Unity (last one: LastException).
+// Lifecycle methods are found by reflection (public or private) on any Component (Rigidbody2D declares a private FixedUpdate);
+// a Component that is not a Behaviour is always enabled. Exceptions in game methods are logged and the frame goes on.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -136,13 +133,16 @@ namespace UnityEngine
         internal static void Activate(GameObject go)
         {
             foreach (var c in go.engComps.ToArray())
-            {
-                if (c.engDestroyed || !go.activeInHierarchy) continue;
-                if (!c.engAwoken) { c.engAwoken = true; Call(c, "Awake"); }
-                if (c.engOn && !c.engDestroyed && go.activeInHierarchy) Call(c, "OnEnable");
-            }
+                if (!c.engDestroyed && go.activeInHierarchy) Wake(c);
             foreach (var ch in go.engTransform.engChildren.ToArray())
                 if (ch.engGo.engActive && go.activeInHierarchy) Activate(ch.engGo);
+        }
+
+        // Awake once, then OnEnable if the component is enabled and still active.
+        internal static void Wake(Component c)
+        {
+            if (!c.engAwoken) { c.engAwoken = true; Call(c, "Awake"); }
+            if (c.engOn && !c.engDestroyed && c.engGo.activeInHierarchy) Call(c, "OnEnable");
         }
 
         internal static void Deactivate(GameObject go)

@@ -49,12 +49,7 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(componentType, true);
             c.engGo = this;
             engComps.Add(c);
-            if (engScene && activeInHierarchy)
-            {
-                c.engAwoken = true;
-                EngineLoop.Call(c, "Awake");
-                if (c.engOn && !c.engDestroyed && activeInHierarchy) EngineLoop.Call(c, "OnEnable");
-            }
+            if (engScene && activeInHierarchy) EngineLoop.Wake(c);
             return c;
         }
 
@@ -63,7 +58,7 @@ namespace UnityEngine
             foreach (var c in engComps) if (c is T t) return t;
             return default(T);
         }
-        public Component GetComponent(Type type) => engComps.FirstOrDefault(type.IsInstanceOfType);
+        internal Component GetComponent(Type type) => engComps.FirstOrDefault(type.IsInstanceOfType);
         public T[] GetComponents<T>() => engComps.OfType<T>().ToArray();
 
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
@@ -139,11 +134,8 @@ namespace UnityEngine
         public void SendMessage(string methodName) => Send(methodName, null, false, SendMessageOptions.RequireReceiver, false);
         public void SendMessage(string methodName, object value) => Send(methodName, value, true, SendMessageOptions.RequireReceiver, false);
         public void SendMessage(string methodName, SendMessageOptions options) => Send(methodName, null, false, options, false);
-        public void SendMessage(string methodName, object value, SendMessageOptions options) => Send(methodName, value, true, options, false);
-        public void BroadcastMessage(string methodName) => Send(methodName, null, false, SendMessageOptions.RequireReceiver, true);
-        public void BroadcastMessage(string methodName, object parameter) => Send(methodName, parameter, true, SendMessageOptions.RequireReceiver, true);
 
-        void Send(string methodName, object value, bool hasValue, SendMessageOptions options, bool broadcast)
+        internal void Send(string methodName, object value, bool hasValue, SendMessageOptions options, bool broadcast)
         {
             bool found = false;
             var targets = broadcast ? GetComponentsInChildren<MonoBehaviour>(false) : GetComponents<MonoBehaviour>();

@@ -132,30 +132,10 @@ namespace UnityEngine
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
     }
 
-    [Serializable]
-    public struct Keyframe
-    {
-        public float time, value;
-        public Keyframe(float time, float value) { this.time = time; this.value = value; }
-    }
-
-    // Piecewise-linear curve over its keys; no keys gives 0.
+    // Nothing here gives a curve keys, and a curve without keys evaluates to 0.
     [Serializable]
     public class AnimationCurve
     {
-        Keyframe[] keys;
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
-        public float Evaluate(float time)
-        {
-            if (keys.Length == 0) return 0f;
-            if (time <= keys[0].time) return keys[0].value;
-            for (int i = 1; i < keys.Length; i++)
-            {
-                Keyframe a = keys[i - 1], b = keys[i];
-                if (time <= b.time)
-                    return b.time > a.time ? Mathf.Lerp(a.value, b.value, (time - a.time) / (b.time - a.time)) : b.value;
-            }
-            return keys[keys.Length - 1].value;
-        }
+        public float Evaluate(float time) { return 0f; }
     }
 }

@@ -34,7 +34,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Destroy(obj, 0f);
         public static void Destroy(Object obj, float t) { if (!(obj is null)) EngineLoop.QueueDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { if (!(obj is null)) EngineLoop.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {

@@ -1,13 +1,9 @@
 // Stand-in for Unity's physics: colliders hold their shape, Rigidbody2D moves by its velocity; nothing detects collisions.
 namespace UnityEngine
 {
-    public class Collider : Component
+    public class BoxCollider : Component
     {
         public bool isTrigger;
-    }
-
-    public class BoxCollider : Collider
-    {
         public Vector3 center;
         public Vector3 size = Vector3.one;
     }

@@ -40,13 +40,10 @@ namespace UnityEngine
         internal static void engClear() => data = new Dictionary<string, object>();
 
         public static bool HasKey(string key) => D.ContainsKey(key);
-        public static void DeleteKey(string key) => D.Remove(key);
         public static void DeleteAll() => D.Clear();
 
-        public static int GetInt(string key) => GetInt(key, 0);
-        public static int GetInt(string key, int defaultValue) => D.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key) => GetFloat(key, 0f);
-        public static float GetFloat(string key, float defaultValue) => D.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
+        public static int GetInt(string key) => D.TryGetValue(key, out object v) && v is int i ? i : 0;
+        public static float GetFloat(string key) => D.TryGetValue(key, out object v) && v is float f ? f : 0f;
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => D.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
 

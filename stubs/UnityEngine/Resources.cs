@@ -76,7 +76,7 @@ namespace UnityEngine
                 .FirstOrDefault();
         }
 
-        // ---- prefab description (see /tmp/plan.md): an asset object tree, fields set after the whole tree exists.
+        // ---- prefab description (design.md): an asset object tree, fields set after the whole tree exists.
         static GameObject BuildPrefab(string json, string defaultName)
         {
             using (var doc = JsonDocument.Parse(json, new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }))
