@@ -26,15 +26,7 @@ public class BGColorChange : MonoBehaviour
 
     public void RefreshColor()
     {
-        if (colors == null || colors.Length == 0)
-        {
-            return;
-        }
         colorIndex = (colorIndex + 1) % colors.Length;
-        Renderer rend = GetComponent<Renderer>();
-        if (rend != null && rend.material != null)
-        {
-            rend.material.SetColor("_Color", colors[colorIndex]);
-        }
+        GetComponent<Renderer>().material.SetColor("_Color", colors[colorIndex]);
     }
 }

@@ -19,7 +19,6 @@ public class BattleUI : MonoBehaviour
     void Awake()
     {
         Instance = this;
-        IsPause = false;
     }
 
     void OnDestroy()

@@ -91,18 +91,9 @@ public class Data_Character
         {
             unlocked = PlayerPrefs.GetInt(Key("unlocked")) == 1;
         }
-        if (PlayerPrefs.HasKey(Key("isNew")))
-        {
-            IsNew = PlayerPrefs.GetInt(Key("isNew")) == 1;
-        }
-        if (PlayerPrefs.HasKey(Key("hpLv")))
-        {
-            curHPLevel = PlayerPrefs.GetInt(Key("hpLv"));
-        }
-        if (PlayerPrefs.HasKey(Key("skillLv")))
-        {
-            curSkillLevel = PlayerPrefs.GetInt(Key("skillLv"));
-        }
+        IsNew = PlayerPrefs.GetInt(Key("isNew")) == 1;
+        curHPLevel = PlayerPrefs.GetInt(Key("hpLv"));
+        curSkillLevel = PlayerPrefs.GetInt(Key("skillLv"));
         RefreshAtt();
     }
 
@@ -131,19 +122,7 @@ public class Data_Character
         slickness = baseSlickness;
         healing = baseHealing;
         enegry = baseEnegry;
-        SetAtt(skill, GetBaseAtt(skill) + curSkillLevel);
-    }
-
-    float GetBaseAtt(string att)
-    {
-        switch (att)
-        {
-            case "impact": return baseImpact;
-            case "slickness": return baseSlickness;
-            case "healing": return baseHealing;
-            case "enegry": return baseEnegry;
-        }
-        return 0;
+        SetAtt(skill, GetCurAtt(skill) + curSkillLevel);
     }
 
     protected void SetAtt(string att, float value)

@@ -19,7 +19,7 @@ public class Data_CopyAtt
         this.owner = owner;
         copiedId = p[1];
         unlockCostStr = p[2];
-        isUnlock = PlayerPrefs.HasKey(Key) && PlayerPrefs.GetInt(Key) == 1;
+        isUnlock = PlayerPrefs.GetInt(Key) == 1;
     }
 
     string Key

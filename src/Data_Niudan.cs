@@ -76,9 +76,6 @@ public class Data_Niudan
             case "chan":
                 itemSys.ZhiliaoNum += num;
                 break;
-            case "blood":
-                itemSys.HealNum += num;
-                break;
             case "hudun":
                 itemSys.ShellNum += num;
                 break;

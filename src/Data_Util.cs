@@ -30,7 +30,7 @@ public static class Data_Util
     /// <summary>
     /// 读一张表，跳过表头和空行，每行按,分开
     /// </summary>
-    static List<string[]> LoadTable(string path)
+    internal static List<string[]> LoadTable(string path)
     {
         List<string[]> rows = new List<string[]>();
         TextAsset ta = Resources.Load<TextAsset>(path);
@@ -166,36 +166,27 @@ public static class Data_Util
         {
             characters = new Dictionary<string, Data_Character>();
             List<string[]> attRows = LoadTable("data/copyatt");
-            List<Data_CharacterCopy> copies = new List<Data_CharacterCopy>();
             foreach (string[] p in LoadTable("data/character"))
             {
-                bool isCopy = false;
+                Data_CharacterCopy copy = null;
                 foreach (string[] a in attRows)
                 {
-                    if (a[0] == p[0])
+                    if (a[0] != p[0])
                     {
-                        isCopy = true;
+                        continue;
                     }
-                }
-                if (!isCopy)
-                {
-                    characters[p[0]] = new Data_Character(p);
-                    continue;
-                }
-                Data_CharacterCopy copy = new Data_CharacterCopy(p);
-                foreach (string[] a in attRows)
-                {
-                    if (a[0] == p[0])
+                    if (copy == null)
                     {
-                        copy.AddAtt(new Data_CopyAtt(a, copy));
+                        copy = new Data_CharacterCopy(p);
                     }
+                    copy.AddAtt(new Data_CopyAtt(a, copy));
                 }
-                characters[p[0]] = copy;
-                copies.Add(copy);
+                characters[p[0]] = copy != null ? copy : new Data_Character(p);
             }
-            for (int i = 0; i < copies.Count; i++)
+            // 复制的属性要等被复制的角色都读好了再算
+            foreach (Data_Character c in characters.Values)
             {
-                copies[i].RefreshAtt();
+                c.RefreshAtt();
             }
         }
         return Find(characters, id);

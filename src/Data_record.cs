@@ -47,11 +47,7 @@ public class Data_record
 
     static string GetString(string key)
     {
-        if (PlayerPrefs.HasKey(KEY + key))
-        {
-            return PlayerPrefs.GetString(KEY + key);
-        }
-        return string.Empty;
+        return PlayerPrefs.GetString(KEY + key);
     }
 
     /// <summary>

@@ -63,14 +63,7 @@ public class FlyEggCreater : MonoBehaviour
             return;
         }
 
-        GameObject prefab = Resources.Load<GameObject>(prefabPath);
-        if (prefab == null)
-        {
-            Debug.LogError("not find prefab:" + prefabPath);
-            nextMeter = meter + spaceMeter;
-            return;
-        }
-        eggGo = Instantiate(prefab);
+        eggGo = Instantiate(Resources.Load<GameObject>(prefabPath));
         eggGo.transform.position = me.transform.position + new Vector3(0, createAhead, 0);
         hasEgg = true;
     }

@@ -5,8 +5,6 @@ using UnityEngine;
 /// </summary>
 public class FristMoveMe : MonoBehaviour
 {
-    bool isStarted;
-
     /// <summary>
     /// 点击屏幕开始
     /// </summary>
@@ -28,15 +26,11 @@ public class FristMoveMe : MonoBehaviour
     /// </summary>
     public void GameStart1()
     {
-        if (isStarted)
+        // 开始后 gameState 就不是 Prepare 了
+        if (LevelManager.Instance.gameState != GameState.Prepare)
         {
             return;
         }
-        if (LevelManager.Instance == null || LevelManager.Instance.gameState != GameState.Prepare)
-        {
-            return;
-        }
-        isStarted = true;
 
         GameEvent.OnLevelStart();
         GameCenter.instance.canGo = true;

@@ -58,16 +58,9 @@ public class NotificationCenter
             return;
         }
         Notification n = new Notification();
-        n.data = new Hashtable();
-        List<Component> copy = new List<Component>(list);
-        for (int i = 0; i < copy.Count; i++)
+        for (int i = 0; i < list.Count; i++)
         {
-            if (copy[i] == null)
-            {
-                list.Remove(copy[i]);
-                continue;
-            }
-            copy[i].SendMessage(name, n);
+            list[i].SendMessage(name, n);
         }
     }
 }

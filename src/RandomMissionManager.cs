@@ -7,7 +7,6 @@ using UnityEngine;
 public class RandomMissionManager
 {
     const string SAVE_KEY = "RandomMissionManager";
-    const string TABLE_PATH = "data/missions";
 
     public static RandomMissionManager Instance { get; private set; }
 
@@ -21,26 +20,10 @@ public class RandomMissionManager
 
     public Data_QuestMission[] endlessMissionDatas = new Data_QuestMission[3];
 
-    List<string[]> rows = new List<string[]>();
+    List<string[]> rows = Data_Util.LoadTable("data/missions");
 
     RandomMissionManager()
     {
-        var table = Resources.Load<TextAsset>(TABLE_PATH);
-        if (table == null)
-        {
-            Debug.LogError("没有任务表:" + TABLE_PATH);
-            return;
-        }
-        var lines = table.text.Split('\n');
-        for (int i = 1; i < lines.Length; i++)
-        {
-            var line = lines[i].Trim();
-            if (line.Length > 0)
-            {
-                rows.Add(line.Split(','));
-            }
-        }
-
         var saved = PlayerPrefs.GetString(SAVE_KEY, "").Split(';');
         for (int i = 0; i < endlessMissionDatas.Length; i++)
         {

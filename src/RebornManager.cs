@@ -37,9 +37,6 @@ public class RebornManager : MonoBehaviour
         {
             rebornNum++;
             reborn();
-        }, () =>
-        {
-            end();
-        });
+        }, end);
     }
 }

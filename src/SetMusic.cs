@@ -18,7 +18,7 @@ public class SetMusic : MonoBehaviour
 
     public void Startmusic()
     {
-        if (isPaused && music != null && PlayerSystem.PlaySound)
+        if (isPaused && PlayerSystem.PlaySound)
         {
             music.UnPause();
             isPaused = false;
@@ -27,7 +27,7 @@ public class SetMusic : MonoBehaviour
 
     public void Pausemusic()
     {
-        if (!isPaused && music != null)
+        if (!isPaused)
         {
             music.Pause();
             isPaused = true;
@@ -36,9 +36,6 @@ public class SetMusic : MonoBehaviour
 
     public void VolumeDown()
     {
-        if (music != null)
-        {
-            music.volume = downVolume;
-        }
+        music.volume = downVolume;
     }
 }

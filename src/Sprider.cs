@@ -47,13 +47,13 @@ public class Sprider : MonoBehaviour
             return;
         }
         GameObject me = GameUlti.GetMeInLevel();
-        GameCenter gc = GameCenter.instance;
-        if (me == null || gc == null)
+        if (me == null)
         {
             return;
         }
 
         // 主角跑得越远，拉力越大
+        GameCenter gc = GameCenter.instance;
         float dis = me.transform.position.y - transform.position.y;
         float g = gc.spriderMinG;
         if (gc.spriderMaxDis > 0)

@@ -42,11 +42,7 @@ public class T_FollowMe : MonoBehaviour
         if ((me.transform.position - transform.position).magnitude <= reachDis)
         {
             isFollow = false;
-            Collider2D c = GetComponent<Collider2D>();
-            if (c != null)
-            {
-                c.enabled = true;
-            }
+            GetComponent<Collider2D>().enabled = true;
             SendMessage("OnTriggerEnter2D", me.GetComponent<Collider2D>());
         }
     }

@@ -74,11 +74,7 @@ public class UIEndUnlockEggs : MonoBehaviour
             item.DoRefreshEgg(ids[i]);
             items.Add(item);
         }
-        var uiGrid = grid.GetComponent<UIGrid>();
-        if (uiGrid != null)
-        {
-            uiGrid.repositionNow = true;
-        }
+        grid.GetComponent<UIGrid>().repositionNow = true;
     }
 
     void ClickNext(GameObject go)

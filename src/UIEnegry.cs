@@ -17,10 +17,6 @@ public class UIEnegry : MonoBehaviour
     public void Refresh()
     {
         GameCenter gc = GameCenter.instance;
-        if (gc == null)
-        {
-            return;
-        }
         if (bar != null)
         {
             bar.fillAmount = gc.nowEnegry / GameCenter.maxEnergy;
@@ -37,7 +33,7 @@ public class UIEnegry : MonoBehaviour
     void OnClick()
     {
         GameCenter gc = GameCenter.instance;
-        if (gc == null || !gc.canChongpo)
+        if (!gc.canChongpo)
         {
             return;
         }

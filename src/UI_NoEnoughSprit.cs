@@ -31,10 +31,7 @@ public class UI_NoEnoughSprit : MonoBehaviour
 
     void Awake()
     {
-        if (label_cost != null)
-        {
-            label_cost.text = dimCost.ToString();
-        }
+        label_cost.text = dimCost.ToString();
         UIEventListener.Get(btn_pay).onClick += ClickPay;
         UIEventListener.Get(btn_close).onClick += ClickClose;
     }
