@@ -9,13 +9,6 @@ using Xunit;
 /// </summary>
 public class DataJobsTests : GameTest
 {
-    static GameObject Child(GameObject parent, string name)
-    {
-        var go = new GameObject(name);
-        if (parent != null) go.transform.parent = parent.transform;
-        return go;
-    }
-
     // A character card as the character screen holds it: the card (UIupgrade1) with its "USED" mark.
     static UIupgrade1 Card(GameObject parent, string id, params System.Action<GameObject>[] children)
     {
@@ -32,11 +25,6 @@ public class DataJobsTests : GameTest
         return card => Child(card, name).AddComponent<UIUpgradbtn>().isHP = isHP;
     }
 
-    static void Click(GameObject go)
-    {
-        UIEventListener.Get(go).OnClick();
-    }
-
     static PressLevel LevelNode(string level)
     {
         var node = Child(null, level);
@@ -44,7 +32,7 @@ public class DataJobsTests : GameTest
         var lockGo = Child(node, "lockGo");
         Child(lockGo, "unlock");
         var stars = new[] { Child(unlockGo, "s1"), Child(unlockGo, "s2"), Child(unlockGo, "s3") };
-        var label = Child(node, "need").AddComponent<UILabel>();
+        var label = Add<UILabel>(node, "need");
         node.SetActive(false);
         var press = node.AddComponent<PressLevel>();
         press.sceneName = level;
@@ -164,53 +152,41 @@ public class DataJobsTests : GameTest
     }
 
     [Fact]
-    public void BornAnimUnlocksCharacterOnceItsConditionIsMet()
+    public void BornAnimUnlocksCharacterOnlyOnceItsConditionIsMet()
     {
         PlayerSystem.CreateInstance();
-        PlayerSystem.Instance.moneySys.Gold = 2000;
+        PlayerSystem.Instance.moneySys.Gold = 1999;
         var grid = Child(null, "grid");
         var center = grid.AddComponent<UICenterOnChild>();
+        var card1 = Card(grid, "1");
         var card3 = Card(grid, "3");
-        var born = Child(null, "born");
-        born.AddComponent<Animation>();
-        var egg = Child(born, "egg");
-        egg.AddComponent<BoxCollider2D>();
-        var show = Child(null, "show").AddComponent<UIShowBornAnim>();
+        var born = Child(null, "born", typeof(Animation));
+        var egg = Child(born, "egg", typeof(BoxCollider2D));
+        var show = Add<UIShowBornAnim>(null, "show");
         show.centerOnChild = center;
         show.bornAnim = born;
         center.centeredObject = card3.gameObject;
+        var data = Data_Util.GetCharacter("3");
 
         Step(2);
+        Assert.False(born.activeSelf);
+        Click(egg);
+        Assert.False(data.unlocked);
+
+        PlayerSystem.Instance.moneySys.Gold = 2000;
+        center.centeredObject = card1.gameObject;
+        Step();
+        center.centeredObject = card3.gameObject;
+        Step();
         Assert.True(born.activeSelf);
         Click(egg);
 
-        var data = Data_Util.GetCharacter("3");
         Assert.True(data.unlocked);
         Assert.True(data.IsNew);
         Assert.Equal(2000, PlayerSystem.Instance.moneySys.Gold);
         Step(110, 0.02f);
         Assert.False(born.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("Data_Character_3_unlocked"));
-    }
-
-    [Fact]
-    public void LockedCharacterWithUnmetConditionShowsNoBornAnim()
-    {
-        PlayerSystem.CreateInstance();
-        PlayerSystem.Instance.moneySys.Gold = 1999;
-        var grid = Child(null, "grid");
-        var center = grid.AddComponent<UICenterOnChild>();
-        center.centeredObject = Card(grid, "3").gameObject;
-        var born = Child(null, "born");
-        Child(born, "egg").AddComponent<BoxCollider2D>();
-        var show = Child(null, "show").AddComponent<UIShowBornAnim>();
-        show.centerOnChild = center;
-        show.bornAnim = born;
-
-        Step(2);
-
-        Assert.False(born.activeSelf);
-        Assert.False(Data_Util.GetCharacter("3").unlocked);
     }
 
     [Fact]
@@ -256,20 +232,17 @@ public class DataJobsTests : GameTest
         Data_record.Instance.niudanstr = "2";
         var root = Child(null, "EggGetUI");
         var ui = root.AddComponent<EggGetUI>();
-        ui.go_rollBtn = Child(root, "roll");
-        ui.go_rollBtn.AddComponent<TweenPosition>();
+        ui.go_rollBtn = Child(root, "roll", typeof(TweenPosition));
         ui.go_door = Child(root, "door");
         ui.anim_door = Child(ui.go_door, "anim");
         ui.go_door.AddComponent<Animation>();
-        ui.go_geter = Child(root, "geter");
-        ui.go_geter.AddComponent<TweenPosition>();
+        ui.go_geter = Child(root, "geter", typeof(TweenPosition));
         ui.go_props = Child(root, "props");
         ui.go_spawnpoint = Child(root, "spawn");
         ui.go_force = Child(root, "force");
         ui.go_light2 = Child(root, "light2");
         ui.returnBtn = Child(root, "back");
-        ui.bg = Child(root, "bg");
-        ui.bg.AddComponent<TweenRotation>();
+        ui.bg = Child(root, "bg", typeof(TweenRotation));
 
         Step(120, 0.02f);
         var capsules = ui.go_props.GetComponentsInChildren<UINiudan>();

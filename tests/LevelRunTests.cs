@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
@@ -9,105 +8,7 @@ using Xunit;
 /// </summary>
 public class LevelRunTests : GameTest
 {
-    GameCenter gc;
-    Sprider spider;
-    GameObject template;
-
-    static GameObject Child(GameObject parent, string path)
-    {
-        GameObject go = parent;
-        foreach (string seg in path.Split('/'))
-        {
-            Transform t = go.transform.Find(seg);
-            if (t == null)
-            {
-                GameObject ch = new GameObject(seg);
-                ch.transform.parent = go.transform;
-                t = ch.transform;
-            }
-            go = t.gameObject;
-        }
-        return go;
-    }
-
-    static T Add<T>(GameObject parent, string path) where T : Component
-    {
-        return Child(parent, path).AddComponent<T>();
-    }
-
-    /// <summary>The objects a level scene holds, under the names the scripts look up; one frame stepped.</summary>
-    void BuildLevel(string scene, bool withLanes = false)
-    {
-        SceneManager.LoadScene(scene);
-        GameObject ui = new GameObject("UI Root");
-        ui.AddComponent<UIRoot>();
-        Add<Animation>(ui, "UIBlood");
-        Add<Animation>(ui, "Sprit/anm");
-        Add<UILabel>(ui, "Sprit/anm/Num");
-        Add<ComboUI>(ui, "combo").label = Add<UILabel>(ui, "combo/Label");
-        Add<ComboUI>(ui, "hit");
-        Add<ShowDis>(ui, "Spridericon");
-        Add<TweenPosition>(ui, "Spridericon/Waring");
-        Add<TweenColor>(ui, "Spridericon/Waring/waring");
-        Add<UILabel>(ui, "DelatDisNum");
-        Child(ui, "rul");
-        Add<TweenAlpha>(ui, "TranBlack/tranBlack");
-        Add<UIEnegry>(ui, "enegry");
-        Child(ui, "WinGetGold");
-        Child(ui, "WinPanel");
-        Add<UISlowTime>(ui, "slowTime").slowTimeGO = Child(ui, "slowTime/go");
-        Add<BattleUI>(ui, "battle");
-        Add<StartPauseColl>(ui, "startPause");
-        Child(new GameObject("GameBegin"), "Begin/StartGame");
-        BGColorChange bg = Add<BGColorChange>(new GameObject("BG"), "bg");
-        bg.gameObject.AddComponent<MeshRenderer>();
-        bg.colors = new[] { Color.white, Color.red };
-
-        GameObject gcGo = new GameObject("GameCenter");
-        gcGo.SetActive(false);
-        gcGo.AddComponent<AudioSource>();
-        Add<AudioSource>(gcGo, "Music").gameObject.AddComponent<SetMusic>();
-        spider = Add<Sprider>(gcGo, "Sprider");
-        Child(gcGo, "Sprider/spEff");
-        spider.transform.position = new Vector3(0, -10, 0);
-        template = Child(gcGo, "Me");
-        template.tag = "Me";
-        template.AddComponent<Me_Gold>().rends = new Renderer[0];
-        template.AddComponent<Me_Audio>().clips = new AudioClip[3];
-        template.AddComponent<Me_CreateEffect>();
-        template.AddComponent<Me_MC>().MCEff = Add<ParticleSystem>(template, "mc").transform;
-        template.AddComponent<Rigidbody2D>().isKinematic = true;
-        template.AddComponent<CircleCollider2D>();
-        template.AddComponent<AudioSource>();
-        Add<TrailRenderer>(template, "LeadEff");
-        Add<ParticleSystem>(template, "SpeedFire");
-        Me me = template.AddComponent<Me>();
-        me.anmObj = Add<Animator>(template, "anm").gameObject;
-        me.enegryEff = Child(template, "enegryEff");
-        me.energyFullEff = Child(template, "fullEff");
-        me.MeSpeedX = me.MeSpeedY = me.bugTimeUpXSpeed = me.bugTimeUpYSpeed = new AnimationCurve();
-        me.tails = new GameObject[0];
-        gc = gcGo.AddComponent<GameCenter>();
-        gc.hurtBlood = Add<Animation>(gcGo, "hurt").gameObject;
-        gc.dingerEff = Child(gcGo, "dinger").transform;
-        gc.CombEffect = Child(gcGo, "combEff").transform;
-        gcGo.SetActive(true);
-
-        GameObject camGo = new GameObject("MainCamGroup");
-        camGo.SetActive(false);
-        GameCam cam = camGo.AddComponent<GameCam>();
-        cam.parentCam = Add<Animator>(camGo, "Cam").transform;
-        cam.thisCam = Add<Camera>(camGo, "Cam/CamShake/MainCamera");
-        cam.speedLine = Add<ParticleSystem>(camGo, "speedLine");
-        cam.startCameraChangeAnimCurve = new AnimationCurve();
-        camGo.SetActive(true);
-
-        GameObject lm = new GameObject("LevelManager");
-        lm.AddComponent<LevelManager>();
-        lm.AddComponent<FristMoveMe>();
-        if (withLanes) new GameObject("lu2").AddComponent<LU2.CreateLU2>();
-        Step();
-    }
+    static GameCenter gc { get { return GameCenter.instance; } }
 
     /// <summary>Taps the screen, holds the finger at the centre (the game runs at full speed) and returns Me.</summary>
     GameObject TapAndHold()
@@ -129,7 +30,7 @@ public class LevelRunTests : GameTest
     [Fact]
     public void FirstTapStartsTheLevel_CostsOneStaminaOnce()
     {
-        BuildLevel("L1");
+        GameObject template = BuildLevel("L1").template;
         Assert.Equal(GameState.Prepare, LevelManager.Instance.gameState);
         Assert.Empty(Object.FindObjectsOfType<Me>());
 
@@ -156,7 +57,7 @@ public class LevelRunTests : GameTest
         float near = GameCam.spriderDis;
         Assert.InRange(near, 0.5f, 9f);
         Assert.True(me.transform.position.x > 1f);
-        Assert.True(spider.transform.position.x > 0.5f);
+        Assert.True(Sprider.instance.transform.position.x > 0.5f);
         Assert.Equal(((int)(near / 3f - 0.5f)).ToString(), GameObject.Find("/UI Root/DelatDisNum").GetComponent<UILabel>().text);
 
         GameObject near_ = new GameObject("near");
@@ -188,7 +89,7 @@ public class LevelRunTests : GameTest
         Step(40);
         Assert.Equal(11, Data_RecordLevel.Instance.curGetGoldNum);
 
-        float y0 = spider.transform.position.y;
+        float y0 = Sprider.instance.transform.position.y;
         for (int i = 0; i < 8; i++)
         {
             Enemy nit = new GameObject("nit").AddComponent<Enemy>();
@@ -197,7 +98,7 @@ public class LevelRunTests : GameTest
         }
         Assert.Equal("8", GameObject.Find("/UI Root/combo/Label").GetComponent<UILabel>().text);
         Step(20);
-        Assert.True(spider.transform.position.y < y0 - 2f);
+        Assert.True(Sprider.instance.transform.position.y < y0 - 2f);
     }
 
     [Fact]

@@ -10,148 +10,13 @@ using Xunit;
 /// </summary>
 public class PresentJobsTests : GameTest
 {
-    // ---------------------------------------------------------------- scene helpers
-
-    /// <summary>Finds or makes the object at a path ("/UI Root/TranBlack/tranBlack") and adds the components.</summary>
-    static GameObject Make(string path, params Type[] components)
-    {
-        GameObject go = null;
-        foreach (string seg in path.Trim('/').Split('/'))
-        {
-            Transform t = go == null ? (GameObject.Find("/" + seg) ? GameObject.Find("/" + seg).transform : null) : go.transform.Find(seg);
-            if (t == null)
-            {
-                var made = new GameObject(seg);
-                if (go != null) made.transform.SetParent(go.transform, false);
-                t = made.transform;
-            }
-            go = t.gameObject;
-        }
-        foreach (Type c in components) go.AddComponent(c);
-        return go;
-    }
-
-    /// <summary>Adds a component whose inspector fields must be set before its Awake (as a scene file would).</summary>
-    static T AddWith<T>(GameObject go, Action<T> fields) where T : Component
-    {
-        go.SetActive(false);
-        T c = go.AddComponent<T>();
-        fields(c);
-        go.SetActive(true);
-        return c;
-    }
-
     static PlayerSystem NewPlayer()
     {
         new GameObject("PlayerSystem", typeof(PlayerSystem));
         return PlayerSystem.Instance;
     }
 
-    static UIEventListener Listener(GameObject go)
-    {
-        return UIEventListener.Get(go);
-    }
-
-    GameObject meTemplate, card, winPanel;
-
-    /// <summary>
-    /// A normal level scene as the level scripts look it up: UI Root (result card, win panel, HUD nodes),
-    /// /GameCenter with the hidden Me template, the camera rig, /Level/End, LevelManager; then one frame (Starts).
-    /// </summary>
-    void BuildLevel(string scene)
-    {
-        SceneManager.LoadScene(scene);
-        NewPlayer();
-        Make("/UI Root", typeof(UIRoot));
-        Make("/UI Root/TranBlack/tranBlack", typeof(TweenAlpha));
-        Make("/UI Root/UIBlood", typeof(Animation));
-        Make("/UI Root/Sprit/anm", typeof(Animation));
-        Make("/UI Root/Sprit/anm/Num", typeof(UILabel));
-        Make("/UI Root/Spridericon/Waring", typeof(TweenPosition));
-        Make("/UI Root/Spridericon/Waring/waring", typeof(TweenColor));
-        Make("/UI Root/DelatDisNum", typeof(UILabel));
-        Make("/UI Root/combo");
-        Make("/UI Root/hit");
-        Make("/UI Root/rul");
-        Make("/UI Root/WinText");
-
-        // result card (J11/J12): WinGetGold holds the gold label and the tappable mission card
-        GameObject winGold = Make("/UI Root/WinGetGold");
-        winGold.SetActive(false);
-        Make("/UI Root/WinGetGold/gold", typeof(UILabel), typeof(AudioSource), typeof(UIShowCollectGold));
-        GameObject mission = Make("/UI Root/WinGetGold/card/mission", typeof(Animation));
-        GameObject fx = Make("/UI Root/WinGetGold/card/fx", typeof(ParticleSystem));
-        fx.SetActive(false);
-        card = Make("/UI Root/WinGetGold/card", typeof(BoxCollider2D));
-        var items = new UINewMissionFIishItem[3];
-        for (int i = 0; i < 3; i++)
-        {
-            GameObject item = Make("/UI Root/WinGetGold/card/item" + i);
-            items[i] = item.AddComponent<UINewMissionFIishItem>();
-            items[i].star = Make("/UI Root/WinGetGold/card/item" + i + "/star", typeof(TweenScale));
-            items[i].label_missionTip = Make("/UI Root/WinGetGold/card/item" + i + "/tip", typeof(UILabel)).GetComponent<UILabel>();
-            items[i].sprite_icon = Make("/UI Root/WinGetGold/card/item" + i + "/icon", typeof(UISprite)).GetComponent<UISprite>();
-        }
-        var finish = card.AddComponent<UINewMissionFinish>();
-        finish.items = items;
-        finish.missionGO = mission;
-        finish.ps_gold1 = finish.ps_gold2 = finish.ps_gold3 = finish.ps_gold4 = fx.GetComponent<ParticleSystem>();
-
-        winPanel = Make("/UI Root/WinPanel");
-        winPanel.SetActive(false);
-        var panel = winPanel.AddComponent<UIWInPanel>();
-        panel.label_score = Make("/UI Root/WinPanel/score", typeof(UILabel)).GetComponent<UILabel>();
-        panel.label_scoreMuti = Make("/UI Root/WinPanel/muti", typeof(UILabel)).GetComponent<UILabel>();
-
-        // GameCenter and the Me template it clones at the start of a run
-        Make("/GameCenter/Music", typeof(AudioSource), typeof(SetMusic));
-        Make("/GameCenter/Sprider/spEff");
-        meTemplate = Make("/GameCenter/Me");
-        meTemplate.tag = "Me";
-        Make("/GameCenter/Me/LeadEff", typeof(TrailRenderer));
-        Make("/GameCenter/Me/SpeedFire", typeof(ParticleSystem));
-        GameObject anm = Make("/GameCenter/Me/anm", typeof(Animator));
-        GameObject mc = Make("/GameCenter/Me/mc", typeof(ParticleSystem));
-        GameObject energy = Make("/GameCenter/Me/energy"), energyFull = Make("/GameCenter/Me/energyFull");
-        meTemplate.SetActive(false);
-        meTemplate.AddComponent<Rigidbody2D>();
-        meTemplate.AddComponent<BoxCollider2D>();
-        meTemplate.AddComponent<AudioSource>();
-        meTemplate.AddComponent<Me_Gold>().rends = new Renderer[0];
-        meTemplate.AddComponent<Me_Audio>();
-        meTemplate.AddComponent<Me_CreateEffect>();
-        meTemplate.AddComponent<Me_MC>().MCEff = mc.transform;
-        var me = meTemplate.AddComponent<Me>();
-        me.anmObj = anm;
-        me.enegryEff = energy;
-        me.energyFullEff = energyFull;
-        me.tails = new GameObject[0];
-        meTemplate.SetActive(true);
-        GameObject center = Make("/GameCenter", typeof(AudioSource), typeof(GameCenter));
-        center.GetComponent<GameCenter>().dingerEff = Make("/GameCenter/dinger").transform;
-
-        GameObject shake = Make("/MainCamGroup/Cam/CamShake", typeof(Animator));
-        var cam = AddWith<GameCam>(Make("/MainCamGroup/Cam/CamShake/MainCamera"), c => c.parentCam = shake.transform);
-        cam.enabled = false; // the camera's follow is not under test; Awake binds what the level calls
-
-        AddWith<WinTrigger>(Make("/Level/End", typeof(BoxCollider2D)), w => w.winEff = Make("/Level/End/eff"));
-        Make("/GameBegin/Begin/StartGame");
-        Make("/GameBegin/Begin", typeof(FristMoveMe));
-        Make("/UI Root/StartPause", typeof(StartPauseColl));
-        Make("/LevelManager", typeof(LevelManager));
-        Step();
-    }
-
     // ---------------------------------------------------------------- J19 stamina
-
-    /// <summary>The store screen (opened when gold is short) with one product button and a close button.</summary>
-    static UIStore Store()
-    {
-        GameObject panel = Make("/UI Root/Store/panel");
-        panel.SetActive(false);
-        GameObject btn = Make("/UI Root/Store/panel/1000_gold_coins"), close = Make("/UI Root/Store/close");
-        return AddWith<UIStore>(Make("/UI Root/Store"), s => { s.panel = panel; s.productBtns = new[] { btn }; s.btn_close = close; });
-    }
 
     [Fact]
     public void Stamina_ComesBackOnePer100Seconds_SinceTheSavedTime()
@@ -204,25 +69,9 @@ public class PresentJobsTests : GameTest
     // ---------------------------------------------------------------- J27 IAP store
 
     [Fact]
-    public void StoreBuy_IsRefusedByBilling_AndGrantsOnlyWhenApproved()
-    {
-        MoneySystem money = NewPlayer().moneySys;
-        Step(1, 5f);
-        money.Gold = 10;
-
-        SDKMessage.GetOrCreateInstance().Buy("1000_gold_coins"); // what a store button calls
-        Assert.Equal(10, money.Gold);
-
-        Assert.Equal(PurchaseProcessingResult.Complete, UnityPurchasing.ApprovePurchase("1000_gold_coins"));
-        Assert.Equal(3010, money.Gold);
-        Assert.False(PlayerSystem.Instance.isDoubleGold);
-    }
-
-    [Fact]
     public void Restore_ReportsFailure_InTheTishiLabel_AndGrantsNothing()
     {
-        NewPlayer();
-        Make("/UI Root", typeof(UIRoot));
+        MenuScene();
 
         UISetUp.GetOrCreateInstance().Btn_Restore();
 
@@ -240,7 +89,7 @@ public class PresentJobsTests : GameTest
     public void FreeGold_IsGrantedOnlyForACompletedAd()
     {
         MoneySystem money = NewPlayer().moneySys;
-        GameObject btn = Make("/UI Root/Store/free", typeof(UIStoreBtnFree));
+        GameObject btn = Child(null, "/UI Root/Store/free", typeof(UIStoreBtnFree));
         money.Gold = 0;
 
         btn.SendMessage("OnClick");
@@ -255,19 +104,19 @@ public class PresentJobsTests : GameTest
     public void DoubleLevelGold_IsGrantedOnlyForACompletedAd()
     {
         NewPlayer();
-        GameObject win = Make("/UI Root/WinGetGold");
-        Make("/UI Root/WinGetGold/get_double", typeof(TweenPosition));
-        GameObject vbutton = Make("/UI Root/WinGetGold/get_double/Vboutton");
-        var label = Make("/UI Root/WinGetGold/gold", typeof(UILabel), typeof(AudioSource), typeof(UIShowCollectGold)).GetComponent<UIShowCollectGold>();
+        GameObject win = Child(null, "/UI Root/WinGetGold");
+        Child(null, "/UI Root/WinGetGold/get_double", typeof(TweenPosition));
+        GameObject vbutton = Child(null, "/UI Root/WinGetGold/get_double/Vboutton");
+        var label = Child(null, "/UI Root/WinGetGold/gold", typeof(UILabel), typeof(AudioSource), typeof(UIShowCollectGold)).GetComponent<UIShowCollectGold>();
         win.AddComponent<UIWinGetGold>();
         Step();
 
-        Listener(vbutton).OnClick();
+        Click(vbutton);
         Step(40);
         Assert.False(label.isDouble);
 
         adm.CompleteNextAd = true;
-        Listener(vbutton).OnClick();
+        Click(vbutton);
         Step(40);
         Assert.True(label.isDouble);
     }
@@ -275,9 +124,8 @@ public class PresentJobsTests : GameTest
     [Fact]
     public void AdEgg_OpensOnlyForACompletedAd_ThenWaits10Seconds()
     {
-        NewPlayer();
-        Make("/UI Root", typeof(UIRoot));
-        var btn = Make("/UI Root/AdEgg", typeof(UIBtnAdEgg)).GetComponent<UIBtnAdEgg>();
+        MenuScene();
+        var btn = Add<UIBtnAdEgg>(null, "/UI Root/AdEgg");
 
         btn.OpenEgg(); // the button's inspector-bound click
         Assert.Null(UIEndUnlockEggs.Instance);
@@ -301,8 +149,8 @@ public class PresentJobsTests : GameTest
     public void SprintStart_TakesTheGoldOnce_AndSetsTheDistance()
     {
         MoneySystem money = NewPlayer().moneySys;
-        GameObject btn1 = Make("/UI Root/Jump/btns/btn1"), btn2 = Make("/UI Root/Jump/btns/btn2"), bg = Make("/UI Root/Jump/bg");
-        var link = Make("/UI Root/Jump", typeof(UI_Link)).GetComponent<UI_Link>();
+        GameObject btn1 = Child(null, "/UI Root/Jump/btns/btn1"), btn2 = Child(null, "/UI Root/Jump/btns/btn2"), bg = Child(null, "/UI Root/Jump/bg");
+        var link = Add<UI_Link>(null, "/UI Root/Jump");
         link.Links = new[]
         {
             new UI_Link.Data { name = "btn1", linkObj = btn1 }, new UI_Link.Data { name = "btn2", linkObj = btn2 },
@@ -312,12 +160,12 @@ public class PresentJobsTests : GameTest
         Step();
         money.Gold = 300;
 
-        Listener(btn1).OnClick(); // 1000 m for 50 gold
+        Click(btn1); // 1000 m for 50 gold
         Assert.Equal(250, money.Gold);
         Assert.Equal(1000f, PlayerPrefs.GetFloat("chongci_Dis"));
         Assert.True(UIJump.IsCongci);
 
-        Listener(btn2).OnClick(); // 3000 m for 200 gold
+        Click(btn2); // 3000 m for 200 gold
         Assert.Equal(50, money.Gold);
         Assert.Equal(3000f, PlayerPrefs.GetFloat("chongci_Dis"));
     }
@@ -370,7 +218,7 @@ public class PresentJobsTests : GameTest
     [Fact]
     public void WinNormalLevel_BanksGoldOnce_CountsTheFinish_SavesStarsAndBestScore()
     {
-        BuildLevel("L4"); // stars: nits 50%, fireflies 50%, full health
+        Level level = BuildLevel("L4"); // stars: nits 50%, fireflies 50%, full health
         MoneySystem money = PlayerSystem.Instance.moneySys;
         int gold = money.Gold;
         GameEvent.OnBornNit(10);
@@ -382,9 +230,9 @@ public class PresentJobsTests : GameTest
 
         GameObject.Find("/Level/End").SendMessage("OnTriggerEnter2D", GameObject.FindObjectOfType<Me>().GetComponent<Collider2D>());
         Step(100, 0.05f); // the result card opens
-        Assert.True(card.activeInHierarchy);
-        card.SendMessage("OnClick");
-        card.SendMessage("OnClick"); // a quick double tap
+        Assert.True(level.card.activeInHierarchy);
+        level.card.SendMessage("OnClick");
+        level.card.SendMessage("OnClick"); // a quick double tap
         Step(100, 0.05f);
 
         Assert.Equal(gold + 3, money.Gold);
@@ -392,8 +240,8 @@ public class PresentJobsTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("Data_LevelData:L4s_nit50"));
         Assert.Equal(1, PlayerPrefs.GetInt("Data_LevelData:L4s_full"));
         Assert.False(PlayerPrefs.HasKey("Data_LevelData:L4s_gold50"));
-        Assert.True(winPanel.activeSelf);
-        Assert.Equal("3", winPanel.GetComponent<UIWInPanel>().label_scoreMuti.text); // 2 stars + 1
+        Assert.True(level.winPanel.activeSelf);
+        Assert.Equal("3", level.winPanel.GetComponent<UIWInPanel>().label_scoreMuti.text); // 2 stars + 1
         Assert.Equal((6 * 100 + 3 * 20) * 3, PlayerPrefs.GetInt("Data_LevelData:L4best score"));
         Assert.Null(EngineLoop.LastException);
     }
@@ -428,8 +276,8 @@ public class PresentJobsTests : GameTest
     public void ClassicMode_OpensAfterL5_AndNewCharacterShowsTheBadge()
     {
         NewPlayer();
-        GameObject tip = Make("/UI Root/home/tip");
-        Make("/UI Root/home", typeof(UIWinPanelHomeBtnTip)).GetComponent<UIWinPanelHomeBtnTip>().tip = tip;
+        GameObject tip = Child(null, "/UI Root/home/tip");
+        Add<UIWinPanelHomeBtnTip>(null, "/UI Root/home").tip = tip;
         Step(10);
         Assert.False(GameUlti.IsClasicOpen());
         Assert.False(tip.activeSelf);
@@ -452,10 +300,10 @@ public class PresentJobsTests : GameTest
     public void WalletAndRunMeter_LabelsFollowTheGame()
     {
         BuildLevel("L4");
-        var bar = Make("/UI Root/bar", typeof(UI_MoneyBar)).GetComponent<UI_MoneyBar>();
-        bar.label_gold = Make("/UI Root/bar/gold", typeof(UILabel)).GetComponent<UILabel>();
-        bar.label_dim = Make("/UI Root/bar/dim", typeof(UILabel)).GetComponent<UILabel>();
-        var meter = Make("/UI Root/meter", typeof(UILabel), typeof(UI_RunMeter)).GetComponent<UILabel>();
+        var bar = Add<UI_MoneyBar>(null, "/UI Root/bar");
+        bar.label_gold = Add<UILabel>(null, "/UI Root/bar/gold");
+        bar.label_dim = Add<UILabel>(null, "/UI Root/bar/dim");
+        var meter = Child(null, "/UI Root/meter", typeof(UILabel), typeof(UI_RunMeter)).GetComponent<UILabel>();
         PlayerSystem.Instance.moneySys.Gold = 42;
         PlayerSystem.Instance.moneySys.Dim = 7;
 
@@ -475,19 +323,18 @@ public class PresentJobsTests : GameTest
     [Fact]
     public void Settings_SoundToggles_AndSensitivitySliderSaves()
     {
-        NewPlayer();
-        Make("/UI Root", typeof(UIRoot));
+        MenuScene();
         PlayerPrefs.SetInt("sensitive", 25);
         UISetUp setUp = UISetUp.GetOrCreateInstance();
         var slider = setUp.GetComponentInChildren<UISlider>();
         Assert.Equal(0.75f, slider.value);
         Step();
 
-        Listener(setUp.soundbutton).OnClick();
+        Click(setUp.soundbutton);
         Assert.Equal(0f, AudioListener.volume);
         Assert.Equal(1, PlayerPrefs.GetInt("audioOffOn"));
         Assert.True(setUp.soundOff.activeSelf);
-        Listener(setUp.soundbutton).OnClick();
+        Click(setUp.soundbutton);
         Assert.Equal(1f, AudioListener.volume);
         Assert.Equal(0, PlayerPrefs.GetInt("audioOffOn"));
         Assert.True(setUp.soundOn.activeSelf);
@@ -496,7 +343,7 @@ public class PresentJobsTests : GameTest
         slider.GetComponent<GetSliderValue>().SetValve(); // the slider's onChange
         Assert.Equal(30, PlayerPrefs.GetInt("sensitive"));
 
-        Listener(setUp.backbutton).OnClick();
+        Click(setUp.backbutton);
         Step();
         Assert.True(UISetUp.GetInstance() == null); // destroyed
     }
@@ -505,9 +352,9 @@ public class PresentJobsTests : GameTest
     public void Story_ShowsOnlyOnTheFirstRun()
     {
         GameObject story = new GameObject("story");
-        Make("/start1", typeof(StratStory)).GetComponent<StratStory>().story = story;
+        Add<StratStory>(null, "/start1").story = story;
         Step();
-        Make("/start2", typeof(StratStory)).GetComponent<StratStory>().story = story;
+        Add<StratStory>(null, "/start2").story = story;
         Step();
 
         Assert.Single(Array.FindAll(GameObject.FindObjectsOfType<Transform>(), t => t.name == "story(Clone)"));
@@ -524,7 +371,7 @@ public class PresentJobsTests : GameTest
         MoneySystem money = PlayerSystem.Instance.moneySys;
         money.Gold = 0;
         money.Dim = 4;
-        Make("/debug", typeof(GameDebug));
+        Child(null, "/debug", typeof(GameDebug));
 
         EngineLoop.Click("显示货币相关");
         Step();

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -10,28 +9,9 @@ public class ScreenJobsTests : GameTest
 {
     static MoneySystem Money { get { return PlayerSystem.Instance.moneySys; } }
 
-    static GameObject Child(GameObject parent, string name, params Type[] components)
-    {
-        var go = new GameObject(name, components);
-        go.transform.parent = parent.transform;
-        return go;
-    }
-
-    static void Click(GameObject go)
-    {
-        UIEventListener.Get(go).OnClick();
-    }
-
     static GameObject Find(Component c, string path)
     {
         return c.transform.Find(path).gameObject;
-    }
-
-    /// <summary>The UI root a menu or level scene holds, and the player's systems.</summary>
-    static GameObject MenuScene()
-    {
-        PlayerSystem.CreateInstance();
-        return new GameObject("UI Root", typeof(UIRoot));
     }
 
     /// <summary>A level in which a run is going on: the level manager and its run record (its own Start is left out).</summary>
@@ -47,16 +27,9 @@ public class ScreenJobsTests : GameTest
     public void Store_ShowsPrices_AndGrantsOnlyAnApprovedPurchase()
     {
         MenuScene();
-        var store = new GameObject("Store");
-        store.SetActive(false);
-        var ui = store.AddComponent<UIStore>();
-        ui.panel = Child(store, "panel");
-        ui.panel.SetActive(false);
-        var product = Child(ui.panel, "1000_gold_coins");
-        var price = Child(product, "price", typeof(UILabel)).GetComponent<UILabel>();
-        ui.productBtns = new[] { product };
-        ui.btn_close = Child(ui.panel, "close");
-        store.SetActive(true);
+        var ui = Store();
+        var product = ui.productBtns[0];
+        var price = product.transform.Find("price").GetComponent<UILabel>();
 
         UIStore.Instance.Show();
         Assert.True(ui.panel.activeSelf);
