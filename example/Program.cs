@@ -9,6 +9,7 @@ public static class Program
     {
         SceneManager.LoadScene("Main_level");
         new GameObject("PlayerSystem", typeof(PlayerSystem));
+        new GameObject("Main_level", typeof(Main_Level));
         TiliManager.CreateInstance();
         for (int i = 0; i < 30; i++)
             EngineLoop.Step(1f / 30);

@@ -79,7 +79,7 @@ public class Data_Ride
             {
                 var curtype = costtypelist[i];
                 var curnum = costnumlist[i];
-                PlayerSystem.Instance.PayMoney(curtype,curnum, i == 0 ? act : null, null); 
+                PlayerSystem.Instance.PayMoney(curtype,curnum, i == costtypelist.Count - 1 ? act : null, null); 
             }
         }
        

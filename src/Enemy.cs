@@ -102,6 +102,7 @@ public class Enemy : MonoBehaviour
                 {
                     GameSpeed.otherTimeScale = 0.8f;
                     GameEvent.OnGetSprite(1);
+                    GameCenter.instance.SpriteNumAdd(1);
                     gameObject.GetComponent<CircleCollider2D>().enabled = false;
                     Destroy(gameObject);
                 }

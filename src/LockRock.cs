@@ -1,13 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// 锁住精灵的石头，撞够次数后碎掉放出精灵
+/// 锁住精灵的石头，撞够次数（PlayerSystem.GetHitRockNum）后碎掉放出精灵；骑知了时一撞就碎
 /// </summary>
 public class LockRock : MonoBehaviour
 {
-    [Tooltip("碎掉需要的撞击次数")]
-    public int needHitNum = 3;
-
     [Tooltip("被锁住的物体")]
     public GameObject lockedGo;
 
@@ -25,13 +22,20 @@ public class LockRock : MonoBehaviour
             return;
         }
         hitNum++;
-        if (hitNum >= needHitNum)
+        Me me = coll.gameObject.GetComponent<Me>();
+        bool zhiliao = me != null && me.isBug && me.bugdata != null && me.bugdata.bugType == 3;
+        if (zhiliao || hitNum >= PlayerSystem.Instance.GetHitRockNum())
         {
+            if (zhiliao)
+            {
+                me.bug3RockCount--;
+            }
             if (lockedGo != null)
             {
                 lockedGo.transform.parent = transform.parent;
                 lockedGo.SetActive(true);
             }
+            GameEvent.OnGetRock(1);
             Destroy(gameObject);
         }
     }

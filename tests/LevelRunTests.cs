@@ -51,9 +51,20 @@ public class LevelRunTests : GameTest
         BuildLevel("L1");
         gc.spriderMinG = gc.spriderMaxG = 50;
         GameObject me = TapAndHold();
-        me.GetComponent<Rigidbody2D>().isKinematic = false;
+        Rigidbody2D body = me.GetComponent<Rigidbody2D>();
+        body.isKinematic = false;
         Input.SetTouches(new Touch { position = new Vector2(Screen.width, 300), phase = TouchPhase.Moved });
-        Step(25);
+        float y = me.transform.position.y;
+        System.Action<int> hover = frames => // Me holds its height: its rise is not what this test is about
+        {
+            for (int i = 0; i < frames; i++)
+            {
+                Step();
+                body.velocity = new Vector2(body.velocity.x, 0);
+                me.transform.position = new Vector3(me.transform.position.x, y, 0);
+            }
+        };
+        hover(50);
         float near = GameCam.spriderDis;
         Assert.InRange(near, 0.5f, 9f);
         Assert.True(me.transform.position.x > 1f);
@@ -63,7 +74,7 @@ public class LevelRunTests : GameTest
         GameObject near_ = new GameObject("near");
         near_.tag = "SpriderNear";
         me.SendMessage("OnTriggerEnter2D", near_.AddComponent<CircleCollider2D>());
-        Step(50);
+        hover(50);
         Assert.Equal(2, gc.nowBlood);
         Assert.True(GameCam.spriderDis > near + 2f);
     }
@@ -71,6 +82,7 @@ public class LevelRunTests : GameTest
     [Fact]
     public void Pickups_AreCollected_AndAComboPushesTheSpiderBack()
     {
+        PlayerPrefs.SetInt("Data_record_all_sprite", 30);
         BuildLevel("L1");
         GameObject me = TapAndHold();
         int sprit = PlayerSystem.Instance.moneySys.GetMoney(MoneySystem.MoneyType.Sprit);
@@ -82,6 +94,9 @@ public class LevelRunTests : GameTest
         Step();
         Assert.True(sp == null && gold == null);
         Assert.Equal(sprit + 1, PlayerSystem.Instance.moneySys.GetMoney(MoneySystem.MoneyType.Sprit));
+        Assert.Equal("1", GameObject.Find("/UI Root/Sprit/anm/Num").GetComponent<UILabel>().text);
+        Assert.Equal(1, Data_record.Instance.singlelevel_sprite);
+        Assert.True(Data_Util.GetCharacter("2").CanUnlock()); // more than 30 sprites in all
         Assert.Equal(1, Data_RecordLevel.Instance.curGetGoldNum);
 
         GameObject corns = Object.Instantiate(Resources.Load<GameObject>("3_Prop/LotCorns"));
@@ -178,6 +193,60 @@ public class LevelRunTests : GameTest
         Assert.Equal(3, gc.nowBlood);
     }
 
+    static LockRock Rock(GameObject sprite)
+    {
+        LockRock rock = new GameObject("rock").AddComponent<LockRock>();
+        rock.lockedGo = sprite;
+        return rock;
+    }
+
+    [Fact]
+    public void LockRock_BreaksAfterTheCharactersHits_AndCountsForTheStoneMission()
+    {
+        PlayerPrefs.SetString("RandomMissionManager", "m10:;m11:;m12:");
+        BuildLevel("L1");
+        GameObject me = TapAndHold();
+        GameObject sprite = new GameObject("sprite");
+        sprite.SetActive(false);
+        LockRock rock = Rock(sprite);
+        int hits = PlayerSystem.Instance.GetHitRockNum();
+        Assert.Equal(6, hits); // 7 - the hero's impact 1
+
+        for (int i = 1; i < hits; i++)
+            Touch(rock, "OnCollisionEnter2D", me);
+        Step();
+        Assert.True(rock != null && !sprite.activeSelf);
+        Touch(rock, "OnCollisionEnter2D", me);
+        Step();
+
+        Assert.True(rock == null && sprite.activeSelf);
+        RandomMissionManager.CreateInstance();
+        Assert.Equal(1, ((Data_QuestMission_BreakStone)RandomMissionManager.Instance.endlessMissionDatas[0]).GetCur());
+    }
+
+    [Fact]
+    public void Cicada_BreaksARockAtEachHit_AndEndsItsRideAfterItsRocks()
+    {
+        BuildLevel("L1");
+        GameObject me = TapAndHold();
+        Me m = me.GetComponent<Me>();
+        GameObject bug = Object.Instantiate(Resources.Load<GameObject>("3_Prop/DaoJu/chan"));
+        Touch(bug.GetComponentInChildren<Guard01>(), "OnTriggerEnter2D", me);
+        Step();
+        Assert.True(m.isBug);
+        Assert.Equal(2, m.bug3RockCount);
+
+        Touch(Rock(null), "OnCollisionEnter2D", me);
+        Step();
+        Assert.True(m.isBug);
+        Assert.Empty(Object.FindObjectsOfType<LockRock>());
+        Touch(Rock(null), "OnCollisionEnter2D", me);
+        Step();
+
+        Assert.False(m.isBug);
+        Assert.Equal(2, Data_RecordLevel.Instance.curGetRockNum);
+    }
+
     [Fact]
     public void CarriedMountItem_IsSpentAndAppearsAtMe()
     {
@@ -267,24 +336,26 @@ public class LevelRunTests : GameTest
     }
 
     [Fact]
-    public void EndlessRun_BuildsLanes_WithARewardLaneEvery1000m()
+    public void EndlessRun_BuildsLanesPast2000m_WithARewardLaneEvery1000m()
     {
         BuildLevel("endless", true);
         Step(40);
         Assert.Contains(Object.FindObjectsOfType<Enemy>(), e => e.enemyClass == 12);
         GameObject me = TapAndHold();
         float start = GameUlti.GetStartPointInLevel().transform.position.y;
-        for (int i = 0; i < 480; i++)
+        for (int i = 0; i < 1000; i++)
         {
             me.transform.position = new Vector3(0, start + 5 * i, 0);
             Step();
         }
         var reward = LU2.CreateLU2.GetJiangLiLuRecord();
-        Assert.Single(reward);
+        Assert.Equal(2, reward.Count);
         Assert.InRange(reward[0][0], 1000 / 0.51f - 5, 1000 / 0.51f + 150);
         Assert.Equal(200f, reward[0][2]);
         float run = Data_RecordLevel.Instance.runMeter;
-        Assert.InRange(run, (5 * 479 - 200 - 5) * 0.51f, (5 * 479 - 200) * 0.51f + 1);
+        Assert.InRange(run, (5 * 999 - 400 - 5) * 0.51f, (5 * 999 - 400) * 0.51f + 1);
+        Assert.Contains(Object.FindObjectsOfType<LU2.LU2Frame>(), // past 2000 m, lanes still lie ahead
+            lane => lane.name.Contains("|normal|") && lane.transform.position.y > me.transform.position.y);
     }
 
     [Fact]

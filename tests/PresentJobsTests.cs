@@ -250,7 +250,7 @@ public class PresentJobsTests : GameTest
     [InlineData("BackToMenu", "Main_level")]
     [InlineData("SelectLevelPanel", "Main_level")]
     [InlineData("LoadthisLevel", "L4")]
-    public void LeaveOrRetry_SetsGlobalAndLoadsTheLoader(string button, string target)
+    public void LeaveOrRetry_GoesThroughTheLoaderToItsTarget(string button, string target)
     {
         BuildLevel("L4");
         GameSpeed.otherTimeScale = 0.2f;
@@ -260,6 +260,9 @@ public class PresentJobsTests : GameTest
 
         Assert.Equal("loading", SceneManager.GetActiveScene().name);
         Assert.Equal(target, Global.loadName);
+        new GameObject("Loading", typeof(Loading)); // the loading scene's object
+        Step();
+        Assert.Equal(target, SceneManager.GetActiveScene().name);
         Assert.Null(LevelManager.Instance);
         Assert.Null(Data_RecordLevel.Instance);
         if (target == "Main_level")
@@ -268,6 +271,40 @@ public class PresentJobsTests : GameTest
             Assert.Equal(1f, GameSpeed.otherTimeScale);
             Assert.True(button == "BackToMenu" ? Global.needShowLevelModel : Global.needShowNextLevel);
         }
+    }
+
+    [Theory]
+    [InlineData("Mainmenu_Upgrade", true, false, false)]
+    [InlineData("BackToMenu", false, true, false)]
+    [InlineData("SelectLevelPanel", false, true, true)]
+    public void LevelEndButtons_OpenTheirScreenInTheMenu(string button, bool upgrade, bool map, bool briefing)
+    {
+        PlayerPrefs.SetInt("Data_LevelData:L0finish count", 1);
+        PlayerPrefs.SetInt("Data_LevelData:L1finish count", 1);
+        PlayerPrefs.SetInt("Data_LevelData:L1s_nit50", 1); // L2 needs L1 cleared and 1 star
+        BuildLevel("L1");
+        typeof(LevelManager).GetMethod(button).Invoke(LevelManager.Instance, null);
+        Step(3);
+        new GameObject("Loading", typeof(Loading));
+        Step();
+        Assert.Equal("Main_level", SceneManager.GetActiveScene().name);
+
+        GameObject briefingGo = Child(null, "UI Root/CapterMenu/StarMissin");
+        briefingGo.SetActive(false);
+        Main_Level menu = new GameObject("Main_level").AddComponent<Main_Level>();
+        menu.upgrade = Child(null, "UI Root/upgrade");
+        menu.upgrade.SetActive(false);
+        menu.levelModel = Child(null, "UI Root/levels");
+        menu.levelModel.SetActive(false);
+        PressLevel l2 = Add<PressLevel>(menu.levelModel, "L2");
+        l2.sceneName = "L2";
+        l2.transform.position = new Vector3(0, 0.2f, 0); // the centred node
+        Step();
+
+        Assert.Equal(upgrade, menu.upgrade.activeSelf);
+        Assert.Equal(map, menu.levelModel.activeSelf);
+        Assert.Equal(briefing, briefingGo.activeSelf);
+        Assert.False(Global.needOpenUpgrade || Global.needShowLevelModel || Global.needShowNextLevel);
     }
 
     // ---------------------------------------------------------------- J26 modes and badges, J30 HUD
@@ -287,7 +324,9 @@ public class PresentJobsTests : GameTest
         Assert.True(GameUlti.IsClasicOpen());
         Assert.True(tip.activeSelf);
 
-        Data_record.Instance.HasTipClassicOpenMainlevel = true;
+        new GameObject("Main_level", typeof(Main_Level)); // the menu is entered
+        Step();
+        Assert.True(Data_record.Instance.HasTipClassicOpenMainlevel);
         Data_Util.GetCharacter("2").UnlockCharacter();
         Assert.True(GameUlti.HasNewCharacter());
         Data_Util.GetCharacter("2").Save(); // the card was seen

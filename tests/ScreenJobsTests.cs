@@ -200,6 +200,7 @@ public class ScreenJobsTests : GameTest
         Assert.Equal(0, Money.Dim);
         Assert.Equal(0, Money.GetMoney(MoneySystem.MoneyType.Sprit));
         Assert.Equal("/ 200", card.transform.Find("upgrade/Fnum/NeedNum").GetComponent<UILabel>().text);
+        Assert.Equal("0", card.transform.Find("upgrade/Fnum (1)/NowNum").GetComponent<UILabel>().text); // refreshed after the last payment
     }
 
     [Fact]

@@ -1,4 +1,4 @@
-// Stand-in for Unity's physics: colliders hold their shape, Rigidbody2D moves by its velocity; nothing detects collisions.
+// Stand-in for Unity's physics: colliders hold their shape, Rigidbody2D falls by its gravityScale and moves by its velocity; nothing detects collisions.
 namespace UnityEngine
 {
     public class BoxCollider : Component
@@ -39,7 +39,7 @@ namespace UnityEngine
         public bool useGravity = true;
     }
 
-    // The frame loop calls its FixedUpdate. Mass is 1; no gravity is applied; kinematic bodies ignore forces.
+    // The frame loop calls its FixedUpdate. Mass is 1; gravity is Physics2D's default (0, -9.81) times gravityScale; kinematic bodies ignore forces and gravity.
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
@@ -53,6 +53,7 @@ namespace UnityEngine
 
         void FixedUpdate()
         {
+            if (!isKinematic) velocity = velocity + new Vector2(0f, -9.81f * gravityScale) * Time.fixedDeltaTime;
             transform.position = transform.position + (Vector3)(velocity * Time.fixedDeltaTime);
         }
     }
