@@ -8,7 +8,7 @@ public class BugCreater : MonoBehaviour
     
     IEnumerator Start()
     {
-        if (Data_RecordLevel.Instance == null || !Data_RecordLevel.Instance.isSetStartPoint)
+        while (Data_RecordLevel.Instance == null || !Data_RecordLevel.Instance.isSetStartPoint)
         {
             yield return null;
         }

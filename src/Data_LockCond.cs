@@ -79,7 +79,7 @@ public class Data_LockCond_CommonLevel : Data_LockCond
     }
     public Data_LockCond_CommonLevel(string[] p) : base(p)
     {
-
+        needLevel = int.Parse(param);
     }
 
     public override void AfterLock()

@@ -79,7 +79,7 @@ public class Data_RecordLevel : MonoBehaviour
 
     private void OnDestroy()
     {
-        if (Instance == this)
+        if (Instance == this || Instance == null)
         {
             Instance = null;
 

@@ -190,7 +190,7 @@ public class GameCenter : MonoBehaviour
     {
 		if(Application.loadedLevelName.Equals("L0"))
 		{
-			if(nowBlood <= 1)
+			if(nowBlood <= 1 && blood < 0)
 			{
 				return;
 			}

@@ -84,7 +84,7 @@ public class GameDebug : MonoBehaviour {
         }
         GetEgg egg = FindObjectOfType<GetEgg>();
         if (egg != null) {
-            egg.OnCollisionEnter2D(me.GetComponent<Collision2D>());
+            egg.OnCollisionEnter2D(new Collision2D { gameObject = me });
         }
     }
 

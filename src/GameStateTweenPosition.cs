@@ -82,7 +82,7 @@ public class GameStateTweenPosition : MonoBehaviour
                 islastjumping = UIJump.IsCongci;
                 if (islastjumping)
                 {
-                    TweenPosition.Begin(gameObject, 1f, defaultPos + offset);
+                    TweenPosition.Begin(gameObject, 1f, defaultPos + offset).onFinished.Clear();
 
                     if (mono != null)
                     {

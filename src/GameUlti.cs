@@ -237,7 +237,7 @@ public static class GameUlti
                 GetPayTypeInt(cost, ref type, ref num);
 
                 MoneySystem.MoneyType moneyType = (MoneySystem.MoneyType)type;
-                if ((PlayerSystem.Instance.moneySys.GetMoney(moneyType)) > num)
+                if ((PlayerSystem.Instance.moneySys.GetMoney(moneyType)) >= num)
                 {
                     canUpdateID = int.Parse(character.id);
                     return true;
@@ -260,7 +260,7 @@ public static class GameUlti
                 GetPayTypeInt(cost, ref type, ref num);
 
                 MoneySystem.MoneyType moneyType = (MoneySystem.MoneyType)type;
-                if (PlayerSystem.Instance.moneySys.GetMoney(moneyType) > num)
+                if (PlayerSystem.Instance.moneySys.GetMoney(moneyType) >= num)
                 {
                     canUpdateID = int.Parse(character.id);
                     return true;
@@ -368,7 +368,7 @@ public static class GameUlti
             {
                 if (panel.GetComponent<Rigidbody2D>() != null)
                 {
-                    NGUITools.Destroy(panel.GetComponent<Rigidbody2D>());
+                    NGUITools.DestroyImmediate(panel.GetComponent<Rigidbody2D>());
                 }
                 if (panel.GetComponent<Rigidbody>() == null)
                 {

@@ -60,8 +60,8 @@ public class Guard001 : MonoBehaviour {
 	void Dead () {
 		if (hurtEff) {
 			this.gameObject.GetComponent<Animation>().Play("Out02");
+			Instantiate (hurtEff, transform.position, Quaternion.identity);
 		}
-		Instantiate (hurtEff, transform.position, Quaternion.identity);
 		Invoke ("Dead01", 0.3f);
 	}
 	void Dead01 () {

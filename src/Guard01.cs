@@ -118,7 +118,7 @@ public class Guard01 : MonoBehaviour {
         transform.localScale = new Vector3(2.5f, 2.5f, 1.0f);
         transform.localPosition = new Vector3(0, -0.08f, 0);
 
-        Guard01 g = go.transform.GetComponentInChildren<Guard01>();
+        Guard01 g = this;
         if (g != null) {
             Me me = go.gameObject.GetComponent<Me>();
             me.isBug = true;

@@ -227,12 +227,12 @@ public class ItemSystem : I_System
         {
             temp = string.Empty;
         }
-        string[] datas = temp.Split(';');
+        string[] datas = temp.Split(new char[] { ';' }, System.StringSplitOptions.RemoveEmptyEntries);
         List<string> tempData = new List<string>();
         tempData.AddRange(datas);
         if (levelid.Equals("L3"))
         {
-            if (tempData.Count > 2)
+            if (tempData.Count >= 2)
             {
                 tempData[0] = "10";
                 tempData[1] = "10";
@@ -245,7 +245,7 @@ public class ItemSystem : I_System
         }
         else if (levelid.Equals("L15"))
         {
-            if (tempData.Count > 2)
+            if (tempData.Count >= 2)
             {
                 tempData[0] = "11";
                 tempData[1] = "11";
@@ -258,7 +258,7 @@ public class ItemSystem : I_System
         }
         else if (levelid.Equals("L8"))
         {
-            if (tempData.Count > 2)
+            if (tempData.Count >= 2)
             {
                 tempData[0] = "12";
                 tempData[1] = "12";
@@ -271,7 +271,7 @@ public class ItemSystem : I_System
         }
         else if (levelid.Equals("L5"))
         {
-            if (tempData.Count > 2)
+            if (tempData.Count >= 2)
             {
                 tempData[0] = "10";
                 tempData[1] = "10";
@@ -284,7 +284,7 @@ public class ItemSystem : I_System
         }
         else if (levelid.Equals("L11"))
         {
-            if (tempData.Count > 2)
+            if (tempData.Count >= 2)
             {
                 tempData[0] = "14";
                 tempData[1] = "14";
@@ -297,7 +297,7 @@ public class ItemSystem : I_System
         }
         else if (levelid.Equals("L9"))
         {
-            if (tempData.Count > 2)
+            if (tempData.Count >= 2)
             {
                 tempData[0] = "15";
                 tempData[1] = "15";
@@ -310,7 +310,7 @@ public class ItemSystem : I_System
         }
         else if (levelid.Equals("L13"))
         {
-            if (tempData.Count > 2)
+            if (tempData.Count >= 2)
             {
                 tempData[0] = "16";
                 tempData[1] = "16";

@@ -20,7 +20,7 @@ public class LifeBorn : MonoBehaviour
         {
             numIn = num;
         }
-        for (int i = 1; i < numIn; i++)
+        for (int i = 0; i < numIn; i++)
         {
             Dx = Random.Range(-gameObject.transform.lossyScale.x * 0.5f, gameObject.transform.lossyScale.x * 0.5f);
             Dy = Random.Range(-gameObject.transform.lossyScale.y * 0.5f, gameObject.transform.lossyScale.y * 0.5f);

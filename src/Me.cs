@@ -399,7 +399,7 @@ public class Me : MonoBehaviour {
 				float percentY = bugTimeUpYSpeed.Evaluate(Time.time * 2f % 1);
 				LRForce = Mathf.Lerp(-100f, 100f, percentX);
 				gravity  = Mathf.Lerp(bugArr[0], bugArr[1], percentY);
-			} else if (bugTime > bugTimeC && bugTime <= bugTimeC + 0.2f) {
+			} else if (bugTime > bugTimeC && bugTime <= bugTimeC + 0.1f) {
 				Guard01 fire = GetComponentInChildren<Guard01>(true);
 				t1 = bugTimeUpXSpeed.Evaluate(Time.time * 0.3f % 1);
 				t2 = bugTimeUpYSpeed.Evaluate(Time.time * 1f % 1);

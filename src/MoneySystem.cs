@@ -419,7 +419,10 @@ public class MoneySystem : I_System
     }
     public void LoadData()
     {
-        _gold = PlayerPrefs.GetInt(this.GetType() + "_gold");
+        if (PlayerPrefs.HasKey(this.GetType() + "_gold"))
+        {
+            _gold = PlayerPrefs.GetInt(this.GetType() + "_gold");
+        }
         _dim = PlayerPrefs.GetInt(this.GetType() + "_dim");
         _sprit = PlayerPrefs.GetInt(this.GetType() + "_sprit");
         if (PlayerPrefs.HasKey(KEY_CaoMei))

@@ -69,6 +69,7 @@ public class PlayerSystem : MonoBehaviour
             float a = curCharacter.slickness;
             float b = 9 - a;  //9-角色滑溜度
             b = Mathf.Clamp(b, 2, 9);
+            return (int)b;
         }
         return 9;
     }
@@ -240,6 +241,7 @@ public class PlayerSystem : MonoBehaviour
                 Debug.Log("花费金币购买成功");
                 return;
             }
+            return;
         }
         if (onfail != null)
             onfail();

@@ -33,14 +33,14 @@ public class TiliManager : MonoBehaviour {
 			}
 			int oldTili = _curTili;
 			_curTili = value;
-			if(oldTili != _curTili && onTiliChange != null){
-				onTiliChange();
-			}
 			if(_curTili > 6){
 				_curTili = 6;
 			}
 			else if(_curTili < 0){
 				_curTili = 0;
+			}
+			if(oldTili != _curTili && onTiliChange != null){
+				onTiliChange();
 			}
 		}
 	}
@@ -135,6 +135,7 @@ public class TiliManager : MonoBehaviour {
 		double delt = ts.TotalSeconds;
 		if(delt > 100){
 			CurTili += (int)delt/100;
+			lastSetTime = lastSet.AddSeconds((int)delt/100*100);
 			if(CurTili >= 6){
 				_recoveryRemainTime = 0;
 			}

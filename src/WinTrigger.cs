@@ -15,7 +15,7 @@ public class WinTrigger : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D Coll) {
 		if(Coll.gameObject.tag == "Me") {
 			LevelManager.Instance.Gameover();
-			winEff.SetActive(true);
+			if (winEff != null) winEff.SetActive(true);
 		}
 	}
 }

@@ -193,6 +193,40 @@ public class LevelRunTests : GameTest
         Assert.Equal(3, gc.nowBlood);
     }
 
+    [Fact]
+    public void Ladybird_TiresWhenItsTimeRunsOut_ThenEndsItsRide()
+    {
+        BuildLevel("L1");
+        GameObject me = TapAndHold();
+        Me m = me.GetComponent<Me>();
+        Guard01 rider = Object.Instantiate(Resources.Load<GameObject>("3_Prop/DaoJu/buger1")).GetComponentInChildren<Guard01>();
+        rider.deadEff = new GameObject("deadEff");
+        rider.deadEff.SetActive(false);
+        Touch(rider, "OnTriggerEnter2D", me);
+        Step(300); // past the ride's 5 s
+        Assert.True(m.isBug && rider.deadEff.activeSelf);
+        Step(60);
+        Assert.False(m.isBug);
+    }
+
+    [Fact]
+    public void Sprint_KeepsTheHudPartDisabledUntilItEnds()
+    {
+        BuildLevel("L1");
+        GameStateTweenPosition hud = new GameObject("hud").AddComponent<GameStateTweenPosition>();
+        hud.mono = hud.gameObject.AddComponent<UILabel>();
+        Step();
+        TapAndHold();
+        Step(60);
+        Assert.True(hud.mono.enabled);
+        typeof(UIJump).GetProperty("IsCongci").SetValue(null, true);
+        Step(60);
+        Assert.False(hud.mono.enabled);
+        typeof(UIJump).GetProperty("IsCongci").SetValue(null, false);
+        Step(60);
+        Assert.True(hud.mono.enabled);
+    }
+
     static LockRock Rock(GameObject sprite)
     {
         LockRock rock = new GameObject("rock").AddComponent<LockRock>();
@@ -230,11 +264,13 @@ public class LevelRunTests : GameTest
         BuildLevel("L1");
         GameObject me = TapAndHold();
         Me m = me.GetComponent<Me>();
-        GameObject bug = Object.Instantiate(Resources.Load<GameObject>("3_Prop/DaoJu/chan"));
-        Touch(bug.GetComponentInChildren<Guard01>(), "OnTriggerEnter2D", me);
+        Touch(Object.Instantiate(Resources.Load<GameObject>("3_Prop/DaoJu/My_guarder")).GetComponent<Guard01>(), "OnTriggerEnter2D", me);
+        Guard01 cicada = Object.Instantiate(Resources.Load<GameObject>("3_Prop/DaoJu/chan")).GetComponentInChildren<Guard01>();
+        Touch(cicada, "OnTriggerEnter2D", me);
         Step();
         Assert.True(m.isBug);
-        Assert.Equal(2, m.bug3RockCount);
+        Assert.Equal(2, m.bug3RockCount); // the cicada's, though Me already carries a shell
+        Assert.Same(cicada, m.bugdata);
 
         Touch(Rock(null), "OnCollisionEnter2D", me);
         Step();
@@ -370,11 +406,14 @@ public class LevelRunTests : GameTest
         GetEgg egg = rocket.GetComponentInChildren<GetEgg>();
         Assert.Equal("1", egg.eggID);
         Step(1, 1.1f);
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < 2; i++)
         {
             egg.OnCollisionEnter2D(new Collision2D { gameObject = me });
             Step(1, 1.1f);
         }
+        new GameObject("debug").AddComponent<GameDebug>();
+        EngineLoop.Click("撞蛋"); // the debug panel's egg button is the last touch
+        Step(2, 1.1f);
         Assert.Equal(new[] { "1" }, LevelManager.Instance.eggGetList);
         Assert.True(rocket == null);
         Assert.Equal(Color.red, BGColorChange.Instance.GetComponent<Renderer>().material.GetColor("_Color"));

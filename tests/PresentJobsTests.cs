@@ -189,6 +189,7 @@ public class PresentJobsTests : GameTest
     {
         PlayerSystem player = NewPlayer();
         TiliManager.CreateInstance();
+        Assert.Equal(50, player.moneySys.Gold); // a first launch's gold
         player.moneySys.Gold = 1234;
         player.moneySys.Dim = 56;
         player.moneySys.Sprit = 7;
@@ -247,12 +248,27 @@ public class PresentJobsTests : GameTest
     }
 
     [Theory]
+    [InlineData("")]
+    [InlineData("2;3")]
+    public void FirstFinishOfL3_PutsItsTwoCapsulesFirstInTheGacha(string saved)
+    {
+        BuildLevel("L3");
+        Data_record.Instance.niudanstr = saved;
+        GameObject.Find("/UI Root/StartPause").SendMessage("OnPress", true);
+        Step(10);
+        GameObject.Find("/Level/End").SendMessage("OnTriggerEnter2D", GameObject.FindObjectOfType<Me>().GetComponent<Collider2D>());
+        Step();
+        Assert.Equal("10;10", Data_record.Instance.niudanstr);
+    }
+
+    [Theory]
     [InlineData("BackToMenu", "Main_level")]
     [InlineData("SelectLevelPanel", "Main_level")]
     [InlineData("LoadthisLevel", "L4")]
     public void LeaveOrRetry_GoesThroughTheLoaderToItsTarget(string button, string target)
     {
         BuildLevel("L4");
+        Data_RecordLevel record = Data_RecordLevel.Instance;
         GameSpeed.otherTimeScale = 0.2f;
 
         typeof(LevelManager).GetMethod(button).Invoke(LevelManager.Instance, null); // an NGUI button's bound method
@@ -265,6 +281,8 @@ public class PresentJobsTests : GameTest
         Assert.Equal(target, SceneManager.GetActiveScene().name);
         Assert.Null(LevelManager.Instance);
         Assert.Null(Data_RecordLevel.Instance);
+        GameEvent.OnGetGold(1);
+        Assert.Equal(0, record.curGetGoldNum); // the destroyed record no longer listens
         if (target == "Main_level")
         {
             Assert.Equal("L4", Global.lastBattleLevelName);
