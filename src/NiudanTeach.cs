@@ -12,5 +12,9 @@ public class NiudanTeach : MonoBehaviour
 		{
 			PlayerPrefs.SetInt("KEY_TeachNiudanSprite", 1);
 		}
+		else
+		{
+			base.gameObject.SetActive(false);
+		}
 	}
 }

@@ -174,6 +174,7 @@ public class PressLevel : MonoBehaviour
 				var clipK = (AudioClip)Resources.Load("unlocked", typeof(AudioClip));
 				if (clipK == null)
 				{
+					EventDelegate.Add(tweener.onFinished, showactive);
 					return;
 				}
 				audioSource.clip = clipK;

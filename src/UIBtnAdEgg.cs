@@ -35,7 +35,7 @@ public class UIBtnAdEgg : MonoBehaviour {
     public void Update () {
         var nowTime = DateTime.Now;
         var adTime = Data_record.Instance.LastADEggTime;
-        if(adTime.DayOfYear!=nowTime.DayOfYear)
+        if(adTime.Date!=nowTime.Date)
         {
             Data_record.Instance.ADEggTimes = 0;
         }

@@ -92,6 +92,10 @@ public class UIJump : MonoBehaviour
 
     void ButterFlyAwayNotJump()
     {
+        if (butterflyGo == null)
+        {
+            return;
+        }
         var am = butterflyGo.GetComponent<Animation>();
         am.Play("BUTTLEFLY_OUT");
     }

@@ -89,7 +89,7 @@ public class UISetUp : MonoBehaviour
             string aninName="UpgradeOut";
             AnimationState aState=an[aninName];
             an.Play(aninName);
-            Destroy(this.gameObject, aState.time);
+            Destroy(this.gameObject, aState.length);
         }
 
         if (onClickBack!=null)

@@ -61,7 +61,7 @@ public class UIShowTipBySkillCond : UpcheckBase
             }
         }
 
-        if (curlv == max)
+        if (!able)
         {
             base.gameObject.SetActive(false);
         }

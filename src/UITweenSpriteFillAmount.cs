@@ -18,6 +18,7 @@ public class UITweenSpriteFillAmount : MonoBehaviour
     public void StartPlay()
     {
         startTime_ = Time.time;
+        cur_ = 0;
     }
 
     // Update is called once per frame

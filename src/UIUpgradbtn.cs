@@ -109,7 +109,7 @@ public class UIUpgradbtn : UpcheckBase
             if (canUpgradTip != null)
             {
                 canUpgradTip.SetActive(lv != maxlv &&
-                  PlayerSystem.Instance.moneySys.GetMoney((MoneySystem.MoneyType)payType) > price);
+                  PlayerSystem.Instance.moneySys.GetMoney((MoneySystem.MoneyType)payType) >= price);
             }
             if (label_money != null)
             {

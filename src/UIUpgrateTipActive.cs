@@ -13,6 +13,7 @@ public  class UIUpgrateTipActive : MonoBehaviour
 
 
 
+        CancelInvoke("Check");
         InvokeRepeating("Check", 0f, 5);
     }
 

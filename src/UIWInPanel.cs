@@ -36,6 +36,7 @@ public class UIWInPanel : MonoBehaviour
     /// 进入面板开始计算时间
     /// </summary>
     private float waitScoreTime = 2.0f;
+    private float waitScoreEndTime;
 
     private bool isScoreEffectEnable;
 
@@ -149,6 +150,7 @@ public class UIWInPanel : MonoBehaviour
         if (!int.TryParse(Application.loadedLevelName.Substring(1), out day))
         {
             Debug.LogError("这个场景不该用这个方法:" + Application.loadedLevelName);
+            day = 1;
         }
 
         if (label_day != null)
@@ -251,6 +253,7 @@ public class UIWInPanel : MonoBehaviour
             showScoreSpeed = 80;
             startShowTime = Time.time;
             targetscore = score;
+            isscalefinish = false;
         }
         else
         {
@@ -318,7 +321,7 @@ public class UIWInPanel : MonoBehaviour
         // 因为下面的条目会显示分数
         // 所以这里延迟时间和开始计算时间可以自由调整
         startShowTime += waitScoreTime;
-        waitScoreTime += Time.time;
+        waitScoreEndTime = Time.time + waitScoreTime;
 
         // 关闭伸缩效果
         DisableScoreNumEffect();
@@ -353,7 +356,7 @@ public class UIWInPanel : MonoBehaviour
 
     void Update()
     {
-        if (Time.time < waitScoreTime)
+        if (Time.time < waitScoreEndTime)
         {
             return;
         }

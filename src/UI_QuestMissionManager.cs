@@ -16,9 +16,14 @@ public class UI_QuestMissionManager : MonoBehaviour {
     {
         if (Instance != null)
         {
+            bool modeChanged = Instance.isChengjiu != ischengjiu;
             Instance.isChengjiu = ischengjiu;
             Debug.LogError(" is exist");
             Instance.gameObject.SetActive(true);
+            if (modeChanged)
+            {
+                Instance.Refresh();
+            }
             UIPlayAnimation playAnimation = Instance.gameObject.GetComponent<UIPlayAnimation>();
             if (playAnimation)
             {
@@ -64,7 +69,7 @@ public class UI_QuestMissionManager : MonoBehaviour {
         {
             for (int i = missionItem.Length - 1; i >= 0; i--)
             {
-                Destroy(missionItem[i]);
+                Destroy(missionItem[i].gameObject);
             }
             missionItem = null;
         }
@@ -90,6 +95,14 @@ public class UI_QuestMissionManager : MonoBehaviour {
             RandomMissionManager.CreateInstance();
         }
         int count = 3;
+        if (chengjiuItems != null)
+        {
+            for (int i = chengjiuItems.Length - 1; i >= 0; i--)
+            {
+                Destroy(chengjiuItems[i].gameObject);
+            }
+            chengjiuItems = null;
+        }
         if (missionItem == null)
         {
             missionItem = new UI_Quest_Mission[count];
@@ -178,7 +191,7 @@ public class UI_QuestMissionManager : MonoBehaviour {
         {
             return;
         }
-        if (LevelManager.Instance != null && LevelManager.Instance.gameState == 2)
+        if (LevelManager.Instance != null && LevelManager.Instance.gameState == 2 && missionItem != null)
         {
             resetcount++;
             finishAction = new System.Action[3];

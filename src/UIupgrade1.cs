@@ -52,12 +52,18 @@ public class UIupgrade1 : MonoBehaviour {
         if (characterid.Equals(PlayerSystem.Instance.curCharacterID))
         {
             lastSelected = true;
-            beSelectedMark.SetActive(true);
+            if (beSelectedMark != null)
+            {
+                beSelectedMark.SetActive(true);
+            }
         }
         else
         {
             lastSelected = false;
-            beSelectedMark.SetActive(false);
+            if (beSelectedMark != null)
+            {
+                beSelectedMark.SetActive(false);
+            }
         }
     }
 

@@ -102,12 +102,26 @@ public class DataJobsTests : GameTest
     }
 
     [Fact]
+    public void UpgradeButtonsWorkOnACardWithoutTheUsedMark()
+    {
+        PlayerSystem.CreateInstance();
+        PlayerSystem.Instance.moneySys.Gold = 300;
+        var card = Card(null, "1", UpgradeButton("hp", true));
+        card.transform.Find("USED").name = "mark";
+        Step();
+
+        Click(card.transform.Find("hp").gameObject);
+        Assert.Equal(1, Data_Util.GetCharacter("1").curHPLevel);
+    }
+
+    [Fact]
     public void UpgradeWithTooLittleGoldChangesNothing()
     {
         PlayerSystem.CreateInstance();
         PlayerSystem.Instance.moneySys.Gold = 299;
-        var card = Card(null, "1", UpgradeButton("hp", true));
+        var card = Card(null, "1", UpgradeButton("hp", true), c => Child(c, "tip", typeof(UIShowTipBySkillCond)));
         Step();
+        Assert.False(card.transform.Find("tip").gameObject.activeSelf);
 
         Click(card.transform.Find("hp").gameObject);
 

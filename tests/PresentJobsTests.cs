@@ -382,8 +382,11 @@ public class PresentJobsTests : GameTest
         slider.GetComponent<GetSliderValue>().SetValve(); // the slider's onChange
         Assert.Equal(30, PlayerPrefs.GetInt("sensitive"));
 
+        setUp.GetComponent<Animation>()["UpgradeOut"].length = 0.5f;
         Click(setUp.backbutton);
         Step();
+        Assert.True(UISetUp.GetInstance() != null); // the exit animation plays first
+        Step(30);
         Assert.True(UISetUp.GetInstance() == null); // destroyed
     }
 

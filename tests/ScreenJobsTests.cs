@@ -249,6 +249,27 @@ public class ScreenJobsTests : GameTest
         Assert.Equal("130/500", Bar(panel, 1).text);
         Assert.Equal("12/30", Bar(panel, 2).text);
         Assert.Equal("m1:;m2:130;m5:", PlayerPrefs.GetString("RandomMissionManager"));
+
+        UI_QuestMissionManager.ShowQuestPanel(root.transform, true); // shown again for the achievements
+        Step();
+        Assert.Equal(3, panel.transform.Find("Grid").childCount);
+        Assert.All(panel.GetComponentsInChildren<UI_Quest_chengjiu>(), c => Assert.True(c.enabled));
+        UI_QuestMissionManager.ShowQuestPanel(root.transform);
+        Step();
+        Assert.Equal(3, panel.transform.Find("Grid").childCount);
+        Assert.Equal("30/50", Bar(panel, 0).text);
+    }
+
+    [Fact]
+    public void Missions_TheAchievementsPanel_StandsTheRunsEnd()
+    {
+        var root = MenuScene();
+        RunInLevel();
+        UI_QuestMissionManager.ShowQuestPanel(root.transform, true);
+        GameEvent.OnLevelEnd();
+        Step(2);
+        Assert.Equal(2, LevelManager.Instance.gameState);
+        Assert.Null(EngineLoop.LastException);
     }
 
     [Fact]
