@@ -338,6 +338,8 @@ public class LevelRunTests : GameTest
     [Fact]
     public void EndlessRun_BuildsLanesPast2000m_WithARewardLaneEvery1000m()
     {
+        BuildLevel("endless", true); // a run played before: its lane builder is collected during this one
+        Step();
         BuildLevel("endless", true);
         Step(40);
         Assert.Contains(Object.FindObjectsOfType<Enemy>(), e => e.enemyClass == 12);
@@ -348,6 +350,8 @@ public class LevelRunTests : GameTest
             me.transform.position = new Vector3(0, start + 5 * i, 0);
             Step();
         }
+        System.GC.Collect();
+        System.GC.WaitForPendingFinalizers();
         var reward = LU2.CreateLU2.GetJiangLiLuRecord();
         Assert.Equal(2, reward.Count);
         Assert.InRange(reward[0][0], 1000 / 0.51f - 5, 1000 / 0.51f + 150);
@@ -356,6 +360,35 @@ public class LevelRunTests : GameTest
         Assert.InRange(run, (5 * 999 - 400 - 5) * 0.51f, (5 * 999 - 400) * 0.51f + 1);
         Assert.Contains(Object.FindObjectsOfType<LU2.LU2Frame>(), // past 2000 m, lanes still lie ahead
             lane => lane.name.Contains("|normal|") && lane.transform.position.y > me.transform.position.y);
+        Assert.DoesNotContain(Object.FindObjectsOfType<LU2.LU2Frame>(), // lanes passed long ago are gone
+            lane => lane.transform.position.y + lane.unityLength < me.transform.position.y - 200);
+    }
+
+    [Fact]
+    public void LaneTables_RegroupOnReplaceAndReload_AndReadDotsInAnyLocale()
+    {
+        var lus = new LU2.LuDatas();
+        lus.LoadFromJson();
+        lus.Replace("ci120_2#b1", new LU2.Lu2Data { difficult = 1, UnityLength = 120 });
+        Assert.Empty(lus.dataDic2[2]);
+        lus.Replace("ci100_1#a1", new LU2.Lu2Data { difficult = 3, UnityLength = 100 }); // no ci3 group yet
+        Assert.Single(lus.dataDic2[3]);
+        lus.LoadFromJson();
+        Assert.Equal(new[] { 1, 1, 1 }, lus.dataDic2.Values.Select(l => l.Count));
+
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            var wj = new LU2.WJData();
+            wj.Load();
+            Assert.Equal(1.2f, wj.GetCurSpeed(700));
+            Assert.Equal(1.5f, wj.GetSpideTime(1500));
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]

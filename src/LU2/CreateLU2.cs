@@ -22,16 +22,13 @@ namespace LU2
         {
             ClearStatic();
         }
-        ~CreateLU2()
-        {
-            ClearStatic();
-        }
 
         void OnDestroy()
         {
             Data_Record2 r = Data_Record2.Load();
             r.jiangliguan_endless = jiangliShengChengRecord;
             r.Save();
+            ClearStatic();
         }
 
         // 清楚一些临时静态变量
@@ -351,7 +348,7 @@ namespace LU2
             {
                 string str = newLu.GetName();
                 newLu = p2.GetRandomLuNotLong();
-                if (newLu.UnityLength > remainLength)
+                if (newLu.length > remainLength)
                 {
                     newLu = null;
                 }
@@ -368,7 +365,7 @@ namespace LU2
                 Debug.Log(string.Format("remain:{0},length:{1},naame:{2}", remainLength, newLu.length, newLu.GetName()));
                 CreateLu(newLu, p2);
                 float kongBai = p2.GetRandomKongBaiJuLi();
-                kongBai = Mathf.Min(kongBai, remainLength - newLu.UnityLength);
+                kongBai = Mathf.Min(kongBai, remainLength / 0.51f - newLu.UnityLength);
                 if (kongBai > 1)
                 {
                     CreateEmpty(kongBai);
@@ -377,7 +374,7 @@ namespace LU2
             }
             else
             {
-                CreateEmpty(remainLength);
+                CreateEmpty(remainLength / 0.51f);
             }
         }
 

@@ -32,7 +32,7 @@ namespace LU2
             for (int i = 0; i < p2.Length; i++)
             {
                 ran -= p2[i];
-                if (ran <= 0)
+                if (ran < 0)
                 {
                     string path = p[i];
 

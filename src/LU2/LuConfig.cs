@@ -21,20 +21,20 @@ namespace LU2
 
         public void SetStroneDens(string p)
         {
-            stoneDens = float.Parse(p);
+            stoneDens = float.Parse(p, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public void SetGameSpeed(string p)
         {
             string[] s_ss = p.Split(new char[] { ';' });
             gameSpeed = new float[2];
-            gameSpeed[0] = float.Parse(s_ss[0]);
-            gameSpeed[1] = float.Parse(s_ss[1]);
+            gameSpeed[0] = float.Parse(s_ss[0], System.Globalization.CultureInfo.InvariantCulture);
+            gameSpeed[1] = float.Parse(s_ss[1], System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public void SetspidTime(string p)
         {
-            spideTime = float.Parse(p);
+            spideTime = float.Parse(p, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public bool InLu(float dist)
@@ -258,7 +258,7 @@ namespace LU2
 
         internal void SetCiGaiLv(string strCiGaiLv1)
         {
-            CiGaiLv = float.Parse(strCiGaiLv1);
+            CiGaiLv = float.Parse(strCiGaiLv1, System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 }

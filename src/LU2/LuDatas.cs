@@ -18,6 +18,7 @@ namespace LU2
 
         public void AddData(string key, Lu2Data data)
         {
+            Remove(key);
             dataDic[key] = data;
 
             {
@@ -57,10 +58,15 @@ namespace LU2
             int i = 100 * (int)data.luType + data.difficult;
 
             Lu2Data oD = dataDic[key];
+            int oi = 100 * (int)oD.luType + oD.difficult;
             dataDic[key] = data;
-            if (dataDic2[i].Contains(oD))
+            if (dataDic2[oi].Contains(oD))
             {
-                dataDic2[i].Remove(oD);
+                dataDic2[oi].Remove(oD);
+            }
+            if (!dataDic2.ContainsKey(i))
+            {
+                dataDic2[i] = new List<Lu2Data>();
             }
             dataDic2[i].Add(data);
         }
@@ -89,6 +95,7 @@ namespace LU2
             JsonData jd = new JsonData();
 
             jd["lu"] = new JsonData();
+            jd["lu"].SetJsonType(JsonType.Array);
 
             Dictionary<string, Lu2Data>.KeyCollection keyc = dataDic.Keys;
             foreach (string key in keyc)
@@ -117,6 +124,7 @@ namespace LU2
         public void LoadFromJson()
         {
             dataDic.Clear();
+            dataDic2.Clear();
             TextAsset ta = Resources.Load<TextAsset>("lu/lu");
             if (null != ta)
             {

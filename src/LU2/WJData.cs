@@ -59,6 +59,7 @@ namespace LU2
 
             string[] strArray = str.Split(new char[] { '\n', '\r' });
             dataLuCreates.Clear();
+            dataLuConfigs.Clear();
             for (int i = 1; i < strArray.Length; i++)
             {
                 if (!string.IsNullOrEmpty(strArray[i]))
