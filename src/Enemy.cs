@@ -120,7 +120,7 @@ public class Enemy : MonoBehaviour
                     UISlowTime.Instance.Slow();
                 }
                 if (eff != null)
-                    thisEff = Instantiate(eff, coll.gameObject.transform.position, Quaternion.identity) as GameObject;
+                    thisEff = Instantiate(eff, coll.gameObject.transform.position, Quaternion.identity);
                 Destroy(transform.gameObject);
             }
             if (enemyClass == 7)
@@ -170,14 +170,14 @@ public class Enemy : MonoBehaviour
             Debug.LogError(gameObject.name + ".eff is null");
         }
         Vector3 pos = transform.position + new Vector3(Random.Range(-4.0F, 4.0F), Random.Range(4.0F, 10.0F), 0);
-        GameObject eff3 = Instantiate(eff, transform.position, Quaternion.identity);
-        Enemy s = eff3.GetComponentInChildren<Enemy>();
-        s.NotEventBorn = true;
-        Collider2D c = eff3.GetComponentInChildren<Collider2D>();
+        GameObject gold = Instantiate(eff, transform.position, Quaternion.identity);
+        Enemy enemy = gold.GetComponentInChildren<Enemy>();
+        enemy.NotEventBorn = true;
+        Collider2D c = gold.GetComponentInChildren<Collider2D>();
         c.enabled = false;
-        TweenPosition.Begin(eff3, 0.5f, pos);
-        T_FollowMe t_my = eff3.transform.GetComponentInChildren<T_FollowMe>();
-        t_my.SetFollowTrueWait(0.1F);
+        TweenPosition.Begin(gold, 0.5f, pos);
+        T_FollowMe followMe = gold.transform.GetComponentInChildren<T_FollowMe>();
+        followMe.SetFollowTrueWait(0.1F);
         
     }
 

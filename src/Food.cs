@@ -8,8 +8,7 @@ public class Food : MonoBehaviour
     {
         if (coll.gameObject.tag == "Bullet")
         {
-            GameObject effect;
-            effect = Instantiate(scoreEffect.gameObject, transform.position, transform.rotation) as GameObject;
+            GameObject effect = Instantiate(scoreEffect.gameObject, transform.position, transform.rotation);
             effectBody = effect.GetComponent<Rigidbody2D>();
             Destroy(gameObject);
         }
