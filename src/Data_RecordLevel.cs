@@ -133,7 +133,7 @@ public class Data_RecordLevel : MonoBehaviour
     private GameObject player_;
     private void Update()
     {
-        if (LevelManager.Instance != null && LevelManager.Instance.gameState == 1)
+        if (LevelManager.Instance != null && LevelManager.Instance.gameState == GameState.Playing)
         {
             if (player_ == null || !player_.activeSelf)
             {
@@ -170,7 +170,7 @@ public class Data_RecordLevel : MonoBehaviour
                 }
                 runMeter = (int)cal_dis*0.51f;
             }
-            if (LevelManager.Instance.levelType == 1)
+            if (LevelManager.Instance.levelType == GameLevelType.Endless)
             {
                 score = GameConfig.CalScoreInClassic(runMeter, curGetGoldNum, curGetNitNum, curGetSpriteNum, 0);
             }

@@ -82,7 +82,7 @@ public class GameCam : MonoBehaviour
 
     void FixedUpdate()
     {
-        if (LevelManager.Instance != null && LevelManager.Instance.gameState == 1)
+        if (LevelManager.Instance != null && LevelManager.Instance.gameState == GameState.Playing)
         {
             if (me == null || !me.activeSelf)
             {
@@ -157,7 +157,7 @@ public class GameCam : MonoBehaviour
         //进度
         if (LevelManager.Instance != null)
         {
-            if (LevelManager.Instance.levelType == 0)
+            if (LevelManager.Instance.levelType == GameLevelType.Normal)
             {
                 if (me != null)
                 {
@@ -259,7 +259,7 @@ public class GameCam : MonoBehaviour
 
         if (LevelManager.Instance != null)
         {
-            if (LevelManager.Instance.gameState == 0)
+            if (LevelManager.Instance.gameState == GameState.Prepare)
             {
                 if (lastState0Time < 0)
                 {
@@ -271,7 +271,7 @@ public class GameCam : MonoBehaviour
                     thisCam.fieldOfView = Mathf.Lerp(thisCam.fieldOfView, ViewTo, Time.deltaTime * 2f);
                 }
             }
-            else if (LevelManager.Instance.gameState == 1)
+            else if (LevelManager.Instance.gameState == GameState.Playing)
             {
                 if (lastState1Time < 0)
                 {
