@@ -259,9 +259,7 @@ public class Data_LevelData
 
                     if (PlayerPrefs.HasKey(key))
                     {
-                        int val = PlayerPrefs.GetInt(key);
-                        bool isFinish = (val == 1);
-                        condStates[i].isHistroyFinish = isFinish;
+                        condStates[i].isHistroyFinish = PlayerPrefs.GetInt(key) == 1;
                     }
                     else
                     {
@@ -289,10 +287,10 @@ public class Data_LevelData
 		}
 
 
-        string key2 = GetDataKey() + "_Is_UnLock";
-        if (PlayerPrefs.HasKey(key2))
+        string unlockKey = GetDataKey() + "_Is_UnLock";
+        if (PlayerPrefs.HasKey(unlockKey))
         {
-            isUnlock_ = (PlayerPrefs.GetInt(key2)==1);
+            isUnlock_ = (PlayerPrefs.GetInt(unlockKey)==1);
         }
         string tipOpenKey = GetDataKey() + "_isTipOpen";
         if (PlayerPrefs.HasKey(tipOpenKey))

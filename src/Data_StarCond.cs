@@ -234,8 +234,7 @@ public class Data_StarCond_NoDamage : Data_StarCond
             return false;
         }
 
-        var res = Data_RecordLevel.Instance.curGetHurtTime == 0;
-        return res;
+        return Data_RecordLevel.Instance.curGetHurtTime == 0;
     }
 
     public override string finishProcess()
