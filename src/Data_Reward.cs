@@ -20,8 +20,8 @@ public abstract class Data_Reward
 
     public Data_Reward(string[] p)
     {
-        int num = 0;
-        this.id = p[num++];
-        this.num = int.Parse(p[num++]);
+        int index = 0;
+        this.id = p[index++];
+        this.num = int.Parse(p[index++]);
     }
 }

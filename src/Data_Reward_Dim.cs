@@ -22,7 +22,7 @@ public class Data_Reward_Dim : Data_Reward
     {
         int money = PlayerSystem.Instance.moneySys.GetMoney(MoneySystem.MoneyType.Dim);
         PlayerSystem.Instance.moneySys.SetMoney(MoneySystem.MoneyType.Dim, money + this.num);
-        int money2 = PlayerSystem.Instance.moneySys.GetMoney(MoneySystem.MoneyType.Dim);
-        Debug.Log(string.Format("dim:{0}=>{1}", money, money2));
+        int newMoney = PlayerSystem.Instance.moneySys.GetMoney(MoneySystem.MoneyType.Dim);
+        Debug.Log(string.Format("dim:{0}=>{1}", money, newMoney));
     }
 }

@@ -22,7 +22,7 @@ public class Data_Reward_Gold : Data_Reward
     {
         int money = PlayerSystem.Instance.moneySys.GetMoney(MoneySystem.MoneyType.Gold);
         PlayerSystem.Instance.moneySys.SetMoney(MoneySystem.MoneyType.Gold, money + this.num);
-        int money2 = PlayerSystem.Instance.moneySys.GetMoney(MoneySystem.MoneyType.Gold);
-        Debug.Log(string.Format("gold:{0}=>{1}", money, money2));
+        int newMoney = PlayerSystem.Instance.moneySys.GetMoney(MoneySystem.MoneyType.Gold);
+        Debug.Log(string.Format("gold:{0}=>{1}", money, newMoney));
     }
 }

@@ -90,10 +90,10 @@ public class Data_Ride
     /// <returns></returns>
     public string GetLevelUpCost()
     {
-        var castr = lvCostStr.Split(';');
-        if (castr.Length>curLv)
+        var costs = lvCostStr.Split(';');
+        if (costs.Length>curLv)
         {
-            return castr[curLv];
+            return costs[curLv];
         }
         return string.Empty;
     }
@@ -101,10 +101,10 @@ public class Data_Ride
     public List<int> GetLevelUpCostType()
     {
         var reslist = new List<int>();
-        var cos = GetLevelUpCost();
-        if (!string.IsNullOrEmpty(cos))
+        var cost = GetLevelUpCost();
+        if (!string.IsNullOrEmpty(cost))
         {
-            foreach (var item in cos.Split('-'))
+            foreach (var item in cost.Split('-'))
             {
                 if (!string.IsNullOrEmpty(item))
                 {
@@ -118,10 +118,10 @@ public class Data_Ride
     public List<int> GetLevelUpCostNum()
     {
         var reslist = new List<int>();
-        var cos = GetLevelUpCost();
-        if (!string.IsNullOrEmpty(cos))
+        var cost = GetLevelUpCost();
+        if (!string.IsNullOrEmpty(cost))
         {
-            foreach (var item in cos.Split('-'))
+            foreach (var item in cost.Split('-'))
             {
                 if (!string.IsNullOrEmpty(item))
                 {
