@@ -34,16 +34,16 @@ public abstract class Data_QuestMission_Count : Data_QuestMission
         {
             return 0;
         }
-        int num = 0;
+        int curInRun = 0;
         if (LevelManager.Instance != null && Data_RecordLevel.Instance != null)
         {
-            num = GetCurInRun(Data_RecordLevel.Instance);
+            curInRun = GetCurInRun(Data_RecordLevel.Instance);
         }
         if (this.cumulativeStr == "1")
         {
-            return num + this.cur;
+            return curInRun + this.cur;
         }
-        return num;
+        return curInRun;
     }
 
     public override bool CanRandom()

@@ -28,16 +28,16 @@ public class Data_QuestMission_RideZhiliaoNum : Data_QuestMission
         {
             return 0;
         }
-        int num = 0;
+        int curInRun = 0;
         if (LevelManager.Instance != null && Data_RecordLevel.Instance != null && !this.isNewMission)
         {
-            num = Data_RecordLevel.Instance.curGetZhiliaoNum;
+            curInRun = Data_RecordLevel.Instance.curGetZhiliaoNum;
         }
         if (this.cumulativeStr == "1")
         {
-            return num + this.cur;
+            return curInRun + this.cur;
         }
-        return num;
+        return curInRun;
     }
 
     public override bool CanRandom()
