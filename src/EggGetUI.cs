@@ -74,8 +74,7 @@ public class EggGetUI : MonoBehaviour
     int huan_pinzhi_cishu = 5;
     public bool IsHuanJiangchi()
     {
-        var x = this.cishu % huan_pinzhi_cishu;
-        return x == 0;
+        return this.cishu % huan_pinzhi_cishu == 0;
     }
     void Awake()
     {
@@ -104,7 +103,7 @@ public class EggGetUI : MonoBehaviour
             onclickBack();
         }
     }
-    IEnumerator ShowLight2(bool p, float time = 1f)
+    IEnumerator ShowLight2(bool show, float time = 1f)
     {
         yield return new WaitForSeconds(time);
         if (go_light2)
@@ -112,21 +111,21 @@ public class EggGetUI : MonoBehaviour
             var tweenAlpha = go_light2.GetComponent<TweenAlpha>();
             if (tweenAlpha != null)
             {
-                tweenAlpha.Play(!p);
+                tweenAlpha.Play(!show);
                 tweenAlpha.ResetToBeginning();
                 tweenAlpha.enabled = true;
             }
         }
     }
-    void ShowBg(bool p)
+    void ShowBg(bool show)
     {
         if (go_bg)
         {
-            go_bg.SetActive(p);
+            go_bg.SetActive(show);
             var alpha = go_bg.GetComponent<TweenAlpha>();
             if( alpha!=null)
             {
-                alpha.Play(p);
+                alpha.Play(show);
                 alpha.ResetToBeginning();
                 alpha.enabled = true;
             }
@@ -179,8 +178,7 @@ public class EggGetUI : MonoBehaviour
         Debug.Log("<color=red>" + lastNiudanList + "</color>");
         if (!string.IsNullOrEmpty(lastNiudanList))
         {
-            string niudanstr = lastNiudanList;
-            var niudanArr = niudanstr.Split(';');
+            var niudanArr = lastNiudanList.Split(';');
             for (int i = 0; i < niudanArr.Length; i++)
             {
                 if (!string.IsNullOrEmpty(niudanArr[i]))
@@ -188,7 +186,7 @@ public class EggGetUI : MonoBehaviour
                     this.niudanList.Add(niudanArr[i]);
                 }
             }
-            while ((Time.time ) < changeUIStateTo1Time + EggWait)
+            while (Time.time < changeUIStateTo1Time + EggWait)
             {
                 yield return null;
             }
@@ -214,8 +212,7 @@ public class EggGetUI : MonoBehaviour
     }
     void OnDestroy()
     {
-        var na = this.niudanList.ToArray();
-        var nastr = string.Join(";", na);
+        var nastr = string.Join(";", this.niudanList.ToArray());
         if (nastr.StartsWith(";")) nastr = nastr.Substring(1);
         Data_record.Instance.niudanstr = nastr;
 
@@ -226,8 +223,7 @@ public class EggGetUI : MonoBehaviour
     void NoEnoughSprit(System.Action ifPayDim)
     {
         UI_NoEnoughSprit.CreateInstance();
-        var sss = UI_NoEnoughSprit.Instance;
-        sss.ifPayThenDo = ifPayDim;
+        UI_NoEnoughSprit.Instance.ifPayThenDo = ifPayDim;
     }
 
     void Btn_Play(GameObject go)
@@ -278,12 +274,12 @@ public class EggGetUI : MonoBehaviour
     {
         if (anim_door != null)
         {
-            var aa = anim_door.GetComponent<UIPlayAnimation>();
-            if (aa == null)
+            var playAnim = anim_door.GetComponent<UIPlayAnimation>();
+            if (playAnim == null)
             {
-                aa = anim_door.AddComponent<UIPlayAnimation>();
+                playAnim = anim_door.AddComponent<UIPlayAnimation>();
             }
-            aa.PlayForward();
+            playAnim.PlayForward();
         }
     }
     void OpenDoorTrigger()
@@ -299,19 +295,19 @@ public class EggGetUI : MonoBehaviour
         StartCoroutine(ShowLight2(false, 2f));
         if (go_rollBtn)
         {
-            var tweeen = go_rollBtn.GetComponent<TweenPosition>();
-            if( tweeen!=null)
+            var tween = go_rollBtn.GetComponent<TweenPosition>();
+            if( tween!=null)
             {
-                tweeen.PlayReverse();
-                tweeen.ResetToBeginning();
+                tween.PlayReverse();
+                tween.ResetToBeginning();
             }
         }
-        var tweeen2 = go_geter.GetComponent<TweenPosition>();
-        if (tweeen2 != null)
+        var geterTween = go_geter.GetComponent<TweenPosition>();
+        if (geterTween != null)
         {
-            tweeen2.PlayForward();
-            tweeen2.ResetToBeginning();
-            tweeen2.enabled = true;
+            geterTween.PlayForward();
+            geterTween.ResetToBeginning();
+            geterTween.enabled = true;
         }
 
         Debug.Log("停止滚动");
@@ -484,8 +480,8 @@ public class EggGetUI : MonoBehaviour
             {
                 continue;
             }
-            var dn = Data_Util.GetNiudan(niudanList[i]);
-            if (dn.pinzhi >= 5)
+            var niudan = Data_Util.GetNiudan(niudanList[i]);
+            if (niudan.pinzhi >= 5)
             {
                 hasgao = true;
                 break;
@@ -494,34 +490,34 @@ public class EggGetUI : MonoBehaviour
         while (true)
         {
             string[] jiangchi;
-            int[] zhe;
+            int[] weights;
             if (IsHuanJiangchi())
             {
                 jiangchi = Data_Util.GetGaoNiudanIDs();
-                zhe = Data_Util.GetGaoNiudan_quanzhong();
+                weights = Data_Util.GetGaoNiudan_quanzhong();
             }
             else
             {
                 jiangchi = Data_Util.GetDiNiudanIDs();
-                zhe = Data_Util.GetDiNiudan_quanzhong();
+                weights = Data_Util.GetDiNiudan_quanzhong();
             }
-            var maxValue = zhe[zhe.Length - 1];
+            var maxValue = weights[weights.Length - 1];
             int rn = Random.Range(0, maxValue);
             string randID = jiangchi[0];
             bool retry = false;
-            for (int i = 0; i < zhe.Length; i++)
+            for (int i = 0; i < weights.Length; i++)
             {
-                if (rn < zhe[i])
+                if (rn < weights[i])
                 {
                     randID = jiangchi[i];
 
-                    var ddd = Data_Util.GetNiudan(randID);
-                    if (hasgao && ddd.pinzhi >= 5)
+                    var niudan = Data_Util.GetNiudan(randID);
+                    if (hasgao && niudan.pinzhi >= 5)
                     {
                         retry = true;
                         break;
                     }
-                    if (!ddd.IsUnlocked())
+                    if (!niudan.IsUnlocked())
                     {
                         retry = true;
                         break;
@@ -542,12 +538,12 @@ public class EggGetUI : MonoBehaviour
         Debug.Log("CreateNiudan 要创建的扭蛋是，ID：" + niudanid);
         if (go_props != null)
         {
-            var niudbaodata = Data_Util.GetNiudan(niudanid);
-            var respPath = "choujiang/" + niudbaodata.prefabname;
-            var pre = Resources.Load<GameObject>(respPath);
-            if (pre != null)
+            var niudanData = Data_Util.GetNiudan(niudanid);
+            var respPath = "choujiang/" + niudanData.prefabname;
+            var prefab = Resources.Load<GameObject>(respPath);
+            if (prefab != null)
             {
-                var prop = GameObject.Instantiate<GameObject>(pre);
+                var prop = GameObject.Instantiate<GameObject>(prefab);
                 prop.transform.parent = go_props.transform;
                 if (go_spawnpoint == null)
                 {
