@@ -147,7 +147,7 @@ public class GameCenter : MonoBehaviour
             isLastHealing = isHealing;
         }
 
-        if (LevelManager.Instance.gameState == 1)
+        if (LevelManager.Instance.gameState == GameState.Playing)
         {
 
             AddEnegry(3 * Time.deltaTime);
@@ -278,7 +278,7 @@ public class GameCenter : MonoBehaviour
             Destroy(a, 3f);
             GameSpeed.otherTimeScale = 0.02f;
         };
-        if (tp_levelType == 0)    // 不显示正在复活动画
+        if (tp_levelType == GameLevelType.Normal)    // 不显示正在复活动画
         {
             end_callback();
         }

@@ -46,12 +46,12 @@ public class GameDebug : MonoBehaviour {
             GUILayout.EndHorizontal();
 
 
-			if (leixin == 0) {
+			if (leixin == GameLevelType.Normal) {
 				if (Button("跳到关卡结尾")) {
 					EndLevel();
 				}
 			}
-			else if(leixin == 1) {
+			else if(leixin == GameLevelType.Endless) {
                 if (Button("跳过200米")) {
                     Jump(200 );
                 }

@@ -82,7 +82,7 @@ public class GameSpeed : MonoBehaviour
 
 	private void FixedUpdate()
 	{
-		if (LevelManager.Instance != null && LevelManager.Instance.gameState == 2)
+		if (LevelManager.Instance != null && LevelManager.Instance.gameState == GameState.Gameover)
 		{
 			if (this.lastGameState != LevelManager.Instance.gameState)
 			{

@@ -48,12 +48,12 @@ public class GameStateTweenPosition : MonoBehaviour
             lastState = LevelManager.Instance.gameState;
                               
             // 开始动画
-            if (lastState == 0)
+            if (lastState == GameState.Prepare)
             {
                 if(isNeedTween)
                     Record();
             }
-            else if(lastState == 1) // 进入战斗
+            else if(lastState == GameState.Playing) // 进入战斗
             {
 
                 if (isNeedTween)
@@ -68,7 +68,7 @@ public class GameStateTweenPosition : MonoBehaviour
                     }
                 }
             }
-            else if (lastState == 2)
+            else if (lastState == GameState.Gameover)
             {
                 // 战斗结束
                 if(isNeedDisactive)
@@ -77,7 +77,7 @@ public class GameStateTweenPosition : MonoBehaviour
         }
         else
         {
-            if (lastState == 1 && islastjumping != UIJump.IsCongci)
+            if (lastState == GameState.Playing && islastjumping != UIJump.IsCongci)
             {
                 islastjumping = UIJump.IsCongci;
                 if (islastjumping)

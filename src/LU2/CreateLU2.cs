@@ -85,7 +85,7 @@ namespace LU2
             int gameState = LevelManager.Instance.gameState;
             switch (gameState)
             {
-                case 0:
+                case GameState.Prepare:
                     {
                         // 生成
                         {
@@ -97,7 +97,7 @@ namespace LU2
                     }
                     break;
 
-                case 1:
+                case GameState.Playing:
                     {
                         // 生成隧道
                         if (null == meGo || !meGo.activeSelf)
