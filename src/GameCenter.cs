@@ -273,9 +273,9 @@ public class GameCenter : MonoBehaviour
             // 重生时传入相应参数
             CreateMe(true);
             Sprider.instance.HitSprider(-1000);
-            GameObject gb = Resources.Load<GameObject>("4_Effect/save me");
-            GameObject a = Instantiate(gb, Me.LAST_POS, Quaternion.identity) as GameObject;
-            Destroy(a, 3f);
+            GameObject prefab = Resources.Load<GameObject>("4_Effect/save me");
+            GameObject effect = Instantiate(prefab, Me.LAST_POS, Quaternion.identity);
+            Destroy(effect, 3f);
             GameSpeed.otherTimeScale = 0.02f;
         };
         if (tp_levelType == GameLevelType.Normal)    // 不显示正在复活动画
@@ -299,9 +299,9 @@ public class GameCenter : MonoBehaviour
         // 重生时传入相应参数
         CreateMe(true);
         Sprider.instance.HitSprider(-1500);
-        GameObject gb = Resources.Load<GameObject>("4_Effect/save me");
-        GameObject a = Instantiate(gb, Me.LAST_POS, Quaternion.identity) as GameObject;
-        Destroy(a, 3f);
+        GameObject prefab = Resources.Load<GameObject>("4_Effect/save me");
+        GameObject effect = Instantiate(prefab, Me.LAST_POS, Quaternion.identity);
+        Destroy(effect, 3f);
         GameSpeed.otherTimeScale = 0.1f;
     }
 
@@ -407,7 +407,7 @@ public class GameCenter : MonoBehaviour
     /// </summary>
     public void CreateMe(bool isReborn = false)
     {
-        GameObject me2 = Instantiate(me.gameObject) as GameObject;
+        GameObject me2 = Instantiate(me.gameObject);
         me2.SetActive(true);
         me2.transform.parent = me.transform.parent;
         if (Time.timeSinceLevelLoad > 1f)

@@ -221,7 +221,7 @@ public class GameDebug : MonoBehaviour {
 
 			if(GUILayout.Button("----- "+((MoneySystem.MoneyType)type).ToString()+"  100",new GUILayoutOption[0])){
 				int num=10;
-				num=Mathf.Min(num,PlayerSystem.Instance.moneySys.GetMoney((int) type));
+				num=Mathf.Min(num,PlayerSystem.Instance.moneySys.GetMoney(type));
 				PlayerSystem.Instance.moneySys.AddMoney((MoneySystem.MoneyType)type,-num);
 			}
 		}

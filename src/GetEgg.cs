@@ -194,7 +194,7 @@ public class GetEgg : MonoBehaviour
 
             if (getEff!=null)
             {
-                Transform tran = Instantiate(getEff, transform.position, Quaternion.identity) as Transform;
+                Transform tran = Instantiate(getEff, transform.position, Quaternion.identity);
                 tran.transform.parent = this.transform;
             }
 
