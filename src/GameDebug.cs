@@ -120,17 +120,17 @@ public class GameDebug : MonoBehaviour {
     }
 
 
-	static void Jump(float p) {
+	static void Jump(float meters) {
 		GameObject me = GameUlti.GetMeInLevel();
 		if(me){
-			float pp=p/0.51f;
-			me.transform.position=me.transform.position+new Vector3(0,pp,0);
+			float unityLength=meters/0.51f;
+			me.transform.position=me.transform.position+new Vector3(0,unityLength,0);
 		}
 	}
 
 
-	bool Button(string p){
-		return GUILayout.Button(p,GUILayout.Height(30));
+	bool Button(string text){
+		return GUILayout.Button(text,GUILayout.Height(30));
 	}
 
 

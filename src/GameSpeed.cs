@@ -54,14 +54,14 @@ public class GameSpeed : MonoBehaviour
 
 	private void Update()
 	{
-		bool flag = BattleUI.Instance != null && BattleUI.Instance.IsPause;
-		if (Time.timeScale <= 0f && !flag)
+		bool isPause = BattleUI.Instance != null && BattleUI.Instance.IsPause;
+		if (Time.timeScale <= 0f && !isPause)
 		{
 			Time.timeScale = 0.01f;
 		}
-		if (flag != (this.isLastPause == 1) || this.isLastPause == -1)
+		if (isPause != (this.isLastPause == 1) || this.isLastPause == -1)
 		{
-			if (flag)
+			if (isPause)
 			{
 				GameSpeed.otherTimeScale = 1E-05f;
 			}
@@ -71,7 +71,7 @@ public class GameSpeed : MonoBehaviour
 				Time.timeScale = 1f;
 			}
 		}
-		this.isLastPause = ((!flag) ? 0 : 1);
+		this.isLastPause = ((!isPause) ? 0 : 1);
 	}
 
 	private void OnDestroy()
@@ -163,10 +163,10 @@ public class GameSpeed : MonoBehaviour
 			GameSpeed.otherTimeScale = 1f;
 			return;
 		}
-		float num = this.gameTargetSpeed;
-		num *= GameSpeed.otherTimeScale;
-		num = Mathf.Clamp(num, 0f, 100f);
-		Time.timeScale = num;
+		float timeScale = this.gameTargetSpeed;
+		timeScale *= GameSpeed.otherTimeScale;
+		timeScale = Mathf.Clamp(timeScale, 0f, 100f);
+		Time.timeScale = timeScale;
 		Time.fixedDeltaTime = 0.03333f * GameSpeed.otherTimeScale;
 	}
 }

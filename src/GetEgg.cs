@@ -38,11 +38,11 @@ public class GetEgg : MonoBehaviour
             {
                 dis = LevelManager.Instance.runMeter;
             }
-            float glass = PlayerPrefs.GetFloat("chongci_Dis");
+            float chongciDis = PlayerPrefs.GetFloat("chongci_Dis");
 
-            if (glass == 1000 || glass == 3000)
+            if (chongciDis == 1000 || chongciDis == 3000)
             {
-                dis = glass;
+                dis = chongciDis;
             }
 
             int temp = (int)dis / 1000;

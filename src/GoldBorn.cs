@@ -23,10 +23,10 @@ public class GoldBorn : MonoBehaviour
         GetComponent <MeshRenderer>().enabled = false;
         for (int i = 0; i < num; i++)
         {
-           float ry= Random.Range(-xscale, xscale);
-            float rx = Random.Range(-yscale, yscale);
+           float rx= Random.Range(-xscale, xscale);
+            float ry = Random.Range(-yscale, yscale);
 
-            Instantiate(oneGold, transform.position+transform.up*rx+transform.right*ry, Quaternion.identity);
+            Instantiate(oneGold, transform.position+transform.up*ry+transform.right*rx, Quaternion.identity);
 
             
         }
