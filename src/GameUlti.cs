@@ -34,24 +34,23 @@ public static class GameUlti
     public static GameObject GetStartPointInLevel() {
         
         if (startGo==null) {
-            startGo = null;
             startGo= GameObject.Find("/GameBegin/Begin/StartGame");
         }
         return startGo;
     }
 
 
-    internal static void TrySetSprite(this MonoBehaviour mono,UISprite sprite,string p){
+    internal static void TrySetSprite(this MonoBehaviour mono,UISprite sprite,string spriteName){
         if (sprite!=null){
-            sprite.spriteName=p; 
+            sprite.spriteName=spriteName; 
         }else{
             Debug.LogError("try set null sprite");
         }
     }
 
-    internal static void TrySetLabel(this MonoBehaviour mono,UILabel label,string p){
+    internal static void TrySetLabel(this MonoBehaviour mono,UILabel label,string text){
         if (label!=null){
-            label.text=p; 
+            label.text=text; 
         }else{
             Debug.LogError("try set null label");
         }
@@ -103,7 +102,6 @@ public static class GameUlti
 
     public static int GetZADifficultRandome(int luDifficult) {
         
-        var r=luDifficult;
         return luDifficult;
     }
 
@@ -127,8 +125,7 @@ public static class GameUlti
             Debug.LogError("leveldata is null:" + id);
             return false;
         }
-        bool res = data.IsUnlock;
-        return res;
+        return data.IsUnlock;
  
     }
 
@@ -173,17 +170,17 @@ public static class GameUlti
             return;
         }
 
-        string[] temp = info.Split(':');
-        if (temp[0].Equals("gold") || temp[0].Equals("1"))
+        string[] parts = info.Split(':');
+        if (parts[0].Equals("gold") || parts[0].Equals("1"))
         {
             type = 1;
         }
-        else if (temp[0].Equals("dim") || temp[0].Equals("2"))
+        else if (parts[0].Equals("dim") || parts[0].Equals("2"))
         {
             type = 2;
         }
 
-        num = int.Parse(temp[1]);
+        num = int.Parse(parts[1]);
         return;
     }
 
@@ -303,9 +300,9 @@ public static class GameUlti
         }
         Vector3 pos=me.transform.position;
         float dis = pos.y - GameUlti.GetStartPointInLevel().transform.position.y;
-        List<float[]> cis =  LU2.CreateLU2.GetJiangLiLuRecord();
-        for (var i = 0; i < cis.Count; i++) {
-            if (dis > cis[i][0] && dis < cis[i][1]) {
+        List<float[]> ranges =  LU2.CreateLU2.GetJiangLiLuRecord();
+        for (var i = 0; i < ranges.Count; i++) {
+            if (dis > ranges[i][0] && dis < ranges[i][1]) {
                 return true;
             }
         }
@@ -316,12 +313,12 @@ public static class GameUlti
 
 
     //切换 2d 3d 显示
-    public static void To3D(GameObject[] sos)
+    public static void To3D(GameObject[] gos)
     {
         List<BoxCollider2D> bcis = new List<BoxCollider2D>(); ;
-        for (var i = 0; i < sos.Length; i++)
+        for (var i = 0; i < gos.Length; i++)
         {
-            BoxCollider2D[] bcis2 = sos[i].GetComponentsInChildren<BoxCollider2D>(true);
+            BoxCollider2D[] bcis2 = gos[i].GetComponentsInChildren<BoxCollider2D>(true);
             for (var j = 0; j < bcis2.Length; j++)
             {
                 if (!bcis.Contains(bcis2[j]))
