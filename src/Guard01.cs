@@ -223,10 +223,10 @@ public class Guard01 : MonoBehaviour {
         }
 
         float des = 3.0f;
-        GameObject newpor = new GameObject("new parent");
-        newpor.transform.position = transform.position;
+        GameObject newParent = new GameObject("new parent");
+        newParent.transform.position = transform.position;
         if (reason != 3) {
-            BugMove bm = newpor.AddComponent<BugMove>();
+            BugMove bm = newParent.AddComponent<BugMove>();
 
             if (reason == 0) {
                 bm.moveSpeed = 25.0f;
@@ -234,14 +234,14 @@ public class Guard01 : MonoBehaviour {
             else {
                 bm.moveSpeed = 1.0f;
             }
-            bm.offset = newpor.transform.position.y;
+            bm.offset = newParent.transform.position.y;
             Debug.Log("use bug effect is reason:" + reason);
         }
         else {
             Debug.Log("11111111111111111111use bug effect is reason:" + reason);
         }
 
-        transform.parent = newpor.transform;
+        transform.parent = newParent.transform;
         var coll = GetComponent<CircleCollider2D>();
         if (coll != null) {
             Destroy(coll);
@@ -254,9 +254,9 @@ public class Guard01 : MonoBehaviour {
         }
 
         if (reason != 3) {
-            TweenScale.Begin(newpor, 3, new Vector3(2, 2, 3));
+            TweenScale.Begin(newParent, 3, new Vector3(2, 2, 3));
         }
-        Destroy(newpor, des);
+        Destroy(newParent, des);
     }
 
 

@@ -26,7 +26,7 @@ public class IntoLevel : MonoBehaviour
 		if (label_daywhat != null)
 		{
 			int index =int.Parse(sceneName.Substring(1));
-			label_daywhat.text = (index).ToString();
+			label_daywhat.text = index.ToString();
 		}
 		else
 		{
