@@ -179,12 +179,12 @@ namespace LU2
 
         void CreateLu2(float luDis)
         {
-            int yy = (int)(luDis + 0.6f) / 1000;
+            int km = (int)(luDis + 0.6f) / 1000;
 
-            if (yy != 0 && !jiangliShengChengRecord.Contains(yy))
+            if (km != 0 && !jiangliShengChengRecord.Contains(km))
             {
                 nextCreatePos.y++;
-                jiangliShengChengRecord.Add(yy);
+                jiangliShengChengRecord.Add(km);
                 CreateJiangliLu();
             }
             else
@@ -238,9 +238,6 @@ namespace LU2
 
             go = null;
             lu2 = null;
-
-
-            float[] tt = new float[] { d.startDist, d.endDist, d.unityLength };
 
         }
 
@@ -312,18 +309,18 @@ namespace LU2
             if (p2.NeedCreateGoldBorn())
             {
                 string path = "3_Borner/glodBorner";
-                GameObject Moshi = Resources.Load<GameObject>(path);
-                if (null == Moshi)
+                GameObject prefab = Resources.Load<GameObject>(path);
+                if (null == prefab)
                 {
                     Debug.LogError("没有找到:" + path);
                 }
                 else
                 {
-                    GameObject go = GameObject.Instantiate(Moshi);
-                    Vector3 ppp = meStartPos;
-                    ppp.y += p2.startLength / 0.51f;
-                    ppp.y += 0.5f * p2.selfLength / 0.51f;
-                    go.transform.position = ppp;
+                    GameObject go = GameObject.Instantiate(prefab);
+                    Vector3 pos = meStartPos;
+                    pos.y += p2.startLength / 0.51f;
+                    pos.y += 0.5f * p2.selfLength / 0.51f;
+                    go.transform.position = pos;
                     Vector3 v3 = go.transform.localScale;
                     v3.y = p2.selfLength / 0.51f;
                     go.transform.localScale = v3;
@@ -418,12 +415,12 @@ namespace LU2
                 {
                     int j = jiangliLuIndex[i];
                     LuInstanceData p = luInstList[j];
-                    float[] aa = new float[3];
-                    aa[0] = p.startDist;
-                    aa[1] = p.endDist;
-                    aa[2] = p.unityLength;
+                    float[] record = new float[3];
+                    record[0] = p.startDist;
+                    record[1] = p.endDist;
+                    record[2] = p.unityLength;
 
-                    jiangliRecord_.Add(aa);
+                    jiangliRecord_.Add(record);
                 }
                 lastjiangliCount = jiangliLuIndex.Count;
             }

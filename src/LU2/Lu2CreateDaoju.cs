@@ -20,28 +20,28 @@ namespace LU2
                 return;
             }
 
-            string[] p = new string[] { "3_Prop/Spawn_L_a", "3_Prop/LotCorns", "3_Prop/DaoJu/Sprit", "3_Prop/DaoJu/AddBlood" };
-            int[] p2 = new int[] { 40, 30, 20, 10 };
+            string[] paths = new string[] { "3_Prop/Spawn_L_a", "3_Prop/LotCorns", "3_Prop/DaoJu/Sprit", "3_Prop/DaoJu/AddBlood" };
+            int[] weights = new int[] { 40, 30, 20, 10 };
             int total = 0;
-            for (int i = 0; i < p2.Length; i++)
+            for (int i = 0; i < weights.Length; i++)
             {
-                total += p2[i];
+                total += weights[i];
             }
 
             int ran = UnityEngine.Random.Range(0, total);
-            for (int i = 0; i < p2.Length; i++)
+            for (int i = 0; i < weights.Length; i++)
             {
-                ran -= p2[i];
+                ran -= weights[i];
                 if (ran < 0)
                 {
-                    string path = p[i];
+                    string path = paths[i];
 
-                    GameObject prefab = Resources.Load<GameObject>(p[i]);
+                    GameObject prefab = Resources.Load<GameObject>(paths[i]);
                     if (null != prefab)
                     {
-                        GameObject tt = GameObject.Instantiate(prefab);
-                        tt.transform.SetParent(this.transform);
-                        tt.transform.localPosition = Vector3.zero;
+                        GameObject go = GameObject.Instantiate(prefab);
+                        go.transform.SetParent(this.transform);
+                        go.transform.localPosition = Vector3.zero;
                         return;
                     }
                     else

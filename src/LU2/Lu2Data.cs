@@ -94,9 +94,9 @@ namespace LU2
             IList<JsonData> list = pda.ValueAsArray();
             for (int i = 0; i < list.Count; i++)
             {
-                PrefabData tt = new PrefabData();
-                tt.LoadFromJson(list[i]);
-                prefabListData.Add(tt);
+                PrefabData prefabData = new PrefabData();
+                prefabData.LoadFromJson(list[i]);
+                prefabListData.Add(prefabData);
             }
         }
 

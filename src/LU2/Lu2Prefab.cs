@@ -41,8 +41,8 @@ namespace LU2
                 // 判断是否需要翻转
                 if (CanFanzhuan())
                 {
-                    int ttt = UnityEngine.Random.Range(0, 2) == 1 ? 1 : -1;
-                    transform.localScale = new Vector3(ttt, 1, 1);
+                    int scaleX = UnityEngine.Random.Range(0, 2) == 1 ? 1 : -1;
+                    transform.localScale = new Vector3(scaleX, 1, 1);
                 }
 
             }

@@ -26,10 +26,10 @@ namespace LU2
 
         public void SetGameSpeed(string p)
         {
-            string[] s_ss = p.Split(new char[] { ';' });
+            string[] speeds = p.Split(new char[] { ';' });
             gameSpeed = new float[2];
-            gameSpeed[0] = float.Parse(s_ss[0], System.Globalization.CultureInfo.InvariantCulture);
-            gameSpeed[1] = float.Parse(s_ss[1], System.Globalization.CultureInfo.InvariantCulture);
+            gameSpeed[0] = float.Parse(speeds[0], System.Globalization.CultureInfo.InvariantCulture);
+            gameSpeed[1] = float.Parse(speeds[1], System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public void SetspidTime(string p)
@@ -89,8 +89,7 @@ namespace LU2
         int kongDens;
         public int GetRandomKongBaiJuLi()
         {
-            int temp1 = kongDens;
-            return temp1 * 10;
+            return kongDens * 10;
         }
         public void SetJinbiNum(string p)
         {
@@ -107,15 +106,15 @@ namespace LU2
         {
             if (!string.IsNullOrEmpty(p))
             {
-                string[] pp = p.Split(';');
-                biShuaIndex = new int[pp.Length];
-                biShuaType = new LuType[pp.Length];
-                biShuaDiff = new int[pp.Length];
-                for (int i = 0; i < pp.Length; i++)
+                string[] entries = p.Split(';');
+                biShuaIndex = new int[entries.Length];
+                biShuaType = new LuType[entries.Length];
+                biShuaDiff = new int[entries.Length];
+                for (int i = 0; i < entries.Length; i++)
                 {
-                    string[] ppp = pp[i].Split('_');
-                    biShuaIndex[i] = int.Parse(ppp[0]);
-                    string temp = ppp[1];
+                    string[] parts = entries[i].Split('_');
+                    biShuaIndex[i] = int.Parse(parts[0]);
+                    string temp = parts[1];
                     biShuaType[i] = (LuType)System.Enum.Parse(typeof(LuType), temp.Substring(0, temp.Length - 1));
                     biShuaDiff[i] = int.Parse(temp.Substring(temp.Length - 1));
                 }
@@ -224,8 +223,7 @@ namespace LU2
                 {
                     if (biShuaIndex[i] == shuaCount)
                     {
-                        Lu2Data d2 = GetTargetLuData(biShuaDiff[i], biShuaType[i]);
-                        return d2;
+                        return GetTargetLuData(biShuaDiff[i], biShuaType[i]);
                     }
                 }
             }

@@ -97,12 +97,10 @@ namespace LU2
             jd["lu"] = new JsonData();
             jd["lu"].SetJsonType(JsonType.Array);
 
-            Dictionary<string, Lu2Data>.KeyCollection keyc = dataDic.Keys;
-            foreach (string key in keyc)
+            foreach (string key in dataDic.Keys)
             {
                 Debug.Log("Load KEY:" + key);
-                Lu2Data tt = dataDic[key];
-                jd["lu"].Add(tt.ToJsonData());
+                jd["lu"].Add(dataDic[key].ToJsonData());
             }
 
             return jd;
