@@ -46,12 +46,12 @@ public class GameDebug : MonoBehaviour {
             GUILayout.EndHorizontal();
 
 
-			if (leixin == 0) {
+			if (leixin == GameLevelType.Normal) {
 				if (Button("跳到关卡结尾")) {
 					EndLevel();
 				}
 			}
-			else if(leixin == 1) {
+			else if(leixin == GameLevelType.Endless) {
                 if (Button("跳过200米")) {
                     Jump(200 );
                 }
@@ -120,17 +120,17 @@ public class GameDebug : MonoBehaviour {
     }
 
 
-	static void Jump(float p) {
+	static void Jump(float meters) {
 		GameObject me = GameUlti.GetMeInLevel();
 		if(me){
-			float pp=p/0.51f;
-			me.transform.position=me.transform.position+new Vector3(0,pp,0);
+			float unityLength=meters/0.51f;
+			me.transform.position=me.transform.position+new Vector3(0,unityLength,0);
 		}
 	}
 
 
-	bool Button(string p){
-		return GUILayout.Button(p,GUILayout.Height(30));
+	bool Button(string text){
+		return GUILayout.Button(text,GUILayout.Height(30));
 	}
 
 
@@ -221,7 +221,7 @@ public class GameDebug : MonoBehaviour {
 
 			if(GUILayout.Button("----- "+((MoneySystem.MoneyType)type).ToString()+"  100",new GUILayoutOption[0])){
 				int num=10;
-				num=Mathf.Min(num,PlayerSystem.Instance.moneySys.GetMoney((int) type));
+				num=Mathf.Min(num,PlayerSystem.Instance.moneySys.GetMoney(type));
 				PlayerSystem.Instance.moneySys.AddMoney((MoneySystem.MoneyType)type,-num);
 			}
 		}
