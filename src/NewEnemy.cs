@@ -30,7 +30,7 @@ public class NewEnemy : MonoBehaviour {
 		//Loop forever
 		while (true) {
 			for (int i = 0; i < 10; i++) {
-				GameObject clone = (GameObject)Instantiate(enemy[(int)Random.Range(0, enemy.Length)], 
+				GameObject clone = Instantiate(enemy[Random.Range(0, enemy.Length)], 
 				                                           new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z), 
 				                                           Quaternion.identity);
 				yield return new WaitForSeconds(Random.Range(spawnWaitMin, spawnWaitMax));

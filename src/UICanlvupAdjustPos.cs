@@ -44,17 +44,17 @@ public class UICanlvupAdjustPos : UpcheckBase
                 unlock = false;
             }
         }
-        (base.transform).localPosition = unlock ? unlockPos : lockPos;
+        base.transform.localPosition = unlock ? unlockPos : lockPos;
     }
 
     [ContextMenu("lock pos")]
     void SetThisToLock()
     {
-        lockPos = (base.transform).localPosition;
+        lockPos = base.transform.localPosition;
     }
     [ContextMenu("unlock pos")]
     void SetThisToUnlock()
     {
-        unlockPos = (base.transform).localPosition;
+        unlockPos = base.transform.localPosition;
     }
 }

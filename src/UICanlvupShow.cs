@@ -44,6 +44,6 @@ public class UICanlvupShow : UpcheckBase
             }
         }
 
-        (base.gameObject).SetActive(reverse ? !unlock:unlock);
+        base.gameObject.SetActive(reverse ? !unlock:unlock);
     }
 }

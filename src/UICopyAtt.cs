@@ -23,7 +23,7 @@ public class UICopyAtt : UpcheckBase
     {
         if (go_cannotUnlock == null)
         {
-            Transform trans = (base.transform).Find("canNotUnlock");
+            Transform trans = base.transform.Find("canNotUnlock");
             if (trans)
             {
                 go_cannotUnlock = trans.gameObject;
@@ -31,7 +31,7 @@ public class UICopyAtt : UpcheckBase
         }
         if (go_unlockBtn == null)
         {
-            Transform trans = (base.transform).Find("buyButton");
+            Transform trans = base.transform.Find("buyButton");
             if (trans)
             {
                 go_unlockBtn = trans.gameObject;
@@ -39,7 +39,7 @@ public class UICopyAtt : UpcheckBase
         }
         if (go_copied == null)
         {
-            Transform trans = (base.transform).Find("copied");
+            Transform trans = base.transform.Find("copied");
             if (trans)
             {
                 go_copied = trans.gameObject;
@@ -48,7 +48,7 @@ public class UICopyAtt : UpcheckBase
 
         if (label_num == null)
         {
-            Transform trans = (base.transform).Find("buyButton/unlock/num");
+            Transform trans = base.transform.Find("buyButton/unlock/num");
             if (trans)
             {
                 label_num = trans.GetComponent<UILabel>();

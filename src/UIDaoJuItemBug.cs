@@ -81,7 +81,7 @@ public class UIDaoJuItemBug : UIDaoJuItemBase {
 			return false;
 		}
 		
-		var instance = Instantiate(prefab) as GameObject;
+		var instance = Instantiate(prefab);
 		
 		instance.transform.position = meGo.transform.position;
 		return true;

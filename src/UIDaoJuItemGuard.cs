@@ -38,7 +38,7 @@ public class UIDaoJuItemGuard : UIDaoJuItemBase {
 			return false;
 		}
 		
-		var instance = Instantiate(prefab) as GameObject;
+		var instance = Instantiate(prefab);
 		
 		instance.transform.position = meGo.transform.position;
 		return true;
