@@ -36,7 +36,7 @@ public class Me_Audio : MonoBehaviour {
 	}
 
 	public void MyUpdate() {
-		if (LevelManager.Instance.gameState == 1) {
+		if (LevelManager.Instance.gameState == GameState.Playing) {
 			if (Me.isMouseDown) {
 				musicComp.Startmusic();
 			} else {

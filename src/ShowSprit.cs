@@ -23,7 +23,7 @@ public class ShowSprit : MonoBehaviour
 
 	private void Update()
 	{
-		if (this.isNeedRevertPlay && this.lasttime + 3f < Time.time)
+		if (this.isNeedRevertPlay && this.lasttime + durtime < Time.time)
 		{
 			this.RevertPlay();
 		}

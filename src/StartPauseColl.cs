@@ -19,7 +19,7 @@ public class StartPauseColl : MonoBehaviour {
 
 	void Update() {
 		if (LevelManager.Instance != null && 
-		    LevelManager.Instance.gameState == 1) {
+		    LevelManager.Instance.gameState == GameState.Playing) {
 			gameObject.SetActive(false);
 		}
 	}

@@ -13,12 +13,12 @@ public class UIDaoJu: MonoBehaviour {
 		var leveltype = LevelManager.Instance.levelType;
 		
 		//当是闯关模式的时候   当学习步骤走完之后打开道具条   因为只有人物在right区域的时候才打开道具系统
-		if (leveltype == 0) {
+		if (leveltype == GameLevelType.Normal) {
 			var key = "learnlearn4.1";
 			if (PlayerPrefs.HasKey(key)) {
 				Show();
 			}
-		} else if (leveltype == 1){//大乱斗模式的时候  直接打开
+		} else if (leveltype == GameLevelType.Endless){//大乱斗模式的时候  直接打开
 			Show();
 		}
 		
