@@ -9,9 +9,7 @@ public class UIDaoJuItemHeart : UIDaoJuItemBase {
 		if (GameDebug.isDaojuTimeUnlock) {
 			return false;
 		}
-		var fc = Data_Util.GetLevelData("L5").FinishCount;
-		
-		return fc <= 0;
+		return Data_Util.GetLevelData("L5").FinishCount <= 0;
 	}
 
 	protected override void ReduceNum() {
