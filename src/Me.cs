@@ -152,9 +152,9 @@ public class Me : MonoBehaviour {
 		GameUlti.TrySetActive(enegryEff, false);
 	}
 	
-	public void SetTailsActive(bool p) {
+	public void SetTailsActive(bool active) {
 		for (int i = 0; i < tails.Length; ++i) {
-			tails[i].SetActive(p);
+			tails[i].SetActive(active);
 		}
 	}
 

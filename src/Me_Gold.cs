@@ -6,8 +6,8 @@ public class Me_Gold : MonoBehaviour {
 
 	public Renderer[] rends;
 
-	public void Init(Me p){
-		me_ = p;
+	public void Init(Me me){
+		me_ = me;
 	}
 	
 	public void MyUpdate() {

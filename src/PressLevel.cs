@@ -192,8 +192,8 @@ public class PressLevel : MonoBehaviour
 		}
 		else if (label_needStarNum != null)
 		{
-			var max = Mathf.Max(0, needStars - Data_Util.GetTotalStarNum());
-			label_needStarNum.text = max.ToString();
+			var lackStars = Mathf.Max(0, needStars - Data_Util.GetTotalStarNum());
+			label_needStarNum.text = lackStars.ToString();
 		}
 		else
 		{

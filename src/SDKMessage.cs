@@ -11,8 +11,8 @@ public class SDKMessage : MonoBehaviour
 	{
 		if (SDKMessage._instance == null)
 		{
-			GameObject gameObject = new GameObject("SDKMessage");
-			SDKMessage._instance = gameObject.AddComponent<SDKMessage>();
+			GameObject go = new GameObject("SDKMessage");
+			SDKMessage._instance = go.AddComponent<SDKMessage>();
 		}
 		return SDKMessage._instance;
 	}
@@ -47,9 +47,9 @@ public class SDKMessage : MonoBehaviour
 			});
 			this.BuyCallback(e.purchasedProduct.definition.id, true, string.Empty);
 		};
-		PlayerSystem.Instance.iap.buyFail = delegate(Product p0, PurchaseFailureReason p1)
+		PlayerSystem.Instance.iap.buyFail = delegate(Product product, PurchaseFailureReason reason)
 		{
-			this.BuyCallback(p0.definition.id, false, p1.ToString());
+			this.BuyCallback(product.definition.id, false, reason.ToString());
 		};
 		PlayerSystem.Instance.iap.OnPurchaseClicked(id);
 	}

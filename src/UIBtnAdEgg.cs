@@ -84,9 +84,9 @@ public class UIBtnAdEgg : MonoBehaviour {
             }
             if (tr_zhen != null)
             {
-                Vector3 aaa = tr_zhen.localRotation.eulerAngles;
-                aaa.z = num * 360 - 200 +360;
-                Quaternion rot = Quaternion.Euler(aaa);
+                Vector3 euler = tr_zhen.localRotation.eulerAngles;
+                euler.z = num * 360 - 200 +360;
+                Quaternion rot = Quaternion.Euler(euler);
                 tr_zhen.localRotation = rot;
             }
         }

@@ -36,10 +36,10 @@ public class UICanlvupAdjustPos : UpcheckBase
         }
         else
         {
-            int v1 = 1;
-            int v2 = 0;
-            GameUlti.GetPayTypeInt(str, ref v1, ref v2);
-            if (PlayerSystem.Instance.moneySys.GetMoney((MoneySystem.MoneyType)v1) < v2)
+            int moneyType = 1;
+            int cost = 0;
+            GameUlti.GetPayTypeInt(str, ref moneyType, ref cost);
+            if (PlayerSystem.Instance.moneySys.GetMoney((MoneySystem.MoneyType)moneyType) < cost)
             {
                 unlock = false;
             }

@@ -53,19 +53,19 @@ public class UIEndEggUnlockItem : MonoBehaviour
 
 	public void DoRefreshEgg(string ID, System.Action onFinish = null){
 		Data_egg egg = Data_Util.GetEgg (ID);
-		Sprite tmp = Resources.Load<Sprite> ("egg/" + egg.picture);
-		if(tmp != null){
-			sprite_egg.sprite2D = tmp;
+		Sprite sprite = Resources.Load<Sprite> ("egg/" + egg.picture);
+		if(sprite != null){
+			sprite_egg.sprite2D = sprite;
 		}
         //随机获取奖励
         string rewards = egg.reward;
         string[] randomR = rewards.Split(';');
         rewardInfo = randomR[UnityEngine.Random.Range(0, randomR.Length)];
-        eggUnlockEggRefresh tmp2 = GetComponent<eggUnlockEggRefresh>();
+        eggUnlockEggRefresh refresh = GetComponent<eggUnlockEggRefresh>();
 
-		tmp2.DO ();
+		refresh.DO ();
 		if(onFinish != null)
-			tmp2.onFinish = onFinish;
+			refresh.onFinish = onFinish;
 	}
 
 
