@@ -51,8 +51,8 @@ public class LevelManager : MonoBehaviour {
     // Use this for initialization
     private void Init() {
         //gamestate is used to control behaviour
-        string ss = Application.loadedLevelName;
-        if (ss.Contains("endless")) {
+        string sceneName = Application.loadedLevelName;
+        if (sceneName.Contains("endless")) {
             levelType = GameLevelType.Endless;
         }
         else {
@@ -146,11 +146,11 @@ public class LevelManager : MonoBehaviour {
 
         bool isL0 = IsL0();
 
-        UIRoot roots = GameObject.FindObjectOfType<UIRoot>();
-        if (roots == null) {
+        UIRoot root = GameObject.FindObjectOfType<UIRoot>();
+        if (root == null) {
             Debug.LogError("UI Root is null");
         }
-        Transform uiRoot = roots.transform;
+        Transform uiRoot = root.transform;
 
         Transform trans = GameUlti.FindChild(uiRoot, "WinGetGold");
         if (trans) {
@@ -164,28 +164,28 @@ public class LevelManager : MonoBehaviour {
             Debug.LogError("ui_collectGold == null");
         }
 
-        Transform t0 = GameUlti.FindChild(uiRoot, "WinText");
-        Transform t1 = GameUlti.FindChild(uiRoot, "WinPanel");
+        Transform winText = GameUlti.FindChild(uiRoot, "WinText");
+        Transform winPanel = GameUlti.FindChild(uiRoot, "WinPanel");
 
-        if (t0) {
-            t0.gameObject.SetActive(false);
+        if (winText) {
+            winText.gameObject.SetActive(false);
         }
 
-        if (t1) {
-            t1.gameObject.SetActive(false);
+        if (winPanel) {
+            winPanel.gameObject.SetActive(false);
         }
         else {
             Debug.LogError("没找到WinPanel，这会导致普通关卡无法结算");
         }
 
         if (isL0) {
-            if (t0) {
-                ui_win = t0.gameObject;
+            if (winText) {
+                ui_win = winText.gameObject;
             }
         }
         else {
-            if (t1) {
-                ui_win = t1.gameObject;
+            if (winPanel) {
+                ui_win = winPanel.gameObject;
             }
             else {
                 Debug.LogError("没找到WinPanel，这会导致普通关卡无法结算");
@@ -274,8 +274,7 @@ public class LevelManager : MonoBehaviour {
             bool successGame = GameCenter.instance.nowBlood > 0;
             if (successGame) {
                 //记录关卡完成情况
-                int finishCount;
-                if ((finishCount = ++Instance.leveldata.FinishCount) == 1) {
+                if (++Instance.leveldata.FinishCount == 1) {
                     //记录新关卡解锁
                     PlayerSystem.Instance.itemSys.CheckUnlockAdd(Instance.leveldata.id);
                 }//eif

@@ -13,16 +13,16 @@ public class Me_Gold : MonoBehaviour {
 	public void MyUpdate() {
 		bool isGold = (Time.realtimeSinceStartup <= (me_.lasthurtTime + 2f)
 		               || Time.realtimeSinceStartup <= (me_.lastRebornTime + 2f));
-		int igled = System.Convert.ToInt32(isGold);
+		int goldState = System.Convert.ToInt32(isGold);
 		if (isGold) {
 			for(int i = 0; i < rends.Length; ++i){
 				rends[i].enabled = ((Time.frameCount / 5) % 2 == 0);
 			}
-		} else if (igled != lastIsGold) {
+		} else if (goldState != lastIsGold) {
 			for(int i = 0; i < rends.Length; ++i){
 				rends[i].enabled = true;
 			}
 		}
-		lastIsGold = igled;
+		lastIsGold = goldState;
 	}
 }

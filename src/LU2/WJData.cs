@@ -64,12 +64,12 @@ namespace LU2
             {
                 if (!string.IsNullOrEmpty(strArray[i]))
                 {
-                    string[] a = strArray[i].Split(new char[] { ',' });
-                    if (!string.IsNullOrEmpty(a[0]))
+                    string[] row = strArray[i].Split(new char[] { ',' });
+                    if (!string.IsNullOrEmpty(row[0]))
                     {
                         try
                         {
-                            LoadOneLine(a);
+                            LoadOneLine(row);
                         }
                         catch (System.Exception e)
                         {
