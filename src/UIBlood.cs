@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Class\create_Unity\UIBlood.cs
-/// </summary>
 public class UIBlood : MonoBehaviour {
     public GameObject[] bloodfor;
     public GameObject[] bloodback;
