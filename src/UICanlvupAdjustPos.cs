@@ -36,25 +36,25 @@ public class UICanlvupAdjustPos : UpcheckBase
         }
         else
         {
-            int v1 = 1;
-            int v2 = 0;
-            GameUlti.GetPayTypeInt(str, ref v1, ref v2);
-            if (PlayerSystem.Instance.moneySys.GetMoney((MoneySystem.MoneyType)v1) < v2)
+            int moneyType = 1;
+            int cost = 0;
+            GameUlti.GetPayTypeInt(str, ref moneyType, ref cost);
+            if (PlayerSystem.Instance.moneySys.GetMoney((MoneySystem.MoneyType)moneyType) < cost)
             {
                 unlock = false;
             }
         }
-        (base.transform).localPosition = unlock ? unlockPos : lockPos;
+        base.transform.localPosition = unlock ? unlockPos : lockPos;
     }
 
     [ContextMenu("lock pos")]
     void SetThisToLock()
     {
-        lockPos = (base.transform).localPosition;
+        lockPos = base.transform.localPosition;
     }
     [ContextMenu("unlock pos")]
     void SetThisToUnlock()
     {
-        unlockPos = (base.transform).localPosition;
+        unlockPos = base.transform.localPosition;
     }
 }
