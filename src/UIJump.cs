@@ -77,7 +77,7 @@ public class UIJump : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
 
 
-        butterflyGo = GameObject.Instantiate(prefab_ButterFly, new Vector3(0, -5, 0), Quaternion.identity) as GameObject;
+        butterflyGo = GameObject.Instantiate(prefab_ButterFly, new Vector3(0, -5, 0), Quaternion.identity);
         var meGO = GameUlti.GetMeInLevel();
         if (meGO != null)
         {

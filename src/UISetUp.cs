@@ -22,7 +22,7 @@ public class UISetUp : MonoBehaviour
         if (_instance == null) {
 			GameObject obj=Resources.Load<GameObject>("SetUp");
 			if (obj) {
-				GameObject go=UnityEngine.Object.Instantiate(obj) as GameObject;
+				GameObject go=UnityEngine.Object.Instantiate(obj);
 				GameObject root = GameObject.Find("UI Root");
 				go.transform.parent = root.transform;
 				go.transform.localScale = Vector3.one;

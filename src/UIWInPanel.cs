@@ -50,7 +50,7 @@ public class UIWInPanel : MonoBehaviour
     {
         if (score_gold != null)
         {
-            var go = UnityEngine.Object.Instantiate(score_gold.gameObject) as GameObject;
+            var go = UnityEngine.Object.Instantiate(score_gold.gameObject);
             var comp = go.GetComponent<UIWinPanelScoreGold>();
             comp.UpdateUI(this);
             var tr = go.transform;
@@ -68,7 +68,7 @@ public class UIWInPanel : MonoBehaviour
     {
         if (score_nit != null)
         {
-            var go = UnityEngine.Object.Instantiate(score_nit.gameObject) as GameObject;
+            var go = UnityEngine.Object.Instantiate(score_nit.gameObject);
             var comp = go.GetComponent<UIWinPanelScoreNit>();
             comp.UpdateUI(this);
             var tr = go.transform;
@@ -86,7 +86,7 @@ public class UIWInPanel : MonoBehaviour
     {
         if (score_Energy != null)
         {
-            var go = UnityEngine.Object.Instantiate(score_Energy.gameObject) as GameObject;
+            var go = UnityEngine.Object.Instantiate(score_Energy.gameObject);
             var comp = go.GetComponent<UIWinPanelScoreEnergy>();
             comp.UpdateUI(this);
             var tr = go.transform;
@@ -100,7 +100,7 @@ public class UIWInPanel : MonoBehaviour
     {
         if (score_sprite != null)
         {
-            var go = UnityEngine.Object.Instantiate(score_sprite.gameObject) as GameObject;
+            var go = UnityEngine.Object.Instantiate(score_sprite.gameObject);
             var comp = go.GetComponent<UIWinPanelScoreSprites>();
             comp.UpdateUI(this);
             var tr = go.transform;
@@ -119,7 +119,7 @@ public class UIWInPanel : MonoBehaviour
     {
         if (score_lvrvas != null)
         {
-            var go = UnityEngine.Object.Instantiate(score_lvrvas.gameObject) as GameObject;
+            var go = UnityEngine.Object.Instantiate(score_lvrvas.gameObject);
             var comp = go.GetComponent<UIWinPanelScoreLvrvas>();
             comp.UpdateUI(this);
             var tr = go.transform;
@@ -131,7 +131,7 @@ public class UIWInPanel : MonoBehaviour
 
     void CreateNoDamage(Transform parent)
     {
-        var go = UnityEngine.Object.Instantiate(score_noDamage.gameObject) as GameObject;
+        var go = UnityEngine.Object.Instantiate(score_noDamage.gameObject);
         var comp = go.GetComponent<UIWinPanelScoreNoDamage>();
         comp.UpdateUI(this);
         var tr = go.transform;
