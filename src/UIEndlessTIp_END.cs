@@ -6,14 +6,12 @@ public class UIEndlessTIp_END : MonoBehaviour {
 
 
     public static UIEndlessTIp_END Create() {
-        GameObject a = Resources.Load<GameObject>("UI/endlessUnlock");
-        UIRoot b = FindObjectOfType<UIRoot>();
-        if (b != null) {
-            Transform t = b.transform;
-            GameObject ga = NGUITools.AddChild(t.gameObject, a);
-            ga.transform.localPosition = new Vector3(41, 62, 0);
-            UIEndlessTIp_END db = ga.GetComponent<UIEndlessTIp_END>();
-            return db;
+        GameObject prefab = Resources.Load<GameObject>("UI/endlessUnlock");
+        UIRoot root = FindObjectOfType<UIRoot>();
+        if (root != null) {
+            GameObject go = NGUITools.AddChild(root.gameObject, prefab);
+            go.transform.localPosition = new Vector3(41, 62, 0);
+            return go.GetComponent<UIEndlessTIp_END>();
         }
         return null;
     }
@@ -24,8 +22,8 @@ public class UIEndlessTIp_END : MonoBehaviour {
         Destroy(this.gameObject);
     }
 
-    public void Init(Action p) {
-        nextdo = p;
+    public void Init(Action next) {
+        nextdo = next;
     }
 
 

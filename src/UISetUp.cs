@@ -20,9 +20,9 @@ public class UISetUp : MonoBehaviour
     }
     public static UISetUp GetOrCreateInstance(){
         if (_instance == null) {
-			GameObject obj=Resources.Load<GameObject>("SetUp");
-			if (obj) {
-				GameObject go=UnityEngine.Object.Instantiate(obj);
+			GameObject prefab=Resources.Load<GameObject>("SetUp");
+			if (prefab) {
+				GameObject go=UnityEngine.Object.Instantiate(prefab);
 				GameObject root = GameObject.Find("UI Root");
 				go.transform.parent = root.transform;
 				go.transform.localScale = Vector3.one;
@@ -100,15 +100,12 @@ public class UISetUp : MonoBehaviour
 
     void OnClickSound(GameObject go)
     {
-        float _last = AudioListener.volume;
-        int dd = 1111;
         if (AudioListener.volume == 0)
         {
             soundOn.SetActive(true);
             soundOff.SetActive(false);
             AudioListener.volume = 1;
             PlayerPrefs.SetInt("audioOffOn", 0);
-            dd = ((int)PlayerPrefs.GetInt("audioOffOn"));
         }
         else
         {
@@ -116,7 +113,6 @@ public class UISetUp : MonoBehaviour
             soundOff.SetActive(true);
             AudioListener.volume = 0;
             PlayerPrefs.SetInt("audioOffOn", 1);
-            dd = ((int)PlayerPrefs.GetInt("audioOffOn"));
         }
     }
     private void RefreshSetBtnSoundLable()

@@ -11,19 +11,17 @@ public class UITishi : MonoBehaviour
     {
         if (Instance == null)
         {
-            var txt = "UI/tiShi";
-            GameObject prefab = Resources.Load<GameObject>(txt);
+            GameObject prefab = Resources.Load<GameObject>("UI/tiShi");
 
             var go = GameObject.Instantiate(prefab);
             var root = GameObject.FindObjectOfType<UIRoot>();
-            var table = root.transform;
-            go.transform.parent = table;
+            go.transform.parent = root.transform;
             Instance = go.GetComponent<UITishi>();
 
         }
-        var tranform = Instance.transform;
-        tranform.localPosition = new Vector3(6.9f, 120f, 73.15f);
-        tranform.localScale = new Vector3(0.6f, 0.6f, 1);
+        var tr = Instance.transform;
+        tr.localPosition = new Vector3(6.9f, 120f, 73.15f);
+        tr.localScale = new Vector3(0.6f, 0.6f, 1);
     }
 
     public static UITishi Instance { get; private set; }
