@@ -227,7 +227,6 @@ public class UINewMissionFinish : MonoBehaviour
                     anim["LevelMission"].speed = -1;
                     float time = anim["LevelMission"].length;
                     anim["LevelMission"].time = time;
-                    float t = time;
                     anim.Play("LevelMission");
                     Invoke("SetActiveFalse", 1.3f);
                 }
@@ -268,7 +267,7 @@ public class UINewMissionFinish : MonoBehaviour
         {
             return;
         }
-        Action ue = null;
+        Action next = null;
         var level = LevelManager.Instance;
         int leveltype = level.levelType;
         if (RandomMissionManager.Instance != null)
@@ -288,7 +287,7 @@ public class UINewMissionFinish : MonoBehaviour
         {
             Destroy(renwuMenu.gameObject);
         }
-        ue = () =>
+        next = () =>
         {
             if (leveltype == 0)
             {
@@ -316,18 +315,18 @@ public class UINewMissionFinish : MonoBehaviour
             {
                 //无尽模式的抽奖
 
-                Action acta = () =>
+                Action showWin = () =>
                 {
                     Invoke("ShowEndLessWin", 1);
                 };
 
                 if (PlayerSystem.Instance.moneySys.GetMoney(MoneySystem.MoneyType.Sprit) > 10)
                 {
-                    FindObjectOfType<BattleUI>().OpenChoujiang(acta);
+                    FindObjectOfType<BattleUI>().OpenChoujiang(showWin);
                 }
                 else
                 {
-                    acta();
+                    showWin();
                 }
             }
         };
@@ -341,7 +340,7 @@ public class UINewMissionFinish : MonoBehaviour
         if (havegg)
         {
             UIEndUnlockEggs.CheckInstance();
-            UIEndUnlockEggs.Instance.Init(ue);
+            UIEndUnlockEggs.Instance.Init(next);
         }
         else
         {
@@ -349,19 +348,18 @@ public class UINewMissionFinish : MonoBehaviour
             {
 
                 Data_record.Instance.NeedTipClickCharacter = true;//完成教学步骤
-                ue += delegate
+                next += delegate
                 {
                     TeachCharacterUnlock1.CreateInstance();//点击任意地方
                 };
                 var tipUnlockCharacter = Resources.Load<GameObject>("UI/characterUnlock");
-                UIRoot _root = FindObjectOfType<UIRoot>();
-                if (_root != null)
+                UIRoot root = FindObjectOfType<UIRoot>();
+                if (root != null)
                 {
-                    var table = _root.transform;
-                    var go = NGUITools.AddChild(table.gameObject, tipUnlockCharacter);
+                    var go = NGUITools.AddChild(root.gameObject, tipUnlockCharacter);
                     go.transform.localPosition = new Vector3(41, 62, 0);
                     var tip = go.GetComponent<UICharacterUnlockTip>();
-                    tip.UpdateUI(tipcharacterid, ue);
+                    tip.UpdateUI(tipcharacterid, next);
                 }
             }
             else
@@ -369,23 +367,23 @@ public class UINewMissionFinish : MonoBehaviour
                 if (tips_classicOpenLevel)
                 {
                     Data_record.Instance.NeedTipClickClassic = true;//完成教学步骤
-                    ue += delegate
+                    next += delegate
                     {
                         TeachClassicUnlock1.CreateInstance();//点击任意地方
                     };
                     //显示解锁经典
                     var tipUnlockClassic = UIEndlessTIp_END.Create();
-                    ue += delegate
+                    next += delegate
                     {
                         Data_record.Instance.HasTipClassicOpenLevelEnd = true;
                     };
-                    tipUnlockClassic.Init(ue);
+                    tipUnlockClassic.Init(next);
                 }
                 else
                 {
-                    if (ue != null)
+                    if (next != null)
                     {
-                        ue();
+                        next();
                     }
                 }
             }
@@ -395,7 +393,7 @@ public class UINewMissionFinish : MonoBehaviour
 
     void ShowEndLessWin()
     {
-        var tipUnlockCharacter = Resources.Load<GameObject>("UI/endlessWin");
-        NGUITools.AddChild(FindObjectOfType<UIRoot>().gameObject, tipUnlockCharacter);
+        var prefab = Resources.Load<GameObject>("UI/endlessWin");
+        NGUITools.AddChild(FindObjectOfType<UIRoot>().gameObject, prefab);
     }
 }
