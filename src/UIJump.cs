@@ -46,7 +46,7 @@ public class UIJump : MonoBehaviour
 
         if (link.TryGet("bg", ref go_bg))
         {
-            UIEventListener.Get(go_bg).onPress += Hide2;
+            UIEventListener.Get(go_bg).onPress += PressBg;
         }
 
        link.TryGet("butterPrefab", ref prefab_ButterFly);
@@ -190,10 +190,10 @@ public class UIJump : MonoBehaviour
 
         var meGO = GameUlti.GetMeInLevel();
         butterflyGo.gameObject.transform.SetParent(meGO.transform);
-        var tpp = TweenPosition.Begin(butterflyGo, 0.3f, Vector3.zero);
-        tpp.worldSpace = false;
+        var tween = TweenPosition.Begin(butterflyGo, 0.3f, Vector3.zero);
+        tween.worldSpace = false;
 
-        var tweenpos = TweenPosition.Begin(meGO, 5f, tp);
+        TweenPosition.Begin(meGO, 5f, tp);
 
         Debug.Log(string.Format("<color=red>tweenposition me to :{0}</color>", tp));
 
@@ -224,7 +224,7 @@ public class UIJump : MonoBehaviour
         }
     }
 
-    void Hide2(GameObject go, bool state)
+    void PressBg(GameObject go, bool state)
     {
         if (state)
         {
