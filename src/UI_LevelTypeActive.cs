@@ -16,8 +16,8 @@ public class UI_LevelTypeActive : MonoBehaviour
 
         if (lm != null && target != null)
         {
-            bool b = lm.levelType == 0;
-            target.SetActive(isNormalLevel ? b : !b);
+            bool isNormal = lm.levelType == 0;
+            target.SetActive(isNormalLevel ? isNormal : !isNormal);
         }
     }
 

@@ -27,12 +27,12 @@ public class UI_Link : MonoBehaviour
     public Data[] Links;
     public ArrayData[] arrLinks;
 
-    internal GameObject Get(string v)
+    internal GameObject Get(string name)
     {
         for (int i = 0; i < Links.Length; i++)
         {
             Data data = Links[i];
-            if (data.name.Equals(v))
+            if (data.name.Equals(name))
             {
                 return data.linkObj;
             }
@@ -40,12 +40,12 @@ public class UI_Link : MonoBehaviour
         return null;
     }
 
-    internal GameObject[] GetArray(string v)
+    internal GameObject[] GetArray(string name)
     {
         for (int i = 0; i < arrLinks.Length; i++)
         {
             ArrayData data = arrLinks[i];
-            if (data.name.Equals(v))
+            if (data.name.Equals(name))
             {
                 return data.linkObjs;
             }

@@ -4,7 +4,7 @@ using System;
 public class UI_Mishu : MonoBehaviour
 {
     Vector3 chushiPos;
-    UILabel label_nushu;
+    UILabel label_mishu;
     Vector3 startPoint;
     bool isFirst;
 
@@ -19,7 +19,7 @@ public class UI_Mishu : MonoBehaviour
     void Start()
     {
         var link = GetComponent<UI_Link>();
-        link.TryGet("mishu", ref label_nushu);
+        link.TryGet("mishu", ref label_mishu);
         chushiPos = transform.position;
         dist500InUnity = 980.39215f;
 
@@ -38,24 +38,24 @@ public class UI_Mishu : MonoBehaviour
             GameObject meGO = GameUlti.GetMeInLevel();
             if (meGO)
             {
-                float x = Data_RecordLevel.Instance.runMeter;
-                float f = x  / dist500InUnity;
-                int y = (int)Math.Round(f, MidpointRounding.AwayFromZero);
-                float z = y * dist500InUnity;
+                float runMeter = Data_RecordLevel.Instance.runMeter;
+                float marks = runMeter / dist500InUnity;
+                int mark = (int)Math.Round(marks, MidpointRounding.AwayFromZero);
+                float markY = mark * dist500InUnity;
 
                 var records = LU2.CreateLU2.GetJiangLiLuRecord();
                 for (int i = 0; i < records.Count; i++)
                 {
                     float[] data = records[i];
-                    if (data[0] <= z)
+                    if (data[0] <= markY)
                     {
-                        z += data[2];
+                        markY += data[2];
                     }
                 }
 
 
                 Vector3 tp;
-                tp = startPoint + new Vector3(0, z, 0);
+                tp = startPoint + new Vector3(0, markY, 0);
 
                 var gameCam = GameUlti.GetGameCam();
                 var uiCam = GameUlti.GetUICam();
@@ -67,7 +67,7 @@ public class UI_Mishu : MonoBehaviour
 
                 transform.position = dst;
 
-                label_nushu.text = (y * 500).ToString();
+                label_mishu.text = (mark * 500).ToString();
             }
         }
     }
