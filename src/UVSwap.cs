@@ -14,7 +14,7 @@ public class UVSwap : MonoBehaviour
 
     private float Uv_y;
 
-    private Material m;
+    private Material material;
 
     private Color nowColor;
 
@@ -25,11 +25,11 @@ public class UVSwap : MonoBehaviour
         this.DeltaY = this.Maincam.transform.position.y - this.LastMCamY;
         this.LastMCamY = Maincam.transform.position.y;
         this.Uv_y += this.DeltaY * this.speed;
-        this.m.mainTextureOffset = new Vector2(this.m.mainTextureOffset.x, this.Uv_y);
+        this.material.mainTextureOffset = new Vector2(this.material.mainTextureOffset.x, this.Uv_y);
         if (this.changeAlpha)
         {
             this.nowColor.a = this.DeltaY * 0.5f;
-            this.m.SetColor("_TintColor", this.nowColor);
+            this.material.SetColor("_TintColor", this.nowColor);
         }
     }
 
@@ -37,7 +37,7 @@ public class UVSwap : MonoBehaviour
     {
         this.Maincam = base.transform.Find("/MainCamGroup");
         this.LastMCamY = this.Maincam.transform.position.y;
-        this.m = base.GetComponent<Renderer>().material;
+        this.material = base.GetComponent<Renderer>().material;
         this.nowColor = Color.gray;
     }
 }

@@ -6,18 +6,18 @@ public class UVmove : MonoBehaviour
 
     private float sp;
 
-    private Material m;
+    private Material material;
 
     private bool i;
 
     private void FixedUpdate()
     {
         this.sp += this.speed;
-        this.m.mainTextureOffset = new Vector2(this.m.mainTextureOffset.x, this.sp);
+        this.material.mainTextureOffset = new Vector2(this.material.mainTextureOffset.x, this.sp);
     }
 
     private void Start()
     {
-        this.m = base.GetComponent<Renderer>().material;
+        this.material = base.GetComponent<Renderer>().material;
     }
 }

@@ -12,8 +12,8 @@ public class WinTrigger : MonoBehaviour {
 		}
 	}
 
-	void OnTriggerEnter2D(Collider2D Coll) {
-		if(Coll.gameObject.tag == "Me") {
+	void OnTriggerEnter2D(Collider2D coll) {
+		if(coll.gameObject.tag == "Me") {
 			LevelManager.Instance.Gameover();
 			if (winEff != null) winEff.SetActive(true);
 		}

@@ -5,8 +5,8 @@ public class _EggGetUI_Door : MonoBehaviour {
 
 	private void OnTriggerExit2D(Collider2D other)
 	{
-        var dn = other.transform.GetComponent<UINiudan>();
-        if (dn != null)
+        var niudan = other.transform.GetComponent<UINiudan>();
+        if (niudan != null)
         {
             if (other.transform.position.y < transform.position.y)
             {
@@ -21,8 +21,8 @@ public class _EggGetUI_Door : MonoBehaviour {
     }
 	private void OnTriggerStay2D(Collider2D other)
     {
-        var dn = other.transform.GetComponent<UINiudan>();
-        if (dn != null)
+        var niudan = other.transform.GetComponent<UINiudan>();
+        if (niudan != null)
         {
             if (other.transform.position.y < transform.position.y - 0.1f)
             {
@@ -39,10 +39,10 @@ public class _EggGetUI_Door : MonoBehaviour {
     {
         if (ui != null && ui.anim_door != null)
         {
-            var aa = ui.anim_door.GetComponent<UIPlayAnimation>();
-            if(aa!=null)
+            var playAnim = ui.anim_door.GetComponent<UIPlayAnimation>();
+            if(playAnim!=null)
             {
-                aa.PlayReverse();
+                playAnim.PlayReverse();
             }
         }
     }

@@ -13,9 +13,9 @@ public class eggUnlockEggRefresh : MonoBehaviour {
 	}
 
 	public void DO() {
-		var tr = lock_go.GetComponent<TweenRotation>();
+		var tween = lock_go.GetComponent<TweenRotation>();
 		
-		tr.enabled = true;
+		tween.enabled = true;
 		eggSprite.enabled = true;
 
 	}
