@@ -10,11 +10,11 @@ public class UIShowTipBySkillCond : UpcheckBase
 
         UISkillPointBar skillBar=GetComponentInParent<UISkillPointBar>();
 
-        int t = 0;
+        int barType = 0;
 
         if (bar == null && skillBar != null)
         {
-            t = 1;
+            barType = 1;
         }
 
 
@@ -24,14 +24,14 @@ public class UIShowTipBySkillCond : UpcheckBase
         int max = 0;
 
         string needmoney = string.Empty;
-        if (t == 0)
+        if (barType == 0)
         {
             curlv = p.characterdata.curHPLevel;
             max = p.characterdata.maxHPLevel;
             needmoney = p.characterdata.GetHPLvUpCost();
 
         }
-        else if (t == 1)
+        else if (barType == 1)
         {
             curlv = p.characterdata.curSkillLevel;
             max = p.characterdata.maxSkillLevel;
@@ -39,7 +39,7 @@ public class UIShowTipBySkillCond : UpcheckBase
         }
         else
         {
-            Debug.LogError("没有做相应的解析：" + t);
+            Debug.LogError("没有做相应的解析：" + barType);
         }
 
 

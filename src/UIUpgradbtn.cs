@@ -44,32 +44,32 @@ public class UIUpgradbtn : UpcheckBase
     {
         if (moneyIcon == null)
         {
-            var ss = transform.Find("num/GShow");
-            if (ss != null)
+            var tr = transform.Find("num/GShow");
+            if (tr != null)
             {
-                moneyIcon = ss.GetComponent<UISprite>();
+                moneyIcon = tr.GetComponent<UISprite>();
             }
         }
         if (label_money == null)
         {
-            var ss = transform.Find("num");
-            if (ss != null)
+            var tr = transform.Find("num");
+            if (tr != null)
             {
-                label_money = ss.GetComponent<UILabel>();
+                label_money = tr.GetComponent<UILabel>();
             }
         }
         if (canUpgradTip == null)
         {
-            var td = transform.Find("!");
-            if (td != null)
+            var tr = transform.Find("!");
+            if (tr != null)
             {
-                canUpgradTip = td.gameObject;
+                canUpgradTip = tr.gameObject;
             }
         }
     }
     void UpdateUI(string paycost, int lv,int maxlv, System.Action lvup)
     {
-        bool isTupalv = true;
+        bool canLvup = true;
 
         if (!isGetRef)
         {
@@ -82,9 +82,9 @@ public class UIUpgradbtn : UpcheckBase
 
         if (lv == maxlv || string.IsNullOrEmpty(paycost))
         {
-            isTupalv = false;
+            canLvup = false;
         }
-        if (isTupalv)
+        if (canLvup)
         {
             int payType = 1;
             int price = 0;

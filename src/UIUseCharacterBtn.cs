@@ -66,11 +66,11 @@ public class UIUseCharacterBtn : MonoBehaviour
             return;
         }
 
-        var curCenter = centeronchild.centeredObject != lastcenter;
+        var centerChanged = centeronchild.centeredObject != lastcenter;
         bool uiactiveChange = (isLastCharGOActive == 1 == characterGO.activeSelf) == false;
         isLastCharGOActive = characterGO.activeSelf ? 1 : 0;
 
-        if (curCenter || uiactiveChange)
+        if (centerChanged || uiactiveChange)
         {
             lastcenter = centeronchild.centeredObject;
 
