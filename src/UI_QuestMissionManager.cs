@@ -42,8 +42,7 @@ public class UI_QuestMissionManager : MonoBehaviour {
             GameObject go = NGUITools.AddChild(parent.gameObject, prefab);
             go.transform.localPosition = Vector3.zero;
             go.transform.localScale = Vector3.one;
-            UI_QuestMissionManager manager = go.GetComponent<UI_QuestMissionManager>();
-            Instance = manager;
+            Instance = go.GetComponent<UI_QuestMissionManager>();
         }
         Instance.isChengjiu = ischengjiu;
         Instance.Refresh();

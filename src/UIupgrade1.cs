@@ -112,9 +112,7 @@ public class UIupgrade1 : MonoBehaviour {
         }
 
 
-        var list = base.gameObject.GetComponentsInChildren<UpcheckBase>(true);
-
-        checkList = list;
+        checkList = base.gameObject.GetComponentsInChildren<UpcheckBase>(true);
     }
 
 
