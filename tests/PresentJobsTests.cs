@@ -5,8 +5,8 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// One test per job whose code is all in the first commit (J03, J11, J12, J15, J18, J19, J26–J34),
-/// each through the game's own classes, on the few scene objects those scripts look up.
+/// Stamina, store restore, ad rewards, sprint start, ad removal, saving, level end and exits, modes, HUD, settings,
+/// story and debug panel, each through the game's own classes, on the few scene objects those scripts look up.
 /// </summary>
 public class PresentJobsTests : GameTest
 {
@@ -16,7 +16,7 @@ public class PresentJobsTests : GameTest
         return PlayerSystem.Instance;
     }
 
-    // ---------------------------------------------------------------- J19 stamina
+    // ---------------------------------------------------------------- stamina
 
     [Fact]
     public void Stamina_ComesBackOnePer100Seconds_SinceTheSavedTime()
@@ -66,7 +66,7 @@ public class PresentJobsTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("tiliwuxian"));
     }
 
-    // ---------------------------------------------------------------- J27 IAP store
+    // ---------------------------------------------------------------- IAP store
 
     [Fact]
     public void Restore_ReportsFailure_InTheTishiLabel_AndGrantsNothing()
@@ -83,7 +83,7 @@ public class PresentJobsTests : GameTest
         Assert.Null(GameObject.FindObjectOfType<UITishi>());
     }
 
-    // ---------------------------------------------------------------- J28 / J12 / J18 ad rewards
+    // ---------------------------------------------------------------- ad rewards
 
     [Fact]
     public void FreeGold_IsGrantedOnlyForACompletedAd()
@@ -143,7 +143,7 @@ public class PresentJobsTests : GameTest
         Assert.True(adm.CompleteNextAd);
     }
 
-    // ---------------------------------------------------------------- J15 sprint start
+    // ---------------------------------------------------------------- sprint start
 
     [Fact]
     public void SprintStart_TakesTheGoldOnce_AndSetsTheDistance()
@@ -170,7 +170,7 @@ public class PresentJobsTests : GameTest
         Assert.Equal(3000f, PlayerPrefs.GetFloat("chongci_Dis"));
     }
 
-    // ---------------------------------------------------------------- J29 remove ads, J33 save and load
+    // ---------------------------------------------------------------- remove ads, save and load
 
     [Fact]
     public void RemoveAds_SetsTheFlagAndGives300Gold()
@@ -214,7 +214,7 @@ public class PresentJobsTests : GameTest
         Assert.Equal(2, TiliManager.Instance.CurTili);
     }
 
-    // ---------------------------------------------------------------- J11 win, J03 leave/retry/advance
+    // ---------------------------------------------------------------- win, leave/retry/advance
 
     [Fact]
     public void WinNormalLevel_BanksGoldOnce_CountsTheFinish_SavesStarsAndBestScore()
@@ -325,7 +325,7 @@ public class PresentJobsTests : GameTest
         Assert.False(Global.needOpenUpgrade || Global.needShowLevelModel || Global.needShowNextLevel);
     }
 
-    // ---------------------------------------------------------------- J26 modes and badges, J30 HUD
+    // ---------------------------------------------------------------- modes and badges, HUD
 
     [Fact]
     public void ClassicMode_OpensAfterL5_AndNewCharacterShowsTheBadge()
@@ -375,7 +375,7 @@ public class PresentJobsTests : GameTest
         Assert.Equal("51", meter.text); // 100 units × 0.51 m
     }
 
-    // ---------------------------------------------------------------- J31 settings, J32 story
+    // ---------------------------------------------------------------- settings, story
 
     [Fact]
     public void Settings_SoundToggles_AndSensitivitySliderSaves()
@@ -421,7 +421,7 @@ public class PresentJobsTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("storyon"));
     }
 
-    // ---------------------------------------------------------------- J34 debug panel
+    // ---------------------------------------------------------------- debug panel
 
     [Fact]
     public void DebugPanel_MoneyButtons_AndClearStaminaInALevel()
