@@ -71,9 +71,9 @@ public class LevelRunTests : GameTest
         Assert.True(Sprider.instance.transform.position.x > 0.5f);
         Assert.Equal(((int)(near / 3f - 0.5f)).ToString(), GameObject.Find("/UI Root/DelatDisNum").GetComponent<UILabel>().text);
 
-        GameObject near_ = new GameObject("near");
-        near_.tag = "SpriderNear";
-        me.SendMessage("OnTriggerEnter2D", near_.AddComponent<CircleCollider2D>());
+        GameObject nearTrigger = new GameObject("near");
+        nearTrigger.tag = "SpriderNear";
+        me.SendMessage("OnTriggerEnter2D", nearTrigger.AddComponent<CircleCollider2D>());
         hover(50);
         Assert.Equal(2, gc.nowBlood);
         Assert.True(GameCam.spriderDis > near + 2f);
@@ -435,8 +435,8 @@ public class LevelRunTests : GameTest
         GameObject me = TapAndHold();
         me.transform.position = new Vector3(0, 420, 0);
         Step(3);
-        FlyEgg rocket = Object.FindObjectOfType<FlyEgg>();
-        GetEgg egg = rocket.GetComponentInChildren<GetEgg>();
+        FlyEgg flyEgg = Object.FindObjectOfType<FlyEgg>();
+        GetEgg egg = flyEgg.GetComponentInChildren<GetEgg>();
         Assert.Equal("1", egg.eggID);
         Step(1, 1.1f);
         for (int i = 0; i < 2; i++)
@@ -448,7 +448,7 @@ public class LevelRunTests : GameTest
         EngineLoop.Click("撞蛋"); // the debug panel's egg button is the last touch
         Step(2, 1.1f);
         Assert.Equal(new[] { "1" }, LevelManager.Instance.eggGetList);
-        Assert.True(rocket == null);
+        Assert.True(flyEgg == null);
         Assert.Equal(Color.red, BGColorChange.Instance.GetComponent<Renderer>().material.GetColor("_Color"));
     }
 }
