@@ -27,9 +27,8 @@ namespace UnityEngine
 
         // Cached per path and type. A prefab file wins for GameObject/Component/Object; text files give TextAsset;
         // a GameObject without a prefab file and any other art type load as a blank placeholder named after the path.
-        public static Object Load(string path, Type systemTypeInstance)
+        public static Object Load(string path, Type type)
         {
-            Type type = systemTypeInstance;
             string key = type.FullName + "|" + path;
             if (cache.TryGetValue(key, out Object hit) && hit) return hit;
             string last = path.Split('/').Last();
