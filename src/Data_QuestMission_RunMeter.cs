@@ -12,9 +12,4 @@ public class Data_QuestMission_RunMeter : Data_QuestMission_Count
     {
         return (int)record.runMeter;
     }
-
-    public int lastCur()
-    {
-        return this.LastCur();
-    }
 }

@@ -19,7 +19,7 @@ public class EndlessLuConfigSet : MonoBehaviour
     {
         if (LevelManager.Instance != null)
         {
-            if (LevelManager.Instance.gameState == GameState.gameRunning)
+            if (LevelManager.Instance.gameState == GameState.Playing)
             {
                 runMetter = LevelManager.Instance.runMeter;
                 runMetter %= 1000;

@@ -5,6 +5,5 @@ public static class GameState
 {
     public const int Prepare = 0;
     public const int Playing = 1;
-    public const int gameRunning = 1;
     public const int Gameover = 2;
 }

@@ -1,5 +1,8 @@
 using UnityEngine;
 
+/// <summary>
+/// Class\Main_Level_Sprits.cs
+/// </summary>
 public class Main_Level_Sprits : MonoBehaviour
 {
     public UILabel label_spritNum;

@@ -1,5 +1,8 @@
 using UnityEngine;
 
+/// <summary>
+/// Class\create_Unity\UIBlood.cs
+/// </summary>
 public class UIBlood : MonoBehaviour {
     public GameObject[] bloodfor;
     public GameObject[] bloodback;

@@ -65,7 +65,7 @@ public class UIJump : MonoBehaviour
         }
         yield return null;
 
-        if (LevelManager.Instance.levelType == 0)
+        if (LevelManager.Instance.levelType == GameLevelType.Normal)
         {
             Destroy(gameObject);
             yield break;

@@ -272,7 +272,7 @@ public class UINewMissionFinish : MonoBehaviour
         int leveltype = level.levelType;
         if (RandomMissionManager.Instance != null)
         {
-            if (leveltype == 1)
+            if (leveltype == GameLevelType.Endless)
             {
                 RandomMissionManager.Instance.Save();
                 Debug.Log(" save mission item");
@@ -289,7 +289,7 @@ public class UINewMissionFinish : MonoBehaviour
         }
         next = () =>
         {
-            if (leveltype == 0)
+            if (leveltype == GameLevelType.Normal)
             {
                 //关卡的抽奖
                 bool need = false;

@@ -170,7 +170,7 @@ public class UIWInPanel : MonoBehaviour
         }
 
         // 只在结束状态显示
-        if (LevelManager.Instance.gameState != 2)
+        if (LevelManager.Instance.gameState != GameState.Gameover)
         {
             return;
         }

@@ -16,7 +16,7 @@ public class UI_LevelTypeActive : MonoBehaviour
 
         if (lm != null && target != null)
         {
-            bool isNormal = lm.levelType == 0;
+            bool isNormal = lm.levelType == GameLevelType.Normal;
             target.SetActive(isNormalLevel ? isNormal : !isNormal);
         }
     }

@@ -28,7 +28,7 @@ public class UI_Mishu : MonoBehaviour
 
     void Update()
     {
-        if (LevelManager.Instance != null && LevelManager.Instance.gameState == 1)
+        if (LevelManager.Instance != null && LevelManager.Instance.gameState == GameState.Playing)
         {
             if (!isFirst)
             {

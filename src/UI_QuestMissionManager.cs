@@ -190,7 +190,7 @@ public class UI_QuestMissionManager : MonoBehaviour {
         {
             return;
         }
-        if (LevelManager.Instance != null && LevelManager.Instance.gameState == 2 && missionItem != null)
+        if (LevelManager.Instance != null && LevelManager.Instance.gameState == GameState.Gameover && missionItem != null)
         {
             resetcount++;
             finishAction = new System.Action[3];

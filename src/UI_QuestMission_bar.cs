@@ -29,7 +29,7 @@ public class UI_QuestMission_bar : MonoBehaviour {
             label_tip.text = cur + "/" + max;
         }
 
-        if (LevelManager.Instance != null && LevelManager.Instance.gameState == 2 && notNew)
+        if (LevelManager.Instance != null && LevelManager.Instance.gameState == GameState.Gameover && notNew)
         {
             showValue_ = lastcur;
             lastcur_ = lastcur;
@@ -42,7 +42,7 @@ public class UI_QuestMission_bar : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
-        if (LevelManager.Instance != null  && LevelManager.Instance.gameState == 2 && notnew_)
+        if (LevelManager.Instance != null  && LevelManager.Instance.gameState == GameState.Gameover && notnew_)
         {
             showValue_ = Mathf.Lerp(lastcur_, cur_, Time.time - startTime_);
             if (label_tip != null)

@@ -76,7 +76,7 @@ public class UI_Quest_Mission : MonoBehaviour {
 		}else if (data is Data_QuestMission_RunMeter){
 			var _data = data as Data_QuestMission_RunMeter;
 			if (bar != null)
-                bar.UpdateUI (_data.GetCur (), _data.GetNum (), _data.lastCur(), true);
+                bar.UpdateUI (_data.GetCur (), _data.GetNum (), _data.LastCur(), true);
 		}else if (data is Data_QuestMission_BreakNits){
 			var _data = data as Data_QuestMission_BreakNits;
 			if (bar != null)
